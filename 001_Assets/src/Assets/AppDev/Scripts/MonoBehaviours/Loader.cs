@@ -1,0 +1,7 @@
+public enum WIN_CONDITION_MODE
+{
+	WC_DYNAMIC = 0,
+	WC_STATIC = 1,
+	WC_NONE = 2
+	
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class GUI_PM_Hide_Heart : MonoBehaviour 
+{
+	bool myHasClicked = false;
+	public GameObject myAwall;
+	void OnEnable()
+	{
+		myHasClicked = false;
+	}
+	void OnClick()
+	{
+		if ( myHasClicked )
+		{
+			return;
+		}
+		myHasClicked = false;
+		myAwall.SetActiveRecursively( false );
+		Debug.Log( "GUI_PM_................." );
+	}
+}

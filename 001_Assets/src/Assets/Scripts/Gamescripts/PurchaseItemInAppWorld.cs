@@ -1,0 +1,30 @@
+using System;
+using UnityEngine;
+
+public abstract class PurchaseItemInAppWorld : MonoBehaviour
+{
+	public UILabel myPriceLabel;
+
+	private InAppData_World myInAppData;
+
+	protected abstract void Init();
+
+	public abstract void InAppSuccess();
+
+	private void Awake()
+	{
+		this.myInAppData = default(InAppData_World);
+		this.myInAppData.myFunction = new Action(this.InAppSuccess);
+		Debug.Log("myProductIdentifier:" + this.myInAppData.myProductIdentifier);
+		this.Init();
+	}
+
+	protected void OnEnable()
+	{
+		this.myPriceLabel.text = Localization.instance.Get("Valdedor_Buy");
+	}
+
+	protected void OnClick()
+	{
+	}
+}

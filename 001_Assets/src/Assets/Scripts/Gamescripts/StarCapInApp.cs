@@ -1,0 +1,60 @@
+using System;
+using UnityEngine;
+
+public class StarCapInApp : MonoBehaviour
+{
+	public UILabel myPriceLabel;
+
+	private InAppData_World myInAppData;
+
+	private string myWorldName;
+
+	private string myLevelCapUnlocked;
+
+	private int myWorldID;
+
+	private void Awake()
+	{
+		this.myInAppData = default(InAppData_World);
+		this.myInAppData.myFunction = new Action(this.InAppSuccess);
+		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.ReciveMessage), PMMessageType.PM_RESTORE_ITEM);
+	}
+
+	private void OnDestroy()
+	{
+		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.ReciveMessage), PMMessageType.PM_RESTORE_ITEM);
+	}
+
+	private void OnEnable()
+	{
+		int progress = PlayerPrefs.GetInt("Player_Progress");
+		this.myWorldID = RootSingleton.GetInstance().GlobalLevelInfoManager.GetWorldID(progress);
+		this.myWorldName = RootSingleton.GetInstance().GlobalLevelInfoManager.GetWorldName(progress);
+		this.myLevelCapUnlocked = "StarCap_" + this.myWorldName + "_Unlocked";
+		int worldOffset = this.myWorldID - 2;
+		if (worldOffset >= 0)
+		{
+			PlayerPrefs.GetString(this.myInAppData.myProductIdentifier);
+		}
+	}
+
+	private void OnClick()
+	{
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_HIDE_POP_UP);
+	}
+
+	private void ReciveMessage(EventMessage aMessage)
+	{
+		if (aMessage.PMMessageType == PMMessageType.PM_RESTORE_ITEM)
+		{
+		}
+	}
+
+	public void InAppSuccess()
+	{
+		PlayerPrefs.SetInt(this.myLevelCapUnlocked, 1);
+		PlayerPrefs.SetInt(this.myWorldName + "_Unlocked", 1);
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_HIDE_POP_UP);
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_STAR_CAP_INAPP_SUCCESS, this.myWorldID);
+	}
+}

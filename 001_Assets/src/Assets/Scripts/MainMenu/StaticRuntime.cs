@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StaticRuntime : MonoBehaviour
+{
+	void Start()
+	{
+		StaticBatchingUtility.Combine(gameObject);
+	}
+}

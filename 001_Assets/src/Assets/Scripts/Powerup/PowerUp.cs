@@ -1,0 +1,83 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class PowerUp : MonoBehaviour 
+{
+	protected int myType;
+
+	public int PoweUpType
+	{
+		get{ return myType; }
+		set{ myType = value; }
+	}
+
+	void Awake()
+	{
+	}
+
+	public virtual void Execute()
+	{
+
+	}
+
+	public void RemovePowerUpFromSlot(E_ShopItems aType)
+	{
+		Player player = RootSingleton.GetInstance().Player;
+		for(int i = 0; i < player.Inventory.Count; i++)
+		{
+			if(player.Inventory[i].ID == aType)
+			{
+				player.Inventory[i].ID = E_ShopItems.SI_NONE;
+				break;
+			}
+		}
+	}
+
+	protected GameShape.SHAPE_TYPE CalculateBestShapeType(bool skipStone, out int nrShapes)
+	{
+		int skipStoneCount = 5;
+		if(skipStone == true)
+		{
+			skipStoneCount = 4;
+		}
+
+		int[] tempValue = new int[skipStoneCount];
+		int[] tempCount = new int[skipStoneCount];
+		
+		List<GameObject> shapes = MainSingleton.GetInstance().ShapeContainer.GetActiveShapes;
+		
+		//Justification: Array sized to the number of shape types possible with the current game iteration.
+		for(int i = shapes.Count-1; i >=0; i--)
+		{
+			if(shapes[i] == null)
+			{
+				continue;
+			}
+
+			GameShape shape = shapes[i].GetComponent<GameShape>();
+			if(shape.myShapeType == GameShape.SHAPE_TYPE.ST_ROCK && skipStone == true)
+			{
+				continue;
+			}
+
+			tempCount[(int)shape.myShapeType]++;
+			tempValue[(int)shape.myShapeType] += shape.ShapeValue;
+		}
+		
+		
+		int mostPointsCollected = 0;
+		int colorWithMostPoints = 0;
+		
+		for(int i = 0; i < skipStoneCount; i++)
+		{
+			if(tempValue[i] > mostPointsCollected)
+			{
+				mostPointsCollected = tempValue[i];
+				colorWithMostPoints = i;
+			}
+		}
+		
+		nrShapes = tempCount[colorWithMostPoints];
+		return (GameShape.SHAPE_TYPE)colorWithMostPoints;
+	}
+}

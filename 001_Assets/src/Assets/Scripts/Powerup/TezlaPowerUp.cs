@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class TezlaPowerUp : PowerUp
+{
+	#region Initialization
+	void Awake()
+	{
+		
+	}
+	
+	void OnDestroy()
+	{
+		
+	}
+	
+	#endregion
+	
+	#region Overriden
+
+	public override void Execute()
+	{
+		gameObject.GetComponent<GameShape>().ParticleSystemType = 9;
+		GameObject tezlaSpawner = Instantiate(MainSingleton.GetInstance().PowerUpManager.myTezlaSpawner, transform.position, transform.rotation) as GameObject;
+		MainSingleton.GetInstance().ShapeContainer.StartCollectDestroyedShapes(1.0f, this.transform.position);
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_CHAIN_POWER_UP_3);
+	}
+
+	#endregion
+}

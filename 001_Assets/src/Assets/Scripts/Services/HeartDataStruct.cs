@@ -1,0 +1,4 @@
+public struct HeartDataStruct {
+    public int myIndex;
+    public int myCount;
+}

@@ -1,0 +1,5 @@
+internal struct InAppData_World
+{
+	public string myProductIdentifier;
+	public System.Action myFunction;
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TurnOffGUIAnchor : MonoBehaviour 
+{
+	void Start ()
+	{
+		GetComponent<UIAnchor>().enabled = false;
+		return;
+	}
+}

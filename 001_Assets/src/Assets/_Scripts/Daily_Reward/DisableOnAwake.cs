@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DisableOnAwake : MonoBehaviour {
+
+    private void Awake()
+    {
+        gameObject.SetActiveRecursively(false);
+    }
+}

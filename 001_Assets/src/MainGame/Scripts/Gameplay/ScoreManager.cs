@@ -1,0 +1,7 @@
+using UnityEngine;
+internal class AweseomeTextCollector
+{
+	public float myTimeLeftToCollect;
+	public int myNrOfCollectedShapes;
+	public Vector3 myPosition;
+}

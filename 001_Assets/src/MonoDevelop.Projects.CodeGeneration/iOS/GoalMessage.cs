@@ -1,0 +1,5 @@
+public struct GoalMessage {
+    public int myLevelGoalCurrentScore;
+    public float myBarPercentage;
+    public int myIsEnd;
+}

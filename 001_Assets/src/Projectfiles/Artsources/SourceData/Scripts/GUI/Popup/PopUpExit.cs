@@ -1,0 +1,43 @@
+using System;
+using UnityEngine;
+
+public class PopUpExit : MonoBehaviour
+{
+    public float myDelayTimer { get; set; }
+
+    public string myType;
+
+    private PMMessageType myMessageType;
+    private bool myHasClicked;
+
+    private void Awake()
+    {
+        this.myDelayTimer = 0.0f;
+        this.myMessageType = (PMMessageType)Enum.Parse(typeof(PMMessageType), this.myType);
+    }
+
+    private void OnClick()
+    {
+        if(!this.myHasClicked)
+        {
+            this.myHasClicked = true;
+            Postmaster.GetInstance().SendMessage(PMMessageType.PM_HIDE_POP_UP);
+            Postmaster.GetInstance().SendMessage(PMMessageType.PM_HIDE_TOPBAR_MENU, 0);
+            Go.to(this, 0.3f, new TweenConfig().floatProp("myDelayTimer", 0.3f, false)
+                .onComplete(new Action<AbstractTween>(this.ShowMessage))
+                .setUpdateType(UpdateType.TimeScaleIndependentUpdate));
+        }
+    }
+
+    private void OnEnable()
+    {
+        this.myDelayTimer = 0.0f;
+        this.myHasClicked = false;
+    }
+
+    private void ShowMessage(AbstractTween aTween)
+    {
+        Time.timeScale = 1.0f;
+        Postmaster.GetInstance().SendMessage(this.myMessageType);
+    }
+}

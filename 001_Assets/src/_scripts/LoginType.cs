@@ -1,0 +1,8 @@
+public enum LoginType
+{
+	
+	defaultLogin,
+	SinaLogin,
+	TencentLogin
+	
+}

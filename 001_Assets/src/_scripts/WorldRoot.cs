@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WorldRoot : MonoBehaviour {
+	
+	Transform myTransform;
+	
+	void Awake()
+	{
+		GameObject.DontDestroyOnLoad(this);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class WeeklyTournament : MonoBehaviour {
+	private void Awake()
+	{
+		DontDestroyOnLoad(this);
+	}
+}

@@ -1,0 +1,8 @@
+namespace LitJson {
+    internal class FsmContext {
+        public bool Return;
+        public int NextState;
+        public Lexer L;
+        public int StateStack;
+    }
+}
