@@ -3,7 +3,7 @@ using UnityEngine;
 public class AmuletPresentation : MonoBehaviour 
 {
 #region Variables
-	public ExitPopUp myExitPopUp;
+	public PopUpExit myExitPopUp;
 	public InGameAdvertisingController myInGameAdvertisingController;
 	
 	public UILabel myPopupTitle;

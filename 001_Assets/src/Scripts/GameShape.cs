@@ -9,7 +9,8 @@ public enum SHAPE_TYPE
 	ST_SPHERE = 2,
 	ST_TRIANGLE = 3,
 	ST_ROCK = 4,
-	ST_NR_TYPES = 5
+	ST_NR_TYPES = 5,
+	SHIELD = 6
 	}
 public SHAPE_TYPE myShapeType;
 public bool myIsStatic;

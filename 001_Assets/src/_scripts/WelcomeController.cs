@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum LoginType
-{
-	defaultLogin = 0,
-	sinaLogin = 1,
-	tencentLogin = 2
-}
 public class WelcomeController : MonoBehaviour 
 {
 	public GameObject myLoggedInPlayButton;

@@ -83,6 +83,11 @@ public class WorldController : MonoBehaviour
 	private void Init()
 	{
 		myActiveFirstTime = false;
+		// the world roots load in their own scenes (World1..World7): take them from their registered level selects
+		for (int i = 0; i < myWorldRoots.Count; ++i)
+		{
+			AddWorld(i, RootSingleton.GetInstance().GlobalLevelInfoManager.GetLastLevelInWorld(i + 1).transform.parent.parent.gameObject);
+		}
 		SetupGUIWorlds();	
 	}
 	

@@ -5,6 +5,14 @@ using UnityEngine;
 
 public class RootSingleton
 {
+	// Particle ids of the win panel, indexes into ParticleSystemFactory.myParticleSystems (see Particles_Prefabs).
+	public static class ESystem
+	{
+		public const int BestScoreParticle = (int)Particles_Prefabs.PARTICLE_BEST_SCORE;
+		public const int StarParticle = (int)Particles_Prefabs.PARTICLE_STAR;
+		public const int StarLevelComplete = (int)Particles_Prefabs.PARTICLE_STAR_LEVEL_COMPLETE;
+	}
+
 	public PMMessageType myLoadMesssage = PMMessageType.PM_SHOW_SHOP;
 	private static RootSingleton myInstance; 
 	private Player myPlayer;

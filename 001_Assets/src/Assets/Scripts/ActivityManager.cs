@@ -73,7 +73,7 @@ public class ActivityManager : MonoBehaviour
     {
         Debug.Log("Created Activity Unlocked Powerup Start");
         Player player = RootSingleton.GetInstance().Player;
-        if (player.CurrentUnlockedPowerUp == null || player.CurrentUnlockedPowerUp.ID == E_PowerUpItems.PI_NONE)
+        if (player.CurrentUnlockedPowerUp == null || player.CurrentUnlockedPowerUp.ID == E_PowerUps.EPU_NONE)
         {
             Debug.Log("No Unlock Powerup Activity Created");
             return;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ZenmetorScreenManagement;
 
 
 public class SettingsPopupCloseButton : MonoBehaviour

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class InGameAdvertisingController : NewIgnoreTimeScale
+public class InGameAdvertisingController : IgnoreTimeScale
 {
 	PopUpStruct myPopUpStruct;
 	Player myPlayer;

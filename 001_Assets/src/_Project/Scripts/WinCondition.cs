@@ -406,7 +406,7 @@ public class WinCondition : MonoBehaviour
         {
             myIsShowKeyTip = false;
             Time.timeScale = 1f;
-            Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, StateMode.StateMode_LevelFailed);
+            Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, (int)PresentationEndStates.PES_LEVEL_FAILED);
             RootSingleton.GetInstance().CurrentLevelInfo.Save(CurrentScore, false, false);
             string tLevelName = RootSingleton.GetInstance().CurrentLevelInfo.LevelName + "_Locked";
             PlayerPrefs.SetInt(tLevelName, 0);

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 public class PowerUp : MonoBehaviour 
 {
+	// Power-up ids (PoweUpType) are the E_PowerUps values 0-3, plus 4 for the mystery package.
+	public enum PowerUpTypes
+	{
+		PowerUpType_CannonBall = 1,		// E_PowerUps.EPU_MAGIC_ARROW: ClusterExplosivePowerUp fires projectiles
+		PowerUpType_BombWithCluster = 4	// the package that PowerUpManager.SpawnPackageAt sets up as SetAsPowerUp(4, true, true)
+	}
+
 	protected int myType;
 
 	public int PoweUpType

@@ -10,6 +10,7 @@ public class MainAppInit : MonoBehaviour
 
     void Awake()
     {
+		DatabasePrefs.Load();
 		Application.targetFrameRate = myFrameRate;
 		Time.fixedDeltaTime = 0.044444446f;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zenmetor.Localization;
 
 public class HeartTutorial : MonoBehaviour 
 {

@@ -168,7 +168,7 @@ public class ShapeTransitionManager : MonoBehaviour
             RTransition.myShapeTo.transform.position = RTransition.myShapeFrom.transform.position;
             RTransition.myShapeTo.transform.rotation = RTransition.myShapeFrom.transform.rotation;
 
-            if (aGameShapeTo.GetComponent<GameShape>().myShapeType == GameShape.ShapeType.SHIELD)
+            if (aGameShapeTo.GetComponent<GameShape>().myShapeType == GameShape.SHAPE_TYPE.SHIELD)
             {
                 RTransition.myShapeTo.transform.localScale = new Vector3(1f, 1f, 1f);
             }

@@ -1,4 +1,3 @@
-using TORTELIO.ORM;
 using UnityEngine;
 
 public class DontShowIfFBActive : MonoBehaviour 

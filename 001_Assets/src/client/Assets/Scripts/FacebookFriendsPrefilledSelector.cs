@@ -1,5 +1,3 @@
-using TORTELIO.Helpers;
-using TORTELIO.Screens;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,6 +2,9 @@ public enum WIN_CONDITION_MODE
 {
 	WC_DYNAMIC = 0,
 	WC_STATIC = 1,
-	WC_NONE = 2
+	WC_NONE = 2,
+	WC_GENERIC = 3,
+	WC_HIGHSCORE = 4,
+	WC_FREE_DYNAMIC = 5
 	
 }

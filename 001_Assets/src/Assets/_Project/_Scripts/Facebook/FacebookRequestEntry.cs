@@ -131,11 +131,11 @@ public class FacebookRequestEntry : MonoBehaviour
 		string recieveIDs=myFBRequest.mySender.myID.ToString();
 		Dictionary<string,string> d=new Dictionary<string,string>();
 		d.Add("frictionless","1"); 
-		if(myFBRequest.myType==Facebook_RequestType.FBRQT_ACCEPT)
+		if(myFBRequest.myType==(int)Facebook_RequestType.FBRQT_ACCEPT)
 		{
 			d.Add("message","Thank's for the Heart, here's one from me!");
 		}
-		else if(myFBRequest.myType==Facebook_RequestType.FBRQT_SEND)
+		else if(myFBRequest.myType==(int)Facebook_RequestType.FBRQT_SEND)
 		{
 			d.Add("message","Here's a Heart, can you send one back to me?");
 		}
@@ -157,11 +157,11 @@ public class FacebookRequestEntry : MonoBehaviour
 		long recieverID=myFBRequest.myReciever.myID;
 		long senderID=myFBRequest.mySender.myID;
 		
-		if(myFBRequest.myType==Facebook_RequestType.FBRQT_ACCEPT)
+		if(myFBRequest.myType==(int)Facebook_RequestType.FBRQT_ACCEPT)
 		{
 			myRequestManager.RemoveEntry(this,true,0);
 		}
-		else if(myFBRequest.myType==Facebook_RequestType.FBRQT_SEND)
+		else if(myFBRequest.myType==(int)Facebook_RequestType.FBRQT_SEND)
 		{
 			myRequestManager.RemoveEntry(this,false,0);
 		}

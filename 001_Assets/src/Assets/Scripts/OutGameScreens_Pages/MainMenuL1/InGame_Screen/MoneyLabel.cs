@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MoneyLabel : NewIgnoreTimeScale
+public class MoneyLabel : IgnoreTimeScale
 {
     private int myMoney;
 

@@ -1,0 +1,306 @@
+// Host (example/): the start. Builds the first scene, then runs frames only as the commands on standard input ask.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+	const string Usage = "commands: wait S | frames N | click NAME | drag NAME NAME... | key escape | pause | resume | screen | quit";
+
+	public static int Main(string[] someArgs)
+	{
+		Host.SceneLoader = SceneBuilder.Build;
+		SceneBuilder.Build("GUI_SPLASH");
+
+		TextReader lInput = Console.In;
+		string lLine;
+		while ((lLine = lInput.ReadLine()) != null)
+		{
+			lLine = lLine.Trim();
+			if (lLine.Length == 0 || lLine.StartsWith("#"))
+			{
+				continue;
+			}
+			Console.WriteLine("> " + lLine);
+			string[] lWords = lLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (lWords[0] == "quit")
+			{
+				break;
+			}
+			try
+			{
+				Run(lWords);
+			}
+			catch (Exception lException)
+			{
+				Console.WriteLine("error: " + lException.GetType().Name + ": " + lException.Message);
+			}
+		}
+		// Unity sends OnApplicationQuit and saves PlayerPrefs when the player quits.
+		Host.Quit();
+		Console.Out.Flush();
+		return 0;
+	}
+
+	static void Run(string[] someWords)
+	{
+		switch (someWords[0])
+		{
+			case "wait":
+				Host.Run(ParseFloat(someWords, 1f));
+				break;
+			case "frames":
+				int lCount = (int)ParseFloat(someWords, 1f);
+				for (int i = 0; i < lCount; i++)
+				{
+					Host.Frame();
+				}
+				break;
+			case "click":
+				Click(Argument(someWords));
+				break;
+			case "drag":
+				Drag(someWords);
+				break;
+			case "key":
+				if (someWords.Length > 1 && someWords[1] == "escape")
+				{
+					Input.PressKey(KeyCode.Escape);
+					Host.Frame();
+				}
+				else
+				{
+					Console.WriteLine(Usage);
+				}
+				break;
+			case "pause":
+				Host.Pause(true);
+				Host.Frame();
+				break;
+			case "resume":
+				Host.Pause(false);
+				Host.Frame();
+				break;
+			case "screen":
+				PrintScreen();
+				break;
+			default:
+				Console.WriteLine(Usage);
+				break;
+		}
+	}
+
+	static float ParseFloat(string[] someWords, float aDefault)
+	{
+		float lValue;
+		if (someWords.Length > 1 && float.TryParse(someWords[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lValue))
+		{
+			return lValue;
+		}
+		return aDefault;
+	}
+
+	static string Argument(string[] someWords)
+	{
+		if (someWords.Length < 2)
+		{
+			throw new ArgumentException("a name is needed");
+		}
+		return string.Join(" ", someWords, 1, someWords.Length - 1);
+	}
+
+	// The object's path from its root, "A/B/C".
+	public static string PathOf(GameObject aObject)
+	{
+		string lPath = aObject.name;
+		Transform lParent = aObject.transform.parent;
+		while (lParent != null)
+		{
+			lPath = lParent.gameObject.name + "/" + lPath;
+			lParent = lParent.parent;
+		}
+		return lPath;
+	}
+
+	// The active object of that name, or whose path ends with the given path ("Menu/Play").
+	public static GameObject Find(string aName)
+	{
+		string lPath = aName.TrimStart('/');
+		foreach (GameObject lObject in Host.AllObjects)
+		{
+			if (lObject == null || !lObject.activeInHierarchy)
+			{
+				continue;
+			}
+			if (lObject.name == aName)
+			{
+				return lObject;
+			}
+		}
+		if (lPath.Contains("/"))
+		{
+			foreach (GameObject lObject in Host.AllObjects)
+			{
+				if (lObject == null || !lObject.activeInHierarchy)
+				{
+					continue;
+				}
+				string lObjectPath = PathOf(lObject);
+				if (lObjectPath == lPath || lObjectPath.EndsWith("/" + lPath))
+				{
+					return lObject;
+				}
+			}
+		}
+		throw new ArgumentException("no active object named " + aName);
+	}
+
+	// NGUI's touch on a widget: press, release, click.
+	static void Click(string aName)
+	{
+		GameObject lObject = Find(aName);
+		lObject.SendMessage("OnPress", true);
+		Host.Frame();
+		if (lObject != null)
+		{
+			lObject.SendMessage("OnPress", false);
+			lObject.SendMessage("OnClick");
+		}
+		Host.Frame();
+	}
+
+	// The camera a touch on aObject goes through: the main camera, else (the world map's camera is untagged) the
+	// camera that shows the object on screen with the highest depth, then the nearest along its view.
+	static Camera TouchCamera(GameObject aObject)
+	{
+		if (Camera.main != null)
+		{
+			return Camera.main;
+		}
+		Camera lBest = null;
+		float lBestDistance = 0f;
+		foreach (Camera lCamera in Camera.allCameras)
+		{
+			Vector3 lPoint = lCamera.WorldToScreenPoint(aObject.transform.position);
+			if (lPoint.z <= 0f || lPoint.x < 0f || lPoint.y < 0f || lPoint.x > UnityEngine.Screen.width || lPoint.y > UnityEngine.Screen.height)
+			{
+				continue;
+			}
+			if (lBest == null || lCamera.depth > lBest.depth || (lCamera.depth == lBest.depth && lPoint.z < lBestDistance))
+			{
+				lBest = lCamera;
+				lBestDistance = lPoint.z;
+			}
+		}
+		return lBest;
+	}
+
+	static Vector3 ScreenPoint(Camera aCamera, GameObject aObject)
+	{
+		if (aCamera == null)
+		{
+			return new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f);
+		}
+		Vector3 lPoint = aCamera.WorldToScreenPoint(aObject.transform.position);
+		lPoint.z = 0f;
+		return lPoint;
+	}
+
+	// A finger pressed on the first object, moved over each next one, released. The first object also gets NGUI's
+	// OnPress/OnDrag(delta), as NGUI sends them to the widget the touch started on.
+	static void Drag(string[] someWords)
+	{
+		if (someWords.Length < 3)
+		{
+			throw new ArgumentException("drag needs two names or more");
+		}
+		const int lStepsPerMove = 5;
+		GameObject lFirst = Find(someWords[1]);
+		Camera lCamera = TouchCamera(lFirst);
+		List<Vector3> lPoints = new List<Vector3>();
+		lPoints.Add(ScreenPoint(lCamera, lFirst));
+		for (int i = 2; i < someWords.Length; i++)
+		{
+			lPoints.Add(ScreenPoint(lCamera, Find(someWords[i])));
+		}
+
+		Vector3 lCurrent = lPoints[0];
+		Input.SetMouse(lCurrent, true);
+		lFirst.SendMessage("OnPress", true);
+		Host.Frame();
+		Host.Frame();
+		for (int i = 1; i < lPoints.Count; i++)
+		{
+			Vector3 lFrom = lPoints[i - 1];
+			Vector3 lTo = lPoints[i];
+			for (int lStep = 1; lStep <= lStepsPerMove; lStep++)
+			{
+				Vector3 lNext = lFrom + (lTo - lFrom) * ((float)lStep / lStepsPerMove);
+				Vector3 lDelta = lNext - lCurrent;
+				lCurrent = lNext;
+				Input.SetMouse(lCurrent, true);
+				if (lFirst != null)
+				{
+					lFirst.SendMessage("OnDrag", new Vector2(lDelta.x, lDelta.y));
+				}
+				Host.Frame();
+			}
+		}
+		Input.SetMouse(lCurrent, false);
+		if (lFirst != null)
+		{
+			lFirst.SendMessage("OnPress", false);
+		}
+		Host.Frame();
+		Host.Frame();
+	}
+
+	// Every active label's text and active sprite's name that can be seen, with the object's path.
+	static void PrintScreen()
+	{
+		List<string> lLines = new List<string>();
+		foreach (GameObject lObject in Host.AllObjects)
+		{
+			if (lObject == null || !lObject.activeInHierarchy)
+			{
+				continue;
+			}
+			UILabel lLabel = lObject.GetComponent<UILabel>();
+			if (lLabel != null && lLabel.enabled && lLabel.text.Length > 0 && IsShown(lLabel))
+			{
+				lLines.Add(PathOf(lObject) + "  label \"" + lLabel.text.Replace("\n", "\\n") + "\"");
+			}
+			UISprite lSprite = lObject.GetComponent<UISprite>();
+			if (lSprite != null && lSprite.enabled && IsShown(lSprite))
+			{
+				lLines.Add(PathOf(lObject) + "  sprite " + lSprite.spriteName);
+			}
+		}
+		foreach (string lLine in lLines)
+		{
+			Console.WriteLine(lLine);
+		}
+	}
+
+	// A widget shows unless it is fully transparent or, under a GUI camera (NGUI: the widgets are below the camera,
+	// one unit a pixel), outside that camera's screen.
+	static bool IsShown(UIWidget aWidget)
+	{
+		if (aWidget.alpha <= 0f)
+		{
+			return false;
+		}
+		for (Transform lParent = aWidget.transform.parent; lParent != null; lParent = lParent.parent)
+		{
+			Camera lCamera = lParent.GetComponent<Camera>();
+			if (lCamera != null)
+			{
+				Vector3 lOffset = aWidget.transform.position - lParent.position;
+				return Math.Abs(lOffset.x) <= UnityEngine.Screen.width / 2f && Math.Abs(lOffset.y) <= UnityEngine.Screen.height / 2f;
+			}
+		}
+		return true;
+	}
+}

@@ -1,0 +1,40 @@
+// Host (example/): what Unity's scene files are here. Application.LoadLevel* asks for a scene by name; its objects
+// are built in code with the inspector values the game's scripts need, with blank placeholder art.
+using UnityEngine;
+
+public static class SceneBuilder
+{
+	public static void Build(string aName)
+	{
+		switch (aName)
+		{
+			case "GUI_SPLASH":
+				SplashScene.Create();
+				break;
+			case "GUI_Main":
+				MainScene.Create();
+				break;
+			case "WorldMap_2D":
+				WorldScenes.BuildWorldMap();
+				break;
+			case "Sounds":
+				WorldScenes.BuildSounds();
+				break;
+			case "World1":
+			case "World2":
+			case "World3":
+			case "World4":
+			case "World5":
+			case "World6":
+			case "World7":
+				WorldScenes.BuildWorld(int.Parse(aName.Substring(5)));
+				break;
+			case "DestoryScene":
+				// An empty scene: loading it unloads a paused level.
+				break;
+			default:
+				Debug.Log("Scene not built: " + aName);
+				break;
+		}
+	}
+}
