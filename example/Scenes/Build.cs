@@ -1,4 +1,6 @@
 // Host (example/): small helpers that make scene objects in code, as the Unity editor would have saved them.
+// NGUI convention of the scenes: a GUI root at scale 1 (one unit a pixel) with its camera, every widget below that
+// camera, so that the `screen` command can tell which widgets are on the screen.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,11 +43,6 @@ public static class Build
 		return lObject;
 	}
 
-	public static T Add<T>(GameObject aObject) where T : Component
-	{
-		return aObject.AddComponent<T>();
-	}
-
 	// A named child object carrying a component, returning the component.
 	public static T Child<T>(GameObject aParent, string aName) where T : Component
 	{
@@ -81,19 +78,7 @@ public static class Build
 		return lCollider;
 	}
 
-	// A button: object with a BoxCollider and a background sprite child, plus the script T that handles OnClick.
-	public static T Button<T>(GameObject aParent, string aName, string aSpriteName) where T : Component
-	{
-		GameObject lObject = Object(aName, aParent);
-		Collider(lObject, new Vector3(100f, 60f, 1f));
-		if (aSpriteName != null)
-		{
-			Sprite(lObject, "Background", aSpriteName);
-		}
-		return lObject.AddComponent<T>();
-	}
-
-	// A plain button object (collider + sprite) without a script.
+	// A button: an object with a BoxCollider (NGUI sends touches to colliders) and a "Background" sprite child.
 	public static GameObject Button(GameObject aParent, string aName, string aSpriteName)
 	{
 		GameObject lObject = Object(aName, aParent);

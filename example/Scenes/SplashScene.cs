@@ -34,6 +34,8 @@ public static class SplashScene
 		lObject.AddComponent<iOSRateOurGameManager>();
 		GlobalLevelInfoManager lGlobalLevelInfoManager = lObject.AddComponent<GlobalLevelInfoManager>();
 		LevelInfoSave lLevelInfoSave = lObject.AddComponent<LevelInfoSave>();
+		// The achievement counters register themselves in RootSingleton and stay for the whole run.
+		lObject.AddComponent<AchiementsManager>();
 
 		// The font of the "no internet connection" text (a prefab in the project).
 		UIFont lFont = Build.Object("Font", lObject).AddComponent<UIFont>();

@@ -1,0 +1,113 @@
+// The jobs of the start, title and world map (M1-M6), each run through example/ as a user would.
+using Xunit;
+
+public class StartTests
+{
+	// A player past the intro and the navigation tutorial.
+	static readonly string[] AfterIntro = { "Show_Intro=0", "Navigation_Tutorial_State=3" };
+	const string ToMap = "wait 6;click NoThanksButton;wait 3;";
+
+	static string[] With(params string[] aMore)
+	{
+		string[] lSave = new string[AfterIntro.Length + aMore.Length];
+		AfterIntro.CopyTo(lSave, 0);
+		aMore.CopyTo(lSave, AfterIntro.Length);
+		return lSave;
+	}
+
+	[Fact]
+	public void BootSeedsThePlayerAndTheSettingsButASaveWins()
+	{
+		StartRun lRun = StartRun.Play("wait 1", "Current_Number_Hearts=2");
+		Assert.Equal("100", lRun.Save["Money"]);
+		Assert.Equal("100", lRun.Save["Stars"]);
+		Assert.Equal("1", lRun.Save["ExpLevel"]);
+		Assert.Equal("30", lRun.Save["Refill_Heart_Timer"]);
+		Assert.Equal("2", lRun.Save["Current_Number_Hearts"]);
+	}
+
+	[Fact]
+	public void SplashShowsTheLogosThenTheTitle()
+	{
+		StartRun lRun = StartRun.Play("wait 1;screen;wait 6;screen");
+		Assert.Contains("sprite SPLASH_Logo_Publisher", lRun.Screen(0));
+		Assert.DoesNotContain("gui_main", lRun.Screen(0));
+		Assert.Contains("gui_main/Logo  sprite TITLE_Logo", lRun.Screen(1));
+		Assert.DoesNotContain("SPLASH_", lRun.Screen(1));
+	}
+
+	[Fact]
+	public void PlayOnTheTitleLoadsTheMap()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "screen", AfterIntro);
+		Assert.Contains("WorldMap_2D/WorldMap/World1/Unlocked", lRun.Screen(0));
+		Assert.Contains("WorldMap_2D/WorldMap/World2/Locked", lRun.Screen(0));
+		Assert.DoesNotContain("gui_main/Logo", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void AnUnlockedWorldZoomsInToItsLevelSelect()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World1;wait 3;screen", AfterIntro);
+		Assert.Contains("World1/GUI_LevelSelect/Level1/LevelSelectMarker", lRun.Screen(0));
+		Assert.Contains("World1/GUI_LevelSelect/Level2/Lock", lRun.Screen(0));
+		Assert.DoesNotContain("WorldMap_2D/WorldMap/World1", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void ALockedWorldOpensItsStarCapPopUp()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World2;wait 1;screen", AfterIntro);
+		Assert.Contains("PUS_STAR_CAP_SCREEN_WO_INAPP/Title", lRun.Screen(0));
+		Assert.DoesNotContain("GUI_LevelSelect", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void AWorldUnlocksWhenItsStarCapIsReachedAndThePreviousWorldIsDone()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World2;wait 3;screen",
+			With("StarCap_World2_Unlocked=1", "Level10_Locked=0", "Level10_NrOfStars=1", "Player_Progress=11"));
+		Assert.Equal("1", lRun.Save["World2_Unlocked"]);
+		Assert.Contains("World2/GUI_LevelSelect/Level11", lRun.Screen(0));
+		Assert.DoesNotContain("PUS_STAR_CAP", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void AnUnlockedLevelOpensThePanelWithGoalBestScoreAndStars()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World1;wait 3;click Level1;wait 1;screen", AfterIntro);
+		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Level1\"", lRun.Screen(0));
+		Assert.Contains("GoalLabel  label \"Goal:3000\"", lRun.Screen(0));
+		Assert.Contains("MainPlayButton", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void ThePanelAimsAtTheNextStarAndShowsTheBestScore()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World1;wait 3;click Level1;wait 1;screen",
+			With("Level1_NrOfStars=2", "Level1_HighScore=4567", "Player_Progress=2", "Level1_Locked=0"));
+		Assert.Contains("GoalLabel  label \"Goal:7000\"", lRun.Screen(0));
+		Assert.Contains("label \"4567\"", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void ALockedLevelDoesNotOpen()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World1;wait 3;click Level5;wait 1;screen", AfterIntro);
+		Assert.DoesNotContain("WorldMenu/Menu", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void EscapeOnTheMapShowsTheTitleMenu()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "key escape;wait 1;screen", AfterIntro);
+		Assert.Contains("gui_main/Logo", lRun.Screen(0));
+	}
+
+	[Fact]
+	public void EscapeDoesNothingDuringTheNavigationTutorial()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "key escape;wait 1;screen", "Show_Intro=0", "Navigation_Tutorial_State=2");
+		Assert.DoesNotContain("gui_main/Logo", lRun.Screen(0));
+	}
+}
