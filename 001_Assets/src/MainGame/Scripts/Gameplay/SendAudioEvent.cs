@@ -1,12 +1,7 @@
-using System;
 using UnityEngine;
 
-// Sits on an animated object; its animation events name an AudioType, played through PM_PLAY_SOUND.
-// RemoveOnEnd stops that animation when the shape below it goes.
+// Sits on an animated object whose animation events play its sounds; RemoveOnEnd stops that animation when the
+// shape below it goes. Nothing calls a member of it.
 public class SendAudioEvent : MonoBehaviour
 {
-	public void SendAudio(string aAudioType)
-	{
-		Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, Enum.Parse(typeof(AudioType), aAudioType));
-	}
 }
