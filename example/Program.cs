@@ -37,10 +37,6 @@ public static class Program
 			{
 				Console.WriteLine("error: " + lException.GetType().Name + ": " + lException.Message);
 			}
-			if (Host.QuitRequested)
-			{
-				break;
-			}
 		}
 		// Unity sends OnApplicationQuit and saves PlayerPrefs when the player quits.
 		Host.Quit();

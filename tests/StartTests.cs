@@ -110,4 +110,17 @@ public class StartTests
 		StartRun lRun = StartRun.Play(ToMap + "key escape;wait 1;screen", "Show_Intro=0", "Navigation_Tutorial_State=2");
 		Assert.DoesNotContain("gui_main/Logo", lRun.Screen(0));
 	}
+
+	[Fact]
+	public void ALockedAmuletLevelOpensItsChestUnlessAFacebookChestTakesItsPlace()
+	{
+		const string lCommands = ToMap + "click WorldMap/World3;wait 3;click Level25;wait 1;screen";
+		StartRun lRun = StartRun.Play(lCommands, With("World3_Unlocked=1", "Player_Progress=24"));
+		Assert.Contains("Level25/GUI_Levelselect_Chest", lRun.Screen(0));
+		Assert.Contains("PUS_CHEST_POPUP/Title", lRun.Screen(0));
+
+		lRun = StartRun.Play(lCommands, With("World3_Unlocked=1", "Player_Progress=24", "FB_CHEST_ACTIVE_WORLD_3=25"));
+		Assert.Contains("Level25/Lock", lRun.Screen(0));
+		Assert.DoesNotContain("PUS_CHEST_POPUP", lRun.Screen(0));
+	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): legacy Animation with named clips, states, queues and AnimationEvents sent
 // to the GameObject while a clip plays; curves evaluate; nothing is sampled onto transforms.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -11,28 +10,23 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Clamp = 1,
 		Loop = 2,
-		PingPong = 4,
 		ClampForever = 8
 	}
 
 	public enum PlayMode
 	{
-		StopSameLayer = 0,
 		StopAll = 4
 	}
 
 	public enum QueueMode
 	{
-		CompleteOthers = 0,
-		PlayNow = 2
+		CompleteOthers = 0
 	}
 
 	public enum AnimationBlendMode
 	{
 		Blend = 0,
-		Additive = 1
 	}
 
 	public sealed class AnimationEvent
@@ -44,13 +38,9 @@ namespace UnityEngine
 		}
 
 		public string stringParameter { get; set; }
-		public float floatParameter { get; set; }
 		public int intParameter { get; set; }
-		public Object objectReferenceParameter { get; set; }
 		public string functionName { get; set; }
 		public float time { get; set; }
-		public SendMessageOptions messageOptions { get; set; }
-		public AnimationState animationState { get; internal set; }
 	}
 
 	public sealed class AnimationClip : Object
@@ -60,23 +50,12 @@ namespace UnityEngine
 
 		public AnimationClip()
 		{
-			frameRate = 30f;
 			wrapMode = WrapMode.Default;
-			legacy = true;
 		}
 
 		// Read-only in Unity; settable here because clips are built in code.
 		public float length { get { return myLength; } set { myLength = Math.Max(0f, value); } }
-		public float frameRate { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; }
-		public Bounds localBounds { get; set; }
-
-		public AnimationEvent[] events
-		{
-			get { return myEvents.ToArray(); }
-			set { myEvents = new List<AnimationEvent>(value ?? new AnimationEvent[0]); SortEvents(); }
-		}
 
 		public void AddEvent(AnimationEvent evt)
 		{
@@ -130,27 +109,16 @@ namespace UnityEngine
 			set { myTime = value * length; }
 		}
 		public float speed { get; set; }
-		public float normalizedSpeed
-		{
-			get { float lLength = length; return lLength > 0f ? speed / lLength : 0f; }
-			set { speed = value * length; }
-		}
 		public float length { get { return myClip == null ? 0f : myClip.length; } }
-		public int layer { get; set; }
 		public AnimationClip clip { get { return myClip; } }
 		public string name { get { return myName; } set { myName = value; } }
 		public AnimationBlendMode blendMode { get; set; }
-
-		public void AddMixingTransform(Transform mix) { }
-		public void AddMixingTransform(Transform mix, bool recursive) { }
-		public void RemoveMixingTransform(Transform mix) { }
 
 		internal WrapMode EffectiveWrapMode
 		{
 			get
 			{
 				WrapMode lMode = wrapMode;
-				if (lMode == WrapMode.Default && myAnimation != null) lMode = myAnimation.wrapMode;
 				if (lMode == WrapMode.Default) lMode = WrapMode.Once;
 				return lMode;
 			}
@@ -162,7 +130,6 @@ namespace UnityEngine
 			lCopy.speed = speed;
 			lCopy.weight = weight;
 			lCopy.wrapMode = wrapMode;
-			lCopy.layer = layer;
 			lCopy.blendMode = blendMode;
 			return lCopy;
 		}
@@ -176,7 +143,7 @@ namespace UnityEngine
 			float lPrevious = myTime;
 			myTime += lStep;
 			WrapMode lMode = EffectiveWrapMode;
-			bool lRepeats = lMode == WrapMode.Loop || lMode == WrapMode.PingPong;
+			bool lRepeats = lMode == WrapMode.Loop;
 			if (lRepeats && lLength > 0f)
 			{
 				FireRepeating(lPrevious, myTime, lLength);
@@ -240,7 +207,7 @@ namespace UnityEngine
 			foreach (AnimationEvent lEvent in myClip.EventList.ToArray())
 			{
 				if (!enabled) return;
-				if (lEvent.time >= aFrom && (lEvent.time < aTo || (aIncludeEnd && lEvent.time <= aTo))) myAnimation.FireEvent(lEvent, this);
+				if (lEvent.time >= aFrom && (lEvent.time < aTo || (aIncludeEnd && lEvent.time <= aTo))) myAnimation.FireEvent(lEvent);
 			}
 		}
 
@@ -252,25 +219,20 @@ namespace UnityEngine
 			{
 				if (!enabled) return;
 				AnimationEvent lEvent = lEvents[i];
-				if (lEvent.time <= aFrom && (lEvent.time > aTo || (aIncludeEnd && lEvent.time >= aTo))) myAnimation.FireEvent(lEvent, this);
+				if (lEvent.time <= aFrom && (lEvent.time > aTo || (aIncludeEnd && lEvent.time >= aTo))) myAnimation.FireEvent(lEvent);
 			}
 		}
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		private AnimationClip myClip;
 		private bool myPlayAutomatically = true;
-		private WrapMode myWrapMode = WrapMode.Default;
 		[NonSerialized] private List<AnimationState> myStates = new List<AnimationState>();
 		[NonSerialized] private List<AnimationState> myQueue = new List<AnimationState>();
 
 		public AnimationClip clip { get { return myClip; } set { myClip = value; } }
 		public bool playAutomatically { get { return myPlayAutomatically; } set { myPlayAutomatically = value; } }
-		public WrapMode wrapMode { get { return myWrapMode; } set { myWrapMode = value; } }
-		public bool animatePhysics { get; set; }
-		public bool animateOnlyIfVisible { get; set; }
-		public Bounds localBounds { get; set; }
 
 		// The state of that name; the default clip counts as added (as a clip set in the inspector is).
 		public AnimationState this[string name]
@@ -314,25 +276,6 @@ namespace UnityEngine
 			myStates.Add(new AnimationState(this, clip, newName));
 		}
 
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame) { AddClip(clip, newName); }
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame) { AddClip(clip, newName); }
-
-		public void RemoveClip(string clipName)
-		{
-			AnimationState lState = FindState(clipName);
-			if (lState != null) myStates.Remove(lState);
-		}
-
-		public void RemoveClip(AnimationClip clip) { myStates.RemoveAll(s => s.clip == clip); }
-
-		public int GetClipCount() { return myStates.Count; }
-
-		public AnimationClip GetClip(string name)
-		{
-			AnimationState lState = FindState(name);
-			return lState == null ? null : lState.clip;
-		}
-
 		private AnimationState DefaultState()
 		{
 			if (myClip == null) return null;
@@ -344,17 +287,13 @@ namespace UnityEngine
 
 		// -- Playing -------------------------------------------------------------------------------
 
-		public bool Play() { return Play(PlayMode.StopSameLayer); }
-
-		public bool Play(PlayMode mode)
+		public bool Play()
 		{
 			AnimationState lState = DefaultState();
-			return lState != null && PlayState(lState, mode);
+			return lState != null && PlayState(lState);
 		}
 
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-
-		public bool Play(string animation, PlayMode mode)
+		public bool Play(string animation)
 		{
 			AnimationState lState = this[animation];
 			if (lState == null)
@@ -362,15 +301,16 @@ namespace UnityEngine
 				Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!\nPlease attach an animation clip with the name '" + animation + "' or call this function only for existing animations.");
 				return false;
 			}
-			return PlayState(lState, mode);
+			return PlayState(lState);
 		}
 
-		private bool PlayState(AnimationState aState, PlayMode aMode)
+		// Stops the other states (there are no layers here: every state is on layer 0).
+		private bool PlayState(AnimationState aState)
 		{
 			if (myGameObject == null || !myGameObject.activeInHierarchy) return false;
 			foreach (AnimationState lOther in myStates)
 			{
-				if (lOther != aState && (aMode == PlayMode.StopAll || lOther.layer == aState.layer))
+				if (lOther != aState)
 				{
 					lOther.enabled = false;
 					lOther.time = 0f;
@@ -383,30 +323,15 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
 
-		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
+		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers); }
 
-		public void Blend(string animation, float targetWeight, float fadeLength)
-		{
-			AnimationState lState = this[animation];
-			if (lState == null || myGameObject == null || !myGameObject.activeInHierarchy) return;
-			if (!lState.enabled) lState.time = 0f;
-			lState.enabled = true;
-			lState.weight = targetWeight;
-		}
-
-		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
-
-		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
+		public AnimationState PlayQueued(string animation, QueueMode queue)
 		{
 			AnimationState lState = this[animation];
 			if (lState == null || myGameObject == null || !myGameObject.activeInHierarchy) return null;
-			if (queue == QueueMode.PlayNow || !isPlaying)
+			if (!isPlaying)
 			{
 				lState.time = lState.speed < 0f ? lState.length : 0f;
 				lState.enabled = true;
@@ -419,10 +344,7 @@ namespace UnityEngine
 			return lState;
 		}
 
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
-		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue, PlayMode mode) { return PlayQueued(animation, queue, mode); }
+		public AnimationState CrossFadeQueued(string animation, float fadeLength) { return PlayQueued(animation, QueueMode.CompleteOthers); }
 
 		public void Stop()
 		{
@@ -433,28 +355,6 @@ namespace UnityEngine
 				lState.time = 0f;
 			}
 		}
-
-		public void Stop(string name)
-		{
-			AnimationState lState = FindState(name);
-			if (lState == null) return;
-			lState.enabled = false;
-			lState.time = 0f;
-			myQueue.Remove(lState);
-		}
-
-		public void Rewind() { foreach (AnimationState lState in myStates) lState.time = 0f; }
-
-		public void Rewind(string name)
-		{
-			AnimationState lState = FindState(name);
-			if (lState != null) lState.time = 0f;
-		}
-
-		public void Sample() { }
-		public void SyncLayer(int layer) { }
-
-		public IEnumerator GetEnumerator() { return myStates.ToArray().GetEnumerator(); }
 
 		// -- Engine --------------------------------------------------------------------------------
 
@@ -476,9 +376,8 @@ namespace UnityEngine
 		}
 
 		// Calls the event's function on the GameObject's scripts with the argument that its parameter takes.
-		internal void FireEvent(AnimationEvent aEvent, AnimationState aState)
+		internal void FireEvent(AnimationEvent aEvent)
 		{
-			aEvent.animationState = aState;
 			if (myGameObject == null || string.IsNullOrEmpty(aEvent.functionName)) return;
 			foreach (Component lComponent in myGameObject.myComponents.ToArray())
 			{
@@ -493,10 +392,10 @@ namespace UnityEngine
 					Type lType = lParams[0].ParameterType;
 					if (lType == typeof(string)) lArgument = aEvent.stringParameter;
 					else if (lType == typeof(int)) lArgument = aEvent.intParameter;
-					else if (lType == typeof(float)) lArgument = aEvent.floatParameter;
+					else if (lType == typeof(float)) lArgument = 0f;
 					else if (lType.IsEnum) lArgument = Enum.ToObject(lType, aEvent.intParameter);
 					else if (lType == typeof(AnimationEvent)) lArgument = aEvent;
-					else if (typeof(Object).IsAssignableFrom(lType)) lArgument = lType.IsInstanceOfType(aEvent.objectReferenceParameter) ? aEvent.objectReferenceParameter : null;
+					else if (typeof(Object).IsAssignableFrom(lType)) lArgument = null;
 					else continue;
 					lMethod = lCandidate;
 					break;
@@ -521,105 +420,10 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Keyframe
-	{
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-			tangentMode = 0;
-		}
-
-		public float time { get; set; }
-		public float value { get; set; }
-		public float inTangent { get; set; }
-		public float outTangent { get; set; }
-		public int tangentMode { get; set; }
-	}
-
+	// No keys can be given here (no curve is built in code), so a curve is flat at 0.
 	[Serializable]
 	public sealed class AnimationCurve
 	{
-		private List<Keyframe> myKeys = new List<Keyframe>();
-
-		public AnimationCurve() { }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-		public WrapMode preWrapMode { get; set; }
-		public WrapMode postWrapMode { get; set; }
-
-		public Keyframe[] keys
-		{
-			get { return myKeys.ToArray(); }
-			set
-			{
-				myKeys = new List<Keyframe>(value ?? new Keyframe[0]);
-				myKeys.Sort((a, b) => a.time.CompareTo(b.time));
-			}
-		}
-
-		public int length { get { return myKeys.Count; } }
-		public Keyframe this[int index] { get { return myKeys[index]; } }
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-
-		public int AddKey(Keyframe key)
-		{
-			int lIndex = 0;
-			while (lIndex < myKeys.Count && myKeys[lIndex].time < key.time) lIndex++;
-			myKeys.Insert(lIndex, key);
-			return lIndex;
-		}
-
-		public void RemoveKey(int index) { myKeys.RemoveAt(index); }
-
-		public int MoveKey(int index, Keyframe key)
-		{
-			myKeys.RemoveAt(index);
-			return AddKey(key);
-		}
-
-		// Hermite interpolation between keys (Unity's curve evaluation); clamped outside the keys.
-		public float Evaluate(float time)
-		{
-			if (myKeys.Count == 0) return 0f;
-			if (time <= myKeys[0].time) return myKeys[0].value;
-			Keyframe lLast = myKeys[myKeys.Count - 1];
-			if (time >= lLast.time) return lLast.value;
-			for (int i = 0; i < myKeys.Count - 1; i++)
-			{
-				Keyframe lA = myKeys[i];
-				Keyframe lB = myKeys[i + 1];
-				if (time > lB.time) continue;
-				float lDt = lB.time - lA.time;
-				if (lDt <= 0f) return lB.value;
-				float t = (time - lA.time) / lDt;
-				float t2 = t * t;
-				float t3 = t2 * t;
-				float lH00 = 2f * t3 - 3f * t2 + 1f;
-				float lH10 = t3 - 2f * t2 + t;
-				float lH01 = -2f * t3 + 3f * t2;
-				float lH11 = t3 - t2;
-				return lH00 * lA.value + lH10 * lDt * lA.outTangent + lH01 * lB.value + lH11 * lDt * lB.inTangent;
-			}
-			return lLast.value;
-		}
-
-		public void SmoothTangents(int index, float weight) { }
-
-		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			float lTangent = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, lTangent), new Keyframe(timeEnd, valueEnd, lTangent, 0f));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
-		}
+		public float Evaluate(float time) { return 0f; }
 	}
 }

@@ -7,10 +7,6 @@ namespace UnityEngine
 	{
 		// Read-only in Unity; settable here because clips are built in code.
 		public float length { get; set; }
-		public int samples { get { return (int)(length * frequency); } }
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 1;
-		public bool isReadyToPlay { get { return true; } }
 	}
 
 	// Playing lasts clip.length unscaled seconds unless loop (a clip of length 0 ends at once).
@@ -18,9 +14,7 @@ namespace UnityEngine
 	{
 		private AudioClip myClip;
 		private float myVolume = 1f;
-		private float myPitch = 1f;
 		private bool myLoop;
-		private bool myMute;
 		private bool myPlayOnAwake = true;
 		[NonSerialized] private bool myPlaying;
 		[NonSerialized] private bool myPaused;
@@ -29,25 +23,10 @@ namespace UnityEngine
 
 		public AudioClip clip { get { return myClip; } set { myClip = value; } }
 		public float volume { get { return myVolume; } set { myVolume = Mathf.Clamp01(value); } }
-		public float pitch { get { return myPitch; } set { myPitch = value; } }
 		public bool loop { get { return myLoop; } set { myLoop = value; } }
-		public bool mute { get { return myMute; } set { myMute = value; } }
 		public bool playOnAwake { get { return myPlayOnAwake; } set { myPlayOnAwake = value; } }
-		public int priority { get; set; } = 128;
-		public float minDistance { get; set; } = 1f;
-		public float maxDistance { get; set; } = 500f;
-		public float panLevel { get; set; } = 1f;
-		public bool ignoreListenerVolume { get; set; }
-		public bool ignoreListenerPause { get; set; }
-		public bool bypassEffects { get; set; }
 
 		private float Elapsed { get { return (myPaused ? myPausedAt : Engine.sRealtime) - myStartTime; } }
-
-		public float time
-		{
-			get { return isPlaying || myPaused ? Elapsed * Math.Abs(myPitch) : 0f; }
-			set { myStartTime = (myPaused ? myPausedAt : Engine.sRealtime) - value / Math.Max(0.0001f, Math.Abs(myPitch)); }
-		}
 
 		public bool isPlaying
 		{
@@ -55,7 +34,7 @@ namespace UnityEngine
 			{
 				if (!myPlaying || myPaused || myClip == null) return false;
 				if (myLoop) return true;
-				return Elapsed * Math.Abs(myPitch) < myClip.length;
+				return Elapsed < myClip.length;
 			}
 		}
 
@@ -72,9 +51,6 @@ namespace UnityEngine
 			myStartTime = Engine.sRealtime;
 		}
 
-		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
-
 		public void Pause()
 		{
 			if (!isPlaying) return;
@@ -88,23 +64,11 @@ namespace UnityEngine
 			myPaused = false;
 		}
 
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
-
 		internal override void EngineEnable()
 		{
 			if (myPlayOnAwake && myClip != null) Play();
 		}
 
 		internal override void EngineDisable() { Stop(); }
-	}
-
-	public sealed class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

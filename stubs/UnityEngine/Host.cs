@@ -9,22 +9,17 @@ namespace UnityEngine
 {
 	public static class Host
 	{
-		// Builds the named scene's objects; called by Application.LoadLevel* (and Host.LoadLevel).
+		// Builds the named scene's objects; called by Application.LoadLevel*.
 		public static Action<string> SceneLoader;
 
 		// Unscaled seconds per frame.
 		public static float FrameTime = 1f / 30f;
 
-		public static int FrameCount { get { return Engine.sFrameCount; } }
-
-		// True once the game called Application.Quit().
-		public static bool QuitRequested { get; internal set; }
-
 		// Every live GameObject in the scene (active or not; prefab assets excluded).
 		public static IEnumerable<GameObject> AllObjects { get { return Engine.SceneObjects(); } }
 
 		// One frame: time, async loads, Start, FixedUpdate, Update, Invoke, coroutines, animations,
-		// LateUpdate, triggers, end of frame (WaitForEndOfFrame, destroys, level loads).
+		// LateUpdate, triggers, end of frame (destroys, level loads).
 		public static void Frame() { Engine.Frame(); }
 
 		// Frames until aSeconds of unscaled time have passed.
@@ -37,10 +32,6 @@ namespace UnityEngine
 		// OnApplicationPause(aPaused) to every MonoBehaviour on an active object.
 		public static void Pause(bool aPaused) { Engine.SendToAll("OnApplicationPause", aPaused, true); }
 
-		// Loads a level now, as the player loads its first scene: objects not kept by DontDestroyOnLoad go,
-		// SceneLoader builds the scene, loadedLevelName is set; no OnLevelWasLoaded (Unity sends none for the first scene).
-		public static void LoadLevel(string aName) { Engine.DoLoad(aName, false, false); }
-
 		// OnApplicationQuit to every MonoBehaviour on an active object, then PlayerPrefs.Save() (as Unity does on quit).
 		public static void Quit()
 		{
@@ -52,10 +43,6 @@ namespace UnityEngine
 		// kept across level loads), activeSelf true; Object.Instantiate(prefab) gives active copies in the scene.
 		// Build it inactive (SetActive(false) before AddComponent) so that no Awake runs on the template itself.
 		public static void MakePrefab(GameObject aTemplate) { Engine.MakePrefab(aTemplate); }
-
-		// Destroys every object (scene, DontDestroyOnLoad, prefabs, ScriptableObjects), clears pending invokes,
-		// coroutines and loads, puts time back to 0 and clears Input.
-		public static void Reset() { Engine.Reset(); }
 	}
 
 	internal static class Engine
@@ -77,16 +64,12 @@ namespace UnityEngine
 		private static List<LoadRequest> sLoads = new List<LoadRequest>();
 		private static List<LoadRequest> sAsyncLoads = new List<LoadRequest>();
 		internal static readonly List<string> sLevelNames = new List<string>();
-		internal static string sLoadedLevelName = "";
-		internal static int sLoadedLevel = -1;
 
 		internal static int sFrameCount;
 		internal static float sTime;
 		internal static float sDeltaTime;
-		internal static float sUnscaledDeltaTime;
 		internal static float sRealtime;
 		internal static float sFixedTime;
-		internal static float sLevelLoadTime;
 		internal static bool sInFixedUpdate;
 		internal static float sTimeScale = 1f;
 		internal static float sFixedDeltaTime = 0.02f;
@@ -99,7 +82,6 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string Method;
 			public float Due;
-			public float Rate;
 		}
 
 		private struct DestroyEntry
@@ -212,13 +194,6 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: '" + aType.Name + "' is not a component that can be added.");
 				return null;
 			}
-			foreach (RequireComponent lRequire in aType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type lNeeded in new Type[] { lRequire.m_Type0, lRequire.m_Type1, lRequire.m_Type2 })
-				{
-					if (lNeeded != null && aObject.GetComponent(lNeeded) == null && !lNeeded.IsAbstract) AddComponent(aObject, lNeeded);
-				}
-			}
 			Component lComponent = (Component)Activator.CreateInstance(aType, true);
 			lComponent.myGameObject = aObject;
 			aObject.myComponents.Add(lComponent);
@@ -297,7 +272,7 @@ namespace UnityEngine
 					else
 					{
 						Deactivate(lComponent);
-						if (lComponent is MonoBehaviour) StopCoroutines((MonoBehaviour)lComponent, null, null);
+						if (lComponent is MonoBehaviour) StopCoroutines((MonoBehaviour)lComponent);
 					}
 				}
 			}
@@ -426,8 +401,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static bool HasMethod(Type aType, string aName) { return FindMethods(aType, aName).Length > 0; }
-
 		// Calls the method; exceptions are logged as Unity does. A returned IEnumerator runs as a coroutine.
 		internal static void InvokeMethod(object aTarget, MethodInfo aMethod, object aValue)
 		{
@@ -443,7 +416,7 @@ namespace UnityEngine
 				return;
 			}
 			IEnumerator lRoutine = lResult as IEnumerator;
-			if (lRoutine != null && aTarget is MonoBehaviour) StartCoroutine((MonoBehaviour)aTarget, lRoutine, aMethod.Name);
+			if (lRoutine != null && aTarget is MonoBehaviour) StartCoroutine((MonoBehaviour)aTarget, lRoutine);
 		}
 
 		internal static bool CallMessage(object aTarget, string aName, object aValue, bool aHasValue)
@@ -474,11 +447,6 @@ namespace UnityEngine
 		internal static void BroadcastMessage(GameObject aObject, string aName, object aValue, bool aHasValue)
 		{
 			foreach (GameObject lGo in Subtree(aObject)) SendMessage(lGo, aName, aValue, aHasValue);
-		}
-
-		internal static void SendMessageUpwards(GameObject aObject, string aName, object aValue, bool aHasValue)
-		{
-			for (Transform lT = aObject.myTransform; lT != null; lT = lT.myParent) SendMessage(lT.myGameObject, aName, aValue, aHasValue);
 		}
 
 		// A message to every MonoBehaviour on an active object in the scene.
@@ -558,7 +526,6 @@ namespace UnityEngine
 		{
 			Input.BeginFrame();
 			sFrameCount++;
-			sUnscaledDeltaTime = Host.FrameTime;
 			sDeltaTime = Host.FrameTime * sTimeScale;
 			sTime += sDeltaTime;
 			sRealtime += Host.FrameTime;
@@ -568,7 +535,7 @@ namespace UnityEngine
 			RunFixedSteps();
 			RunPhase("Update");
 			RunInvokes();
-			RunCoroutines(false);
+			RunCoroutines();
 			foreach (Animation lAnimation in sAnimations.ToArray())
 			{
 				if (!lAnimation.myDestroyed && lAnimation.myEnableCalled) Safe(() => lAnimation.Advance(sDeltaTime));
@@ -579,7 +546,6 @@ namespace UnityEngine
 			}
 			RunPhase("LateUpdate");
 			Physics.CheckTriggers();
-			RunCoroutines(true);
 			ProcessDestroys();
 			ProcessLoads();
 			Compact();
@@ -599,20 +565,15 @@ namespace UnityEngine
 
 		// -- Invoke --------------------------------------------------------------------------------
 
-		internal static void AddInvoke(MonoBehaviour aOwner, string aMethod, float aTime, float aRate)
+		internal static void AddInvoke(MonoBehaviour aOwner, string aMethod, float aTime)
 		{
 			if (aOwner == null || aOwner.myDestroyed) return;
-			sInvokes.Add(new InvokeEntry { Owner = aOwner, Method = aMethod, Due = sTime + Math.Max(0f, aTime), Rate = aRate });
+			sInvokes.Add(new InvokeEntry { Owner = aOwner, Method = aMethod, Due = sTime + Math.Max(0f, aTime) });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour aOwner, string aMethod)
 		{
 			sInvokes.RemoveAll(e => ReferenceEquals(e.Owner, aOwner) && (aMethod == null || e.Method == aMethod));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour aOwner, string aMethod)
-		{
-			return sInvokes.Exists(e => ReferenceEquals(e.Owner, aOwner) && (aMethod == null || e.Method == aMethod));
 		}
 
 		private static void RunInvokes()
@@ -625,28 +586,21 @@ namespace UnityEngine
 					sInvokes.Remove(lEntry);
 					continue;
 				}
-				int lCalls = 0;
-				while (lEntry.Due <= sTime + 1E-6f && lCalls < 100 && sInvokes.Contains(lEntry) && !lEntry.Owner.myDestroyed)
+				if (lEntry.Due > sTime + 1E-6f) continue;
+				sInvokes.Remove(lEntry);
+				MethodInfo lMethod = FindMessageMethod(lEntry.Owner.GetType(), lEntry.Method, null, false);
+				if (lMethod == null)
 				{
-					lCalls++;
-					if (lEntry.Rate > 0f) lEntry.Due += lEntry.Rate;
-					else sInvokes.Remove(lEntry);
-					MethodInfo lMethod = FindMessageMethod(lEntry.Owner.GetType(), lEntry.Method, null, false);
-					if (lMethod == null)
-					{
-						Debug.LogError("Trying to Invoke method: " + lEntry.Owner.GetType().Name + "." + lEntry.Method + " couldn't be called.");
-						sInvokes.Remove(lEntry);
-						break;
-					}
-					InvokeMethod(lEntry.Owner, lMethod, null);
-					if (lEntry.Rate <= 0f) break;
+					Debug.LogError("Trying to Invoke method: " + lEntry.Owner.GetType().Name + "." + lEntry.Method + " couldn't be called.");
+					continue;
 				}
+				InvokeMethod(lEntry.Owner, lMethod, null);
 			}
 		}
 
 		// -- Coroutines ----------------------------------------------------------------------------
 
-		internal static Coroutine StartCoroutine(MonoBehaviour aOwner, IEnumerator aRoutine, string aName)
+		internal static Coroutine StartCoroutine(MonoBehaviour aOwner, IEnumerator aRoutine)
 		{
 			if (aRoutine == null) return null;
 			if (aOwner.myDestroyed || aOwner.myGameObject == null || !aOwner.myGameObject.activeInHierarchy)
@@ -657,15 +611,14 @@ namespace UnityEngine
 			Coroutine lCoroutine = new Coroutine();
 			lCoroutine.myOwner = aOwner;
 			lCoroutine.myRoutine = aRoutine;
-			lCoroutine.myMethodName = aName;
 			sCoroutines.Add(lCoroutine);
 			Step(lCoroutine);
 			return lCoroutine;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour aOwner, string aMethod, object aValue, bool aHasValue)
+		internal static Coroutine StartCoroutine(MonoBehaviour aOwner, string aMethod)
 		{
-			MethodInfo lMethod = FindMessageMethod(aOwner.GetType(), aMethod, aValue, aHasValue);
+			MethodInfo lMethod = FindMessageMethod(aOwner.GetType(), aMethod, null, false);
 			if (lMethod == null || !typeof(IEnumerator).IsAssignableFrom(lMethod.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + aMethod + "' couldn't be started!");
@@ -674,14 +627,14 @@ namespace UnityEngine
 			IEnumerator lRoutine;
 			try
 			{
-				lRoutine = (IEnumerator)lMethod.Invoke(aOwner, BindingFlags.DoNotWrapExceptions, null, lMethod.GetParameters().Length == 0 ? null : new object[] { aValue }, null);
+				lRoutine = (IEnumerator)lMethod.Invoke(aOwner, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
 			catch (Exception e)
 			{
 				Debug.LogException(e);
 				return null;
 			}
-			return StartCoroutine(aOwner, lRoutine, aMethod);
+			return StartCoroutine(aOwner, lRoutine);
 		}
 
 		private static void Step(Coroutine aCoroutine)
@@ -700,39 +653,21 @@ namespace UnityEngine
 			if (aCoroutine.myDone) return;   // stopped from inside
 			if (!lMoved)
 			{
-				Finish(aCoroutine);
+				StopCoroutine(aCoroutine);
 				return;
 			}
-			object lCurrent = aCoroutine.myRoutine.Current;
-			aCoroutine.myWaitFor = lCurrent;
-			WaitForSeconds lWait = lCurrent as WaitForSeconds;
-			if (lWait != null) aCoroutine.myResumeTime = sTime + lWait.mySeconds;
+			aCoroutine.myWaitFor = aCoroutine.myRoutine.Current;
 		}
 
-		private static void Finish(Coroutine aCoroutine)
-		{
-			aCoroutine.myDone = true;
-			RemoveRef(sCoroutines, aCoroutine);
-			// A coroutine waiting for this one goes on right away, as in Unity.
-			foreach (Coroutine lWaiting in sCoroutines.ToArray())
-			{
-				if (ReferenceEquals(lWaiting.myWaitFor, aCoroutine) && !lWaiting.myDone && lWaiting.myLastStepFrame != sFrameCount) Step(lWaiting);
-			}
-		}
-
+		// The game yields null, numbers (a frame) and WWW (until done, which is never here).
 		private static bool IsReady(Coroutine aCoroutine)
 		{
 			object lWait = aCoroutine.myWaitFor;
-			if (lWait == null) return true;
-			if (lWait is WaitForSeconds) return sTime >= aCoroutine.myResumeTime - 1E-6f;
-			if (lWait is Coroutine) return ((Coroutine)lWait).myDone;
-			if (lWait is AsyncOperation) return ((AsyncOperation)lWait).isDone;
 			if (lWait is WWW) return ((WWW)lWait).isDone;
-			if (lWait is WaitForEndOfFrame) return false;
 			return true;
 		}
 
-		private static void RunCoroutines(bool aEndOfFrame)
+		private static void RunCoroutines()
 		{
 			foreach (Coroutine lCoroutine in sCoroutines.ToArray())
 			{
@@ -743,11 +678,7 @@ namespace UnityEngine
 					RemoveRef(sCoroutines, lCoroutine);
 					continue;
 				}
-				if (aEndOfFrame)
-				{
-					if (lCoroutine.myWaitFor is WaitForEndOfFrame) Step(lCoroutine);
-				}
-				else if (lCoroutine.myLastStepFrame != sFrameCount && IsReady(lCoroutine))
+				if (lCoroutine.myLastStepFrame != sFrameCount && IsReady(lCoroutine))
 				{
 					Step(lCoroutine);
 				}
@@ -760,13 +691,11 @@ namespace UnityEngine
 			RemoveRef(sCoroutines, aCoroutine);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour aOwner, string aName, IEnumerator aRoutine)
+		internal static void StopCoroutines(MonoBehaviour aOwner)
 		{
 			foreach (Coroutine lCoroutine in sCoroutines.ToArray())
 			{
 				if (!ReferenceEquals(lCoroutine.myOwner, aOwner)) continue;
-				if (aName != null && lCoroutine.myMethodName != aName) continue;
-				if (aRoutine != null && !ReferenceEquals(lCoroutine.myRoutine, aRoutine)) continue;
 				StopCoroutine(lCoroutine);
 			}
 		}
@@ -821,7 +750,7 @@ namespace UnityEngine
 					Deactivate(lComponent);
 					if (lComponent is MonoBehaviour)
 					{
-						StopCoroutines((MonoBehaviour)lComponent, null, null);
+						StopCoroutines((MonoBehaviour)lComponent);
 						CancelInvoke((MonoBehaviour)lComponent, null);
 					}
 				}
@@ -841,7 +770,7 @@ namespace UnityEngine
 					lComponent.myDestroyed = true;
 					if (lComponent is MonoBehaviour)
 					{
-						StopCoroutines((MonoBehaviour)lComponent, null, null);
+						StopCoroutines((MonoBehaviour)lComponent);
 						CancelInvoke((MonoBehaviour)lComponent, null);
 					}
 				}
@@ -855,13 +784,13 @@ namespace UnityEngine
 			MonoBehaviour lBehaviour = aComponent as MonoBehaviour;
 			if (lBehaviour != null)
 			{
-				StopCoroutines(lBehaviour, null, null);
+				StopCoroutines(lBehaviour);
 				CancelInvoke(lBehaviour, null);
 			}
 			if (aComponent.myAwoken && !aComponent.myDestroyed) Safe(aComponent.EngineDestroy);
 			if (lBehaviour != null)
 			{
-				StopCoroutines(lBehaviour, null, null);
+				StopCoroutines(lBehaviour);
 				CancelInvoke(lBehaviour, null);
 			}
 			if (aComponent.myGameObject != null) RemoveRef(aComponent.myGameObject.myComponents, aComponent);
@@ -894,8 +823,6 @@ namespace UnityEngine
 			return lOperation;
 		}
 
-		internal static bool IsLoading { get { return sAsyncLoads.Count > 0; } }
-
 		private static void ProcessAsyncLoads()
 		{
 			if (sAsyncLoads.Count == 0) return;
@@ -904,7 +831,6 @@ namespace UnityEngine
 			foreach (LoadRequest lLoad in lLoads)
 			{
 				DoLoad(lLoad.Name, lLoad.Additive);
-				lLoad.Operation.myProgress = 1f;
 				lLoad.Operation.myDone = true;
 			}
 		}
@@ -917,7 +843,7 @@ namespace UnityEngine
 			foreach (LoadRequest lLoad in lLoads) DoLoad(lLoad.Name, lLoad.Additive);
 		}
 
-		internal static void DoLoad(string aName, bool aAdditive, bool aNotify = true)
+		internal static void DoLoad(string aName, bool aAdditive)
 		{
 			int lIndex = sLevelNames.IndexOf(aName);
 			if (lIndex < 0)
@@ -931,9 +857,6 @@ namespace UnityEngine
 				{
 					if (!lGo.myDestroyed && lGo.myTransform.myParent == null && !lGo.myHidden && !lGo.myDontDestroyOnLoad) DestroyNow(lGo);
 				}
-				sLoadedLevelName = aName;
-				sLoadedLevel = lIndex;
-				sLevelLoadTime = sTime;
 			}
 			if (Host.SceneLoader != null)
 			{
@@ -944,7 +867,7 @@ namespace UnityEngine
 			{
 				Debug.LogError("Level '" + aName + "' couldn't be loaded: no Host.SceneLoader.");
 			}
-			if (!aAdditive && aNotify) SendToAll("OnLevelWasLoaded", lIndex, true);
+			if (!aAdditive) SendToAll("OnLevelWasLoaded", lIndex, true);
 		}
 
 		// -- Instantiate ---------------------------------------------------------------------------
@@ -992,8 +915,6 @@ namespace UnityEngine
 		{
 			GameObject lCopy = new GameObject(aSource.name, true);
 			lCopy.tag = aSource.tag;
-			lCopy.layer = aSource.layer;
-			lCopy.isStatic = aSource.isStatic;
 			lCopy.myActiveSelf = aSource.myActiveSelf;
 			aMap[aSource] = lCopy;
 			aMap[aSource.myTransform] = lCopy.myTransform;
@@ -1127,57 +1048,6 @@ namespace UnityEngine
 				}
 			}
 			return lCopy;
-		}
-
-		// -- Reset ---------------------------------------------------------------------------------
-
-		internal static void Reset()
-		{
-			for (int lRound = 0; lRound < 5 && (sObjects.Count > 0 || sScriptableObjects.Count > 0); lRound++)
-			{
-				foreach (GameObject lGo in sObjects.ToArray())
-				{
-					if (!lGo.myDestroyed && lGo.myTransform.myParent == null) DestroyNow(lGo);
-				}
-				foreach (ScriptableObject lObject in sScriptableObjects.ToArray()) DestroyNow(lObject);
-				Compact();
-			}
-			foreach (GameObject lGo in sObjects)
-			{
-				lGo.myDestroyed = true;
-				foreach (Component lComponent in lGo.myComponents) lComponent.myDestroyed = true;
-			}
-			foreach (ScriptableObject lObject in sScriptableObjects) lObject.myDestroyed = true;
-			Compact();
-			sObjects.Clear();
-			sBehaviours.Clear();
-			sAnimations.Clear();
-			sColliders.Clear();
-			sRigidbodies.Clear();
-			sCameras.Clear();
-			sParticleSystems.Clear();
-			sScriptableObjects.Clear();
-			sStartQueue.Clear();
-			sInvokes.Clear();
-			sCoroutines.Clear();
-			sDestroyQueue.Clear();
-			sLoads.Clear();
-			sAsyncLoads.Clear();
-			sLevelNames.Clear();
-			sLoadedLevelName = "";
-			sLoadedLevel = -1;
-			sFrameCount = 0;
-			sTime = 0f;
-			sDeltaTime = 0f;
-			sUnscaledDeltaTime = 0f;
-			sRealtime = 0f;
-			sFixedTime = 0f;
-			sLevelLoadTime = 0f;
-			sTimeScale = 1f;
-			sFixedDeltaTime = 0.02f;
-			Physics.ResetTriggers();
-			Input.Clear();
-			Host.QuitRequested = false;
 		}
 	}
 }

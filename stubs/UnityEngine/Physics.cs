@@ -8,58 +8,19 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0,
-		FreezePositionX = 2,
-		FreezePositionY = 4,
-		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
 		FreezeRotation = 112,
-		FreezeAll = 126
-	}
-
-	public enum ForceMode
-	{
-		Force = 0,
-		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
-	}
-
-	public struct LayerMask
-	{
-		private int myMask;
-
-		public int value { get { return myMask; } set { myMask = value; } }
-
-		public static implicit operator int(LayerMask mask) { return mask.myMask; }
-		public static implicit operator LayerMask(int intVal) { LayerMask lMask = new LayerMask(); lMask.myMask = intVal; return lMask; }
-
-		private static readonly string[] sNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < sNames.Length ? sNames[layer] : ""; }
-
-		public static int NameToLayer(string layerName)
-		{
-			for (int i = 0; i < sNames.Length; i++) if (sNames[i] == layerName && layerName.Length > 0) return i;
-			return -1;
-		}
 	}
 
 	public struct RaycastHit
 	{
 		internal Vector3 myPoint;
-		internal Vector3 myNormal;
 		internal float myDistance;
 		internal Collider myCollider;
 
 		public Vector3 point { get { return myPoint; } set { myPoint = value; } }
-		public Vector3 normal { get { return myNormal; } set { myNormal = value; } }
 		public float distance { get { return myDistance; } set { myDistance = value; } }
 		public Collider collider { get { return myCollider; } }
 		public Transform transform { get { return myCollider == null ? null : myCollider.transform; } }
-		public Rigidbody rigidbody { get { return myCollider == null ? null : myCollider.attachedRigidbody; } }
 	}
 
 	public class Collider : Component
@@ -83,28 +44,12 @@ namespace UnityEngine
 			}
 		}
 
-		// World axis-aligned bounds.
-		public Bounds bounds { get { return WorldBounds(); } }
-
 		internal bool IsLive { get { return !myDestroyed && myEnabled && myGameObject != null && myGameObject.activeInHierarchy; } }
 
 		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
 		internal virtual bool RaycastLocal(Ray aRay, float aMaxDistance, out RaycastHit aHit) { aHit = new RaycastHit(); return false; }
 		internal virtual bool OverlapsSphere(Vector3 aCenter, float aRadius) { return false; }
 		internal virtual Vector3 ClosestPoint(Vector3 aPoint) { return transform.position; }
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			if (IsLive && RaycastLocal(ray, distance, out hitInfo)) return true;
-			hitInfo = new RaycastHit();
-			return false;
-		}
-
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			Bounds lBounds = bounds;
-			return Vector3.Max(lBounds.min, Vector3.Min(lBounds.max, position));
-		}
 	}
 
 	public sealed class BoxCollider : Collider
@@ -142,13 +87,9 @@ namespace UnityEngine
 			Vector3 lMax = myCenter + mySize * 0.5f;
 			if (lOrigin.x > lMin.x && lOrigin.x < lMax.x && lOrigin.y > lMin.y && lOrigin.y < lMax.y && lOrigin.z > lMin.z && lOrigin.z < lMax.z) return false;
 			float lDistance;
-			int lAxis;
-			if (!Physics.RayAabb(lOrigin, lDirection, lMin, lMax, out lDistance, out lAxis) || lDistance > aMaxDistance) return false;
-			Vector3 lLocalNormal = Vector3.zero;
-			lLocalNormal[lAxis] = lDirection[lAxis] > 0f ? -1f : 1f;
+			if (!Physics.RayAabb(lOrigin, lDirection, lMin, lMax, out lDistance) || lDistance > aMaxDistance) return false;
 			aHit.myDistance = lDistance;
 			aHit.myPoint = aRay.GetPoint(lDistance);
-			aHit.myNormal = (lT.rotation * lLocalNormal).normalized;
 			aHit.myCollider = this;
 			return true;
 		}
@@ -174,7 +115,6 @@ namespace UnityEngine
 		private Vector3 myCenter = Vector3.zero;
 		private float myRadius = 0.5f;
 
-		public Vector3 center { get { return myCenter; } set { myCenter = value; } }
 		public float radius { get { return myRadius; } set { myRadius = value; } }
 
 		internal Vector3 WorldCenter { get { return transform.TransformPoint(myCenter); } }
@@ -209,7 +149,6 @@ namespace UnityEngine
 			if (lDistance < 0f || lDistance > aMaxDistance) return false;
 			aHit.myDistance = lDistance;
 			aHit.myPoint = aRay.GetPoint(lDistance);
-			aHit.myNormal = (aHit.myPoint - lCenter).normalized;
 			aHit.myCollider = this;
 			return true;
 		}
@@ -232,97 +171,43 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		private Vector3 myVelocity;
-		private Vector3 myAngularVelocity;
 		private bool myIsKinematic;
-		private bool myUseGravity = true;
-		private float myMass = 1f;
-		private float myDrag;
-		private float myAngularDrag = 0.05f;
 		private RigidbodyConstraints myConstraints = RigidbodyConstraints.None;
-		[NonSerialized] private bool mySleeping;
 
-		public Vector3 velocity { get { return myVelocity; } set { myVelocity = value; mySleeping = false; } }
-		public Vector3 angularVelocity { get { return myAngularVelocity; } set { myAngularVelocity = value; } }
+		public Vector3 velocity { get { return myVelocity; } set { myVelocity = value; } }
 		public bool isKinematic { get { return myIsKinematic; } set { myIsKinematic = value; } }
-		public bool useGravity { get { return myUseGravity; } set { myUseGravity = value; } }
-		public float mass { get { return myMass; } set { myMass = Math.Max(1E-07f, value); } }
-		public float drag { get { return myDrag; } set { myDrag = value; } }
-		public float angularDrag { get { return myAngularDrag; } set { myAngularDrag = value; } }
 		public RigidbodyConstraints constraints { get { return myConstraints; } set { myConstraints = value; } }
-		public bool freezeRotation
-		{
-			get { return (myConstraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation; }
-			set { myConstraints = value ? myConstraints | RigidbodyConstraints.FreezeRotation : myConstraints & ~RigidbodyConstraints.FreezeRotation; }
-		}
-		public bool detectCollisions { get; set; } = true;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public Vector3 worldCenterOfMass { get { return transform.position; } }
 
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-		public void WakeUp() { mySleeping = false; }
-		public void Sleep() { mySleeping = true; myVelocity = Vector3.zero; myAngularVelocity = Vector3.zero; }
-		public bool IsSleeping() { return mySleeping; }
+		// Bodies never sleep here.
+		public void WakeUp() { }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
+		// Pushes away from the explosion, falling off linearly to zero at the radius (0 radius: no falloff),
+		// as a force (ForceMode.Force) over one physics step on a mass of 1.
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
-			if (myIsKinematic) return;
-			mySleeping = false;
-			switch (mode)
-			{
-				case ForceMode.Force: myVelocity += force * (Time.fixedDeltaTime / myMass); break;
-				case ForceMode.Acceleration: myVelocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: myVelocity += force / myMass; break;
-				default: myVelocity += force; break;
-			}
-		}
-
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
-		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-		public void AddTorque(Vector3 torque) { }
-		public void AddTorque(Vector3 torque, ForceMode mode) { }
-
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, 0f, ForceMode.Force); }
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier) { AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force); }
-
-		// Pushes away from the explosion, falling off linearly to zero at the radius (0 radius: no falloff).
-		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
-		{
-			Vector3 lFrom = explosionPosition - Vector3.up * upwardsModifier;
-			Vector3 lDir = transform.position - lFrom;
-			float lDistance = (transform.position - explosionPosition).magnitude;
+			Vector3 lDir = transform.position - explosionPosition;
+			float lDistance = lDir.magnitude;
 			if (explosionRadius > 0f && lDistance > explosionRadius) return;
 			float lFalloff = explosionRadius > 0f ? 1f - lDistance / explosionRadius : 1f;
 			Vector3 lNormal = lDir.sqrMagnitude > 1E-10f ? lDir.normalized : Vector3.up;
-			AddForce(lNormal * (explosionForce * lFalloff), mode);
+			if (myIsKinematic) return;
+			myVelocity += lNormal * (explosionForce * lFalloff) * Time.fixedDeltaTime;
 		}
 
 		internal void Step(float aDelta)
 		{
-			if (myIsKinematic || mySleeping) return;
-			if (myDrag > 0f) myVelocity *= Math.Max(0f, 1f - myDrag * aDelta);
-			if ((myConstraints & RigidbodyConstraints.FreezePositionX) != 0) myVelocity.x = 0f;
-			if ((myConstraints & RigidbodyConstraints.FreezePositionY) != 0) myVelocity.y = 0f;
-			if ((myConstraints & RigidbodyConstraints.FreezePositionZ) != 0) myVelocity.z = 0f;
+			if (myIsKinematic) return;
 			if (myVelocity.sqrMagnitude > 0f) transform.position = transform.position + myVelocity * aDelta;
 		}
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public const int kIgnoreRaycastLayer = 4;
-		public const int kDefaultRaycastLayers = -5;
-		public const int kAllLayers = -1;
 
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-
-		private static bool InMask(Collider aCollider, int aLayerMask) { return ((1 << aCollider.gameObject.layer) & aLayerMask) != 0; }
+		// Every object is on layer 0 (Default) here.
+		private static bool InMask(Collider aCollider, int aLayerMask) { return (aLayerMask & 1) != 0; }
 
 		private static List<RaycastHit> Cast(Vector3 aOrigin, Vector3 aDirection, float aDistance, int aLayerMask)
 		{
@@ -339,12 +224,6 @@ namespace UnityEngine
 			return lHits;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit lHit; return Raycast(origin, direction, out lHit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit lHit; return Raycast(origin, direction, out lHit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit lHit; return Raycast(origin, direction, out lHit, distance, layerMask); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			List<RaycastHit> lHits = Cast(origin, direction, distance, layerMask);
@@ -352,51 +231,25 @@ namespace UnityEngine
 			return lHits.Count > 0;
 		}
 
-		public static bool Raycast(Ray ray) { RaycastHit lHit; return Raycast(ray.origin, ray.direction, out lHit, float.PositiveInfinity, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance) { RaycastHit lHit; return Raycast(ray.origin, ray.direction, out lHit, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit lHit; return Raycast(ray.origin, ray.direction, out lHit, distance, layerMask); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return Cast(ray.origin, ray.direction, float.PositiveInfinity, DefaultRaycastLayers).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return Cast(ray.origin, ray.direction, distance, DefaultRaycastLayers).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Cast(ray.origin, ray.direction, distance, layerMask).ToArray(); }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) { return Cast(origin, direction, float.PositiveInfinity, DefaultRaycastLayers).ToArray(); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return Cast(origin, direction, distance, DefaultRaycastLayers).ToArray(); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layermask) { return Cast(origin, direction, distance, layermask).ToArray(); }
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		public static Collider[] OverlapSphere(Vector3 position, float radius)
 		{
 			List<Collider> lResult = new List<Collider>();
 			foreach (Collider lCollider in Engine.sColliders.ToArray())
 			{
-				if (lCollider.IsLive && InMask(lCollider, layerMask) && lCollider.OverlapsSphere(position, radius)) lResult.Add(lCollider);
+				if (lCollider.IsLive && lCollider.OverlapsSphere(position, radius)) lResult.Add(lCollider);
 			}
 			return lResult.ToArray();
 		}
 
-		public static bool CheckSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, DefaultRaycastLayers).Length > 0; }
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2) { }
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) { }
-		public static void IgnoreLayerCollision(int layer1, int layer2) { }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
-
-		// Slab test of a ray (direction need not be normalised; distance in its units) against an axis-aligned box.
 		internal static bool RayAabb(Vector3 aOrigin, Vector3 aDirection, Vector3 aMin, Vector3 aMax, out float aDistance)
-		{
-			int lAxis;
-			return RayAabb(aOrigin, aDirection, aMin, aMax, out aDistance, out lAxis);
-		}
-
-		internal static bool RayAabb(Vector3 aOrigin, Vector3 aDirection, Vector3 aMin, Vector3 aMax, out float aDistance, out int aAxis)
 		{
 			float lNear = float.NegativeInfinity;
 			float lFar = float.PositiveInfinity;
-			aAxis = 0;
 			aDistance = 0f;
 			for (int i = 0; i < 3; i++)
 			{
@@ -410,7 +263,7 @@ namespace UnityEngine
 				float lT1 = (aMin[i] - lO) / lD;
 				float lT2 = (aMax[i] - lO) / lD;
 				if (lT1 > lT2) { float lSwap = lT1; lT1 = lT2; lT2 = lSwap; }
-				if (lT1 > lNear) { lNear = lT1; aAxis = i; }
+				if (lT1 > lNear) lNear = lT1;
 				if (lT2 < lFar) lFar = lT2;
 				if (lNear > lFar || lFar < 0f) return false;
 			}
@@ -427,8 +280,6 @@ namespace UnityEngine
 		}
 
 		private static Dictionary<long, Contact> sContacts = new Dictionary<long, Contact>();
-
-		internal static void ResetTriggers() { sContacts.Clear(); }
 
 		private static bool Overlaps(Collider a, Bounds aBoundsA, Collider b, Bounds aBoundsB)
 		{
@@ -494,8 +345,8 @@ namespace UnityEngine
 					if (!lHasBounds[j]) { lBounds[j] = lB.WorldBounds(); lHasBounds[j] = true; }
 					if (ReferenceEquals(lA.gameObject, lB.gameObject)) continue;
 					if (!Overlaps(lA, lBounds[i], lB, lBounds[j])) continue;
-					int lIdA = lA.GetInstanceID();
-					int lIdB = lB.GetInstanceID();
+					int lIdA = lA.myInstanceId;
+					int lIdB = lB.myInstanceId;
 					long lKey = lIdA < lIdB ? ((long)lIdA << 32) | (uint)lIdB : ((long)lIdB << 32) | (uint)lIdA;
 					lNow[lKey] = new Contact { A = lA, B = lB };
 				}

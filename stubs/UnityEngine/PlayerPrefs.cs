@@ -7,23 +7,11 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public sealed class PlayerPrefsException : Exception
-	{
-		public PlayerPrefsException(string error) : base(error) { }
-	}
-
 	// File format: one entry a line, "<i|f|s>\t<key>\t<value>" with \\, \t, \n and \r escaped.
 	public sealed class PlayerPrefs
 	{
 		private static string sFilePath = "PlayerPrefs.txt";
 		private static Dictionary<string, object> sValues;
-
-		// The save file (default "PlayerPrefs.txt" in the working folder). Setting it reloads from that file on next use.
-		public static string FilePath
-		{
-			get { return sFilePath; }
-			set { sFilePath = value; sValues = null; }
-		}
 
 		private static Dictionary<string, object> Values
 		{
@@ -116,24 +104,18 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out lValue) && lValue is int ? (int)lValue : defaultValue;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue)
 		{
 			object lValue;
 			return Values.TryGetValue(key, out lValue) && lValue is float ? (float)lValue : defaultValue;
 		}
 
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue)
+		public static string GetString(string key)
 		{
 			object lValue;
-			return Values.TryGetValue(key, out lValue) && lValue is string ? (string)lValue : defaultValue;
+			return Values.TryGetValue(key, out lValue) && lValue is string ? (string)lValue : "";
 		}
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-
-		// Clears every key in memory (the file changes on the next Save()).
-		public static void DeleteAll() { sValues = new Dictionary<string, object>(); }
 	}
 }

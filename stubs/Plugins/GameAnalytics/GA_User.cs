@@ -3,8 +3,6 @@ public class GA_User
 {
 	public enum Gender
 	{
-		Unknown,
-		Male,
-		Female
+		Unknown
 	}
 }

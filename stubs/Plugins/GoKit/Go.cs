@@ -25,7 +25,7 @@ public class Go : MonoBehaviour
 	{
 		if (ourInstance == null)
 		{
-			// first use, or the previous "GoKit" object was destroyed (Host.Reset): its tweens went with it
+			// first use, or the previous "GoKit" object was destroyed: its tweens went with it
 			ourTweens.Clear();
 			GameObject lObject = new GameObject("GoKit");
 			DontDestroyOnLoad(lObject);

@@ -13,16 +13,13 @@ public class BMFont
 			mDict = new Dictionary<int, BMGlyph>();
 			for (int c = 32; c < 127; ++c)
 			{
-				BMGlyph glyph = new BMGlyph();
-				glyph.index = c;
-				mDict[c] = glyph;
+				mDict[c] = new BMGlyph();
 			}
 		}
 		BMGlyph found;
 		if (mDict.TryGetValue(index, out found)) return found;
 		if (!createIfMissing) return null;
 		found = new BMGlyph();
-		found.index = index;
 		mDict[index] = found;
 		return found;
 	}

@@ -2,5 +2,4 @@
 [System.Serializable]
 public class BMGlyph
 {
-	public int index;
 }

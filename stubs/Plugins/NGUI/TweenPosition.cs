@@ -20,7 +20,6 @@ public class TweenPosition : UITweener
 	public Vector3 position
 	{
 		get { return cachedTransform.localPosition; }
-		set { cachedTransform.localPosition = value; }
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished)

@@ -20,7 +20,6 @@ public class TweenScale : UITweener
 	public Vector3 scale
 	{
 		get { return cachedTransform.localScale; }
-		set { cachedTransform.localScale = value; }
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished)

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
 {
-	public UISprite checkSprite;            // shown (alpha 1) while checked
 	public GameObject eventReceiver;
 	public string functionName = "OnActivate";
 	public bool startsChecked = true;
@@ -15,11 +14,6 @@ public class UICheckbox : MonoBehaviour
 	{
 		get { return mChecked; }
 		set { Set(value); }
-	}
-
-	void Awake()
-	{
-		if (checkSprite != null) checkSprite.alpha = startsChecked ? 1f : 0f;
 	}
 
 	void Start()
@@ -40,12 +34,10 @@ public class UICheckbox : MonoBehaviour
 		{
 			mChecked = state;
 			startsChecked = state;
-			if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
 		}
 		else if (mChecked != state)
 		{
 			mChecked = state;
-			if (checkSprite != null) checkSprite.alpha = state ? 1f : 0f;
 			if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
 			{
 				eventReceiver.SendMessage(functionName, mChecked);

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public abstract class UITweener : IgnoreTimeScale
 {
-	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
 
@@ -27,13 +26,10 @@ public abstract class UITweener : IgnoreTimeScale
 		}
 	}
 
-	// 0 = at `from`, 1 = at `to`.
-	public float tweenFactor { get { return mFactor; } }
-
 	void Update()
 	{
-		float delta = ignoreTimeScale ? UpdateRealTimeDelta() : Time.deltaTime;
-		float time = ignoreTimeScale ? realTime : Time.time;
+		float delta = UpdateRealTimeDelta();
+		float time = realTime;
 
 		if (!mStarted)
 		{

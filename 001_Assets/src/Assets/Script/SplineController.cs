@@ -6,9 +6,6 @@ public class SplineController : MonoBehaviour
 {
 	public GameObject mySplineRoot;
 
-	// called once when a movement reaches its last node
-	public OnEndCallback myOnEndCallback;
-
 	private SplineInterpolator myInterpolator = new SplineInterpolator();
 	private eSplineMode myMode = eSplineMode.STOPPED;
 	private float myTime;
@@ -86,10 +83,6 @@ public class SplineController : MonoBehaviour
 		if (myTime >= myDuration)
 		{
 			myMode = eSplineMode.STOPPED;
-			if (myOnEndCallback != null)
-			{
-				myOnEndCallback();
-			}
 		}
 	}
 }

@@ -11,14 +11,12 @@ public class SplineInterpolator
 	private class SplineNode
 	{
 		public Vector3 myPoint;
-		public Quaternion myRotation;
 		public float myTime;
 		public Vector2 myEaseInOut;
 
-		public SplineNode(Vector3 aPoint, Quaternion aRotation, float aTime, Vector2 aEaseInOut)
+		public SplineNode(Vector3 aPoint, float aTime, Vector2 aEaseInOut)
 		{
 			myPoint = aPoint;
-			myRotation = aRotation;
 			myTime = aTime;
 			myEaseInOut = aEaseInOut;
 		}
@@ -44,7 +42,7 @@ public class SplineInterpolator
 			Debug.LogError("SplineInterpolator: Reset() before adding points again");
 			return;
 		}
-		myNodes.Add(new SplineNode(aPosition, aRotation, aTimeInSeconds, aEaseInOut));
+		myNodes.Add(new SplineNode(aPosition, aTimeInSeconds, aEaseInOut));
 	}
 
 	// Ends the adding: repeats the first and the last point as the outer control points, so the curve runs through

@@ -23,7 +23,7 @@ public class MersenneTwister
 	}
 
 	// The next 32 random bits.
-	public uint NextUInt()
+	private uint NextUInt()
 	{
 		if (myIndex >= N)
 		{
@@ -38,12 +38,6 @@ public class MersenneTwister
 		return lValue;
 	}
 
-	// A number in [0, 1).
-	public double NextDouble()
-	{
-		return NextUInt() * (1.0 / 4294967296.0);
-	}
-
 	// A number in [0, aMaxValue); 0 when aMaxValue is 0 or less.
 	public int Next(int aMaxValue)
 	{
@@ -51,7 +45,7 @@ public class MersenneTwister
 		{
 			return 0;
 		}
-		return (int)(NextDouble() * aMaxValue);
+		return (int)(NextUInt() * (1.0 / 4294967296.0) * aMaxValue);
 	}
 
 	private void Twist()

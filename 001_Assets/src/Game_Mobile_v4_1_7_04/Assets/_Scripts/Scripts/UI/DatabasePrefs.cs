@@ -9,7 +9,7 @@ using UnityEngine;
 // comment); Load() puts every key the save does not hold yet into PlayerPrefs, so the player's own values win.
 public static class DatabasePrefs
 {
-	public const string FILE_NAME = "DatabasePrefs.txt";
+	private const string FILE_NAME = "DatabasePrefs.txt";
 
 	// Reads DatabasePrefs.txt from the game's folder and sets the keys PlayerPrefs lacks. A value that parses as an
 	// int is an int, one with a '.' that parses as a float is a float, anything else a string.
