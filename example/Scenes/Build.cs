@@ -128,31 +128,12 @@ public static class Build
 		return lClip;
 	}
 
-	public static AnimationClip Event(AnimationClip aClip, float aTime, string aFunction)
-	{
-		AnimationEvent lEvent = new AnimationEvent();
-		lEvent.time = aTime;
-		lEvent.functionName = aFunction;
-		aClip.AddEvent(lEvent);
-		return aClip;
-	}
-
-	public static AnimationClip Event(AnimationClip aClip, float aTime, string aFunction, int aInt)
+	public static AnimationClip Event(AnimationClip aClip, float aTime, string aFunction, int aInt = 0)
 	{
 		AnimationEvent lEvent = new AnimationEvent();
 		lEvent.time = aTime;
 		lEvent.functionName = aFunction;
 		lEvent.intParameter = aInt;
-		aClip.AddEvent(lEvent);
-		return aClip;
-	}
-
-	public static AnimationClip Event(AnimationClip aClip, float aTime, string aFunction, string aString)
-	{
-		AnimationEvent lEvent = new AnimationEvent();
-		lEvent.time = aTime;
-		lEvent.functionName = aFunction;
-		lEvent.stringParameter = aString;
 		aClip.AddEvent(lEvent);
 		return aClip;
 	}

@@ -51,40 +51,16 @@ public static class MainScene
 
 		// First start: Play (NoThanksButton) loads the map; the login button opens the login pop-up.
 		GameObject lStart = Build.Object("Start", lTitle);
-		GameObject lPlay = Build.Button(lStart, "NoThanksButton", "TITLE_Button_Play", new Vector3(0f, -150f, 0f));
-		UILabel lPlayLabel = Build.Label(lPlay, "Label", "Play");
-		GameObject lLogin = Build.Button(lStart, "LoginButton", "TITLE_Button_Login", new Vector3(0f, -250f, 0f));
-		Build.Label(lLogin, "Label", "Login");
-		ShowPopUp lLoginPopUp = lLogin.AddComponent<ShowPopUp>();
-		lLoginPopUp.myPopUpScreen = PopUpScreens.PUS_INVITE_LOGIN;
-		lLoginPopUp.myIsSmalPopUp = true;
-		lLoginPopUp.gui_main = lTitle;
-
-		NoThanksButton lNoThanks = lPlay.AddComponent<NoThanksButton>();
-		lNoThanks.myRoot = null;
-		lNoThanks.myFBCollider = lLogin.GetComponent<BoxCollider>();
-		lNoThanks.myLoading = lLoading;
-		lNoThanks.myChilds = new GameObject[] { Build.Find(lPlay, "Background"), lPlayLabel.gameObject, lLogin };
-		lNoThanks.gui_main = lTitle;
-		lNoThanks.myFixer = aFixer;
+		NoThanksButton lNoThanks = TitleButtons(lStart, "NoThanksButton", lTitle, lLoading, aFixer);
+		GameObject lPlay = lNoThanks.gameObject;
+		lNoThanks.myChilds = new GameObject[] { Build.Find(lPlay, "Background"), Build.Find(lPlay, "Label"), lNoThanks.myFBCollider.gameObject };
 
 		// Shown once the title has faded out, for when the player comes back to the title (Escape, menu button):
 		// Play then only hides the title again.
 		GameObject lLoginPlay = Build.Inactive("login_paly", lTitle);
-		GameObject lPlayAgain = Build.Button(lLoginPlay, "PlayButton", "TITLE_Button_Play", new Vector3(0f, -150f, 0f));
-		Build.Label(lPlayAgain, "Label", "Play");
-		GameObject lLoginAgain = Build.Button(lLoginPlay, "LoginButton", "TITLE_Button_Login", new Vector3(0f, -250f, 0f));
-		Build.Label(lLoginAgain, "Label", "Login");
-		ShowPopUp lLoginAgainPopUp = lLoginAgain.AddComponent<ShowPopUp>();
-		lLoginAgainPopUp.myPopUpScreen = PopUpScreens.PUS_INVITE_LOGIN;
-		lLoginAgainPopUp.myIsSmalPopUp = true;
-		lLoginAgainPopUp.gui_main = lTitle;
-		NoThanksButton lNoThanksAgain = lPlayAgain.AddComponent<NoThanksButton>();
-		lNoThanksAgain.myFBCollider = lLoginAgain.GetComponent<BoxCollider>();
-		lNoThanksAgain.myLoading = lLoading;
+		NoThanksButton lNoThanksAgain = TitleButtons(lLoginPlay, "PlayButton", lTitle, lLoading, aFixer);
 		lNoThanksAgain.myChilds = new GameObject[0];
-		lNoThanksAgain.gui_main = lTitle;
-		lNoThanksAgain.myFixer = aFixer;
+		GameObject lPlayAgain = lNoThanksAgain.gameObject;
 
 		WelcomeController lWelcome = lTitle.AddComponent<WelcomeController>();
 		lWelcome.my_BG = lBG.gameObject;
@@ -95,6 +71,26 @@ public static class MainScene
 		lNoThanks.myRoot = lWelcome;
 		lNoThanksAgain.myRoot = lWelcome;
 		return lTitle;
+	}
+
+	// A Play button (NoThanksButton) named aPlayName and a login button that opens the login pop-up, under aParent.
+	static NoThanksButton TitleButtons(GameObject aParent, string aPlayName, GameObject aTitle, GameObject aLoading, LevelFixer aFixer)
+	{
+		GameObject lPlay = Build.Button(aParent, aPlayName, "TITLE_Button_Play", new Vector3(0f, -150f, 0f));
+		Build.Label(lPlay, "Label", "Play");
+		GameObject lLogin = Build.Button(aParent, "LoginButton", "TITLE_Button_Login", new Vector3(0f, -250f, 0f));
+		Build.Label(lLogin, "Label", "Login");
+		ShowPopUp lLoginPopUp = lLogin.AddComponent<ShowPopUp>();
+		lLoginPopUp.myPopUpScreen = PopUpScreens.PUS_INVITE_LOGIN;
+		lLoginPopUp.myIsSmalPopUp = true;
+		lLoginPopUp.gui_main = aTitle;
+
+		NoThanksButton lNoThanks = lPlay.AddComponent<NoThanksButton>();
+		lNoThanks.myFBCollider = lLogin.GetComponent<BoxCollider>();
+		lNoThanks.myLoading = aLoading;
+		lNoThanks.gui_main = aTitle;
+		lNoThanks.myFixer = aFixer;
+		return lNoThanks;
 	}
 
 	// ---- The level panel (WorldMenuManager) ----
