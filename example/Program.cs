@@ -257,7 +257,7 @@ public static class Program
 		Host.Frame();
 	}
 
-	// Every active label's text and active sprite's name that can be seen, with the object's path.
+	// Every active label's text and active sprite's name that can be seen, and every sound that plays, with the object's path.
 	static void PrintScreen()
 	{
 		List<string> lLines = new List<string>();
@@ -277,6 +277,11 @@ public static class Program
 			{
 				lLines.Add(PathOf(lObject) + "  sprite " + lSprite.spriteName);
 			}
+			AudioSource lSound = lObject.GetComponent<AudioSource>();
+			if (lSound != null && lSound.isPlaying)
+			{
+				lLines.Add(PathOf(lObject) + "  plays " + lSound.clip.name + " at volume " + lSound.volume.ToString(CultureInfo.InvariantCulture));
+			}
 		}
 		foreach (string lLine in lLines)
 		{
@@ -284,11 +289,12 @@ public static class Program
 		}
 	}
 
-	// A widget shows unless it is fully transparent or, under a GUI camera (NGUI: the widgets are below the camera,
+	// A widget shows unless it is fully transparent, shrunk to nothing or, under a GUI camera (NGUI: the widgets are below the camera,
 	// one unit a pixel), outside that camera's screen.
 	static bool IsShown(UIWidget aWidget)
 	{
-		if (aWidget.alpha <= 0f)
+		Vector3 lScale = aWidget.transform.lossyScale;
+		if (aWidget.alpha <= 0f || Math.Abs(lScale.x) < 0.01f || Math.Abs(lScale.y) < 0.01f)
 		{
 			return false;
 		}

@@ -32,6 +32,7 @@ public static class MainScene
 		BuildTopBar(lAnchor);
 		BuildBackToMap(lAnchor);
 		BuildSettingMenu(lAnchor);
+		SocialScreens.BuildMain(lAnchor, ourTitle);
 
 		lRoot.SetActive(true);
 	}
@@ -259,6 +260,14 @@ public static class MainScene
 			case PopUpScreens.PUS_HEART_SCREEN:
 				ourHeartTitle = lTitle;
 				break;
+			case PopUpScreens.PUS_OPTIONS_SCREEN: SocialScreens.BuildOptions(lObject); break;
+			case PopUpScreens.PUS_REQUESTS_SCREEN: SocialScreens.BuildRequests(lObject); break;
+			case PopUpScreens.PUS_PREFILLED_INVITE_FRIENDS_SCREEN: SocialScreens.BuildFriendSelector(lObject, Facebook_RequestType.FACEBOOK_REQUEST_INVITE); break;
+			case PopUpScreens.PUS_PREFILLED_SEND_HEART_SCREEN: SocialScreens.BuildFriendSelector(lObject, Facebook_RequestType.FBRQT_SEND); break;
+			case PopUpScreens.PUS_PREFILLED_ASK_FOR_HEARTS_SCREEN: SocialScreens.BuildFriendSelector(lObject, Facebook_RequestType.FBRQT_ACCEPT); break;
+			case PopUpScreens.PUS_FACEBOOK_SYNC_MESSAGE_SCREEN: SocialScreens.BuildSyncMessage(lObject); break;
+			case PopUpScreens.PUS_INVITE_LOGIN: SocialScreens.BuildLogin(lObject); break;
+			case PopUpScreens.PUS_AMULET_SALE_PESENTATION: SocialScreens.BuildSale(lObject); break;
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));
@@ -426,7 +435,7 @@ public static class MainScene
 		lArrowShow.AddComponent<UIAnchor>();
 		GameObject lArrowHide = Build.Button(lMenu, "SettingArrowHide", "SETTINGS_Arrow", Vector3.zero);
 		lArrowHide.AddComponent<UIAnchor>();
-		GameObject lShowAwall = Build.Button(lMenu, "ShowAwall", "SETTINGS_Awall", new Vector3(0f, 80f, 0f));
+		GameObject lShowAwall = SocialScreens.FillSettingMenu(lMenu, lArrowShow, lArrowHide);
 
 		SettingMenu lManager = lObject.AddComponent<SettingMenu>();
 		lManager.mySettingArrowShow = lArrowShow;

@@ -35,6 +35,12 @@ public class FacebookLeaderboard : MonoBehaviour {
             
             myLeaderBoardEntries.Add(leaderBoardEntry);
         }
+
+        Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_UPDATE_LEADERBOARD);
+        Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU);
+        Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU_RESTART);
+        Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_GO_TO_MAP);
+        Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_LOGGED_OUT);
     }
 
     void OnEnable()
