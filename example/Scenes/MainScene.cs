@@ -32,6 +32,7 @@ public static class MainScene
 		BuildTopBar(lAnchor);
 		BuildBackToMap(lAnchor);
 		BuildSettingMenu(lAnchor);
+		RewardScreens.BuildAchievementBanner(lRoot);
 
 		lRoot.SetActive(true);
 	}
@@ -259,6 +260,8 @@ public static class MainScene
 			case PopUpScreens.PUS_HEART_SCREEN:
 				ourHeartTitle = lTitle;
 				break;
+			case PopUpScreens.PUS_DAILY_REWARD_SCREEN:
+				return RewardScreens.DailyReward(lObject, ourCamera);
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));
