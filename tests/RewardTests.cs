@@ -8,8 +8,12 @@ using Xunit;
 
 public class RewardTests
 {
-	static readonly int Now = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+	static int Now
+	{
+		get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; }
+	}
 	const string Daily = "PUS_DAILY_REWARD_SCREEN";
+	const string ToMap = "wait 6;click NoThanksButton;wait 3;";
 
 	// Past the intro, hearts as saved (no refill), the chest last opened aHoursAgo on day aDay.
 	static string[] Save(double aHoursAgo, int aDay, params string[] aMore)
@@ -26,7 +30,7 @@ public class RewardTests
 	[Fact]
 	public void AfterADayTheChestShowsOpensByChainingItsShapesAndPaysTheNextDay()
 	{
-		StartRun lRun = StartRun.Play("wait 6;screen;drag ChestShape1 ChestShape2 ChestShape3;wait 9;screen;click CloseDailyReward;wait 2;screen",
+		StartRun lRun = StartRun.Play(ToMap + "screen;drag ChestShape1 ChestShape2 ChestShape3;wait 9;screen;click CloseDailyReward;wait 2;screen",
 			Save(30, 1, "Current_Number_Hearts=1"));
 		Assert.Contains(Daily + "/Chest/ChestShape3", lRun.Screen(0));
 		Assert.DoesNotContain(Daily + "/Rewards", lRun.Screen(0));
@@ -43,7 +47,7 @@ public class RewardTests
 	[Fact]
 	public void TappingTheChestOpensItAndAfterDayFourTheCountStartsAtDayOne()
 	{
-		StartRun lRun = StartRun.Play("wait 6;click UnlockChest;wait 9;screen", Save(47, 4));
+		StartRun lRun = StartRun.Play(ToMap + "click UnlockChest;wait 9;screen", Save(47, 4));
 		Assert.Contains("Rewards/Day1/Highlight", lRun.Screen(0));
 		Assert.Equal("200", lRun.Save["Money"]);
 		Assert.Equal("1", lRun.Save["Daily_Reward_Day_Count"]);
@@ -52,15 +56,17 @@ public class RewardTests
 	[Fact]
 	public void AwayMoreThanTwoDaysResetsTheCountAndLessThanOneDayShowsNothing()
 	{
-		StartRun lRun = StartRun.Play("wait 6;screen", Save(49, 3));
+		int lStart = Now;
+		StartRun lRun = StartRun.Play(ToMap + "screen", Save(49, 3));
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("0", lRun.Save["Daily_Reward_Day_Count"]);
-		Assert.True(int.Parse(lRun.Save["Daily_Reward_TimeStamp"]) >= Now);
+		Assert.True(int.Parse(lRun.Save["Daily_Reward_TimeStamp"]) >= lStart);
 
-		lRun = StartRun.Play("wait 6;screen", Save(23, 3));
+		string[] lSave = Save(23, 3);
+		lRun = StartRun.Play(ToMap + "screen", lSave);
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("3", lRun.Save["Daily_Reward_Day_Count"]);
-		Assert.Equal((Now - 23 * 3600).ToString(), lRun.Save["Daily_Reward_TimeStamp"]);
+		Assert.Contains("Daily_Reward_TimeStamp=" + lRun.Save["Daily_Reward_TimeStamp"], lSave);
 		Assert.Equal("100", lRun.Save["Money"]);
 	}
 
@@ -82,7 +88,7 @@ public class RewardTests
 	[Fact]
 	public void TheSpinShowsAfterItsCooldownSpinsWhenTheArmIsPulledAndCreditsNoCoins()
 	{
-		StartRun lRun = PlaySpin("wait 6;screen;click SpinArm;wait 6;screen", 30, 4);
+		StartRun lRun = PlaySpin(ToMap + "screen;click SpinArm;wait 6;screen", 30, 4);
 		Assert.Contains(Daily + "/SpinMachine/Wheel3", lRun.Screen(0));
 		Assert.DoesNotContain("SpinMachine/Prize", lRun.Screen(0));
 		Assert.Contains("SpinMachine/Prize/Sprite", lRun.Screen(1));
@@ -93,11 +99,11 @@ public class RewardTests
 	[Fact]
 	public void TheSpinWaitsTenSecondsAndAfterAMinuteItsCountStartsAgain()
 	{
-		StartRun lRun = PlaySpin("wait 6;screen", 5, 2);
+		StartRun lRun = PlaySpin(ToMap + "screen", 5, 2);
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("2", lRun.Save["Daily_Spin_Day_Count"]);
 
-		lRun = PlaySpin("wait 6;screen", 90, 2);
+		lRun = PlaySpin(ToMap + "screen", 90, 2);
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("0", lRun.Save["Daily_Spin_Day_Count"]);
 	}
@@ -145,7 +151,7 @@ public class RewardTests
 	[Fact]
 	public void APopUpDimsTheScreenAnotherReplacesItAndCloseHidesBoth()
 	{
-		StartRun lRun = StartRun.Play("wait 6;click NoThanksButton;wait 3;click WorldMap/World2;wait 1;screen;click HeartButton;wait 1;screen;click CloseButton;wait 1;screen",
+		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World2;wait 1;screen;click HeartButton;wait 1;screen;click CloseButton;wait 1;screen",
 			"Show_Intro=0", "Navigation_Tutorial_State=3");
 		Assert.Contains("PopUpManager/PopUpFade/BG  sprite POPUP_Fade", lRun.Screen(0));
 		Assert.Contains("PUS_STAR_CAP_SCREEN_WO_INAPP/Title", lRun.Screen(0));
@@ -157,7 +163,7 @@ public class RewardTests
 	[Fact]
 	public void TheDailyRewardPopUpIsNotReplacedUntilItCloses()
 	{
-		StartRun lRun = StartRun.Play("wait 6;click HeartButton;wait 1;screen;click UnlockChest;wait 9;click CloseDailyReward;wait 1;click HeartButton;wait 1;screen",
+		StartRun lRun = StartRun.Play(ToMap + "click HeartButton;wait 1;screen;click UnlockChest;wait 9;click CloseDailyReward;wait 1;click HeartButton;wait 1;screen",
 			Save(30, 1));
 		Assert.Contains(Daily + "/Title", lRun.Screen(0));
 		Assert.DoesNotContain("PUS_HEART_SCREEN", lRun.Screen(0));

@@ -1,6 +1,7 @@
 // Host (example/): the reward parts of "GUI_Main": the daily pop-up (PUS_DAILY_REWARD_SCREEN, a MoveScreen) and the
-// achievement banner (AchievementPopUp). DailyRewardManager and DailySpinManager both show that one pop-up, so it is
-// saved either with the daily chest or, in the spin build (environment CHAIN_DAILY_SCREEN=spin), with the slot machine.
+// achievement banner (AchievementPopUp); and the daily manager on the map. DailyRewardManager and DailySpinManager both
+// show that one pop-up, so it is saved either with the daily chest or, in the spin build (environment
+// CHAIN_DAILY_SCREEN=spin), with the slot machine.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,18 +11,34 @@ public static class RewardScreens
 	// The 4 days of the chest: coins, hearts, tokens (inspector values of the Reward objects).
 	static readonly int[,] ourDays = { { 100, 0, 0 }, { 150, 1, 0 }, { 200, 2, 0 }, { 300, 3, 1 } };
 
+	static bool IsSpinBuild
+	{
+		get { return Environment.GetEnvironmentVariable("CHAIN_DAILY_SCREEN") == "spin"; }
+	}
+
+	// The manager that shows the daily pop-up, on the map (kept during levels), so it starts after GUI_Main's top bar.
+	public static void DailyManager(GameObject aParent)
+	{
+		GameObject lManager = Build.Object("DailyRewardManager", aParent);
+		if (IsSpinBuild)
+		{
+			lManager.AddComponent<DailySpinManager>();
+		}
+		else
+		{
+			lManager.AddComponent<DailyRewardManager>();
+		}
+	}
+
 	public static ScaleScreen DailyReward(GameObject aScreen, Camera aCamera)
 	{
 		MoveScreen lScreen = aScreen.AddComponent<MoveScreen>();
 		lScreen.myCamera = aCamera;
-		GameObject lManager = Build.Object("DailyRewardManager", aScreen.transform.parent.gameObject);
-		if (Environment.GetEnvironmentVariable("CHAIN_DAILY_SCREEN") == "spin")
+		if (IsSpinBuild)
 		{
-			lManager.AddComponent<DailySpinManager>();
 			BuildSpin(aScreen);
 			return lScreen;
 		}
-		lManager.AddComponent<DailyRewardManager>();
 
 		// The rewards first: their Awake has run when the controller (last child) gives the day's reward.
 		GameObject lRewardRoot = Build.Object("Rewards", aScreen, new Vector3(0f, -60f, 0f));

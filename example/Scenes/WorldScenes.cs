@@ -67,6 +67,7 @@ public static class WorldScenes
 		lComingSoon.AddComponent<GUI_Coming_Soon_Button>();
 
 		BuildMapCharacter(lMap);
+		RewardScreens.DailyManager(lRoot);
 
 		// Clouds in front of the map that follow the background camera.
 		GameObject lFrontClouds = Build.Object("Map_FrontClouds", lMap);
