@@ -33,6 +33,7 @@ public static class MainScene
 		BuildBackToMap(lAnchor);
 		BuildSettingMenu(lAnchor);
 		SocialScreens.BuildMain(lAnchor, ourTitle);
+		RewardScreens.BuildAchievementBanner(lRoot);
 
 		lRoot.SetActive(true);
 	}
@@ -268,6 +269,8 @@ public static class MainScene
 			case PopUpScreens.PUS_FACEBOOK_SYNC_MESSAGE_SCREEN: SocialScreens.BuildSyncMessage(lObject); break;
 			case PopUpScreens.PUS_INVITE_LOGIN: SocialScreens.BuildLogin(lObject); break;
 			case PopUpScreens.PUS_AMULET_SALE_PESENTATION: SocialScreens.BuildSale(lObject); break;
+			case PopUpScreens.PUS_DAILY_REWARD_SCREEN:
+				return RewardScreens.DailyReward(lObject, ourCamera);
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));
