@@ -44,7 +44,7 @@ public static class Program
 		return 0;
 	}
 
-	static void Run(string[] someWords)
+	public static void Run(string[] someWords)
 	{
 		switch (someWords[0])
 		{

@@ -32,6 +32,7 @@ public static class MainScene
 		BuildTopBar(lAnchor);
 		BuildBackToMap(lAnchor);
 		BuildSettingMenu(lAnchor);
+		ShopScreens.Create(lAnchor, ourCamera);
 
 		lRoot.SetActive(true);
 	}

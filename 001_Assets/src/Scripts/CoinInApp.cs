@@ -16,6 +16,8 @@ public class CoinInApp : PurchaseItemInAppWorld
 	
 	protected override void Init () 
 	{
+		myInAppData.myProductIdentifier = myDatabaseKey;
+
 		myData = new MovingCoinData();
 
 		myData.myCount = myMovingMoneyCount;

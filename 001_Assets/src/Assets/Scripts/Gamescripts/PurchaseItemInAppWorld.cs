@@ -5,7 +5,7 @@ public abstract class PurchaseItemInAppWorld : MonoBehaviour
 {
 	public UILabel myPriceLabel;
 
-	private InAppData_World myInAppData;
+	internal InAppData_World myInAppData;
 
 	protected abstract void Init();
 
@@ -26,5 +26,15 @@ public abstract class PurchaseItemInAppWorld : MonoBehaviour
 
 	protected void OnClick()
 	{
+		Yodo1SDK.Valdedor4GameSmsPay.SetPayCallback(this, this.PayCallback);
+		Yodo1SDK.Valdedor4GameSmsPay.Pay(this.myInAppData.myProductIdentifier);
+	}
+
+	public void PayCallback(string s)
+	{
+		if (new Yodo1SDK.Valdedor4GameSmsPay.PayCallbackParams(s).result == Yodo1SDK.Valdedor4GameSmsPay.PayCallbackParams.Result.Success)
+		{
+			this.myInAppData.myFunction();
+		}
 	}
 }

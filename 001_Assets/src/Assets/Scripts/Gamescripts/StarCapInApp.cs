@@ -17,6 +17,7 @@ public class StarCapInApp : MonoBehaviour
 	{
 		this.myInAppData = default(InAppData_World);
 		this.myInAppData.myFunction = new Action(this.InAppSuccess);
+		this.myInAppData.myProductIdentifier = AmuletInApp.product_new_world;
 		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.ReciveMessage), PMMessageType.PM_RESTORE_ITEM);
 	}
 
@@ -40,7 +41,17 @@ public class StarCapInApp : MonoBehaviour
 
 	private void OnClick()
 	{
+		Yodo1SDK.Valdedor4GameSmsPay.SetPayCallback(this, this.PayCallback);
+		Yodo1SDK.Valdedor4GameSmsPay.Pay(this.myInAppData.myProductIdentifier);
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_HIDE_POP_UP);
+	}
+
+	public void PayCallback(string s)
+	{
+		if (new Yodo1SDK.Valdedor4GameSmsPay.PayCallbackParams(s).result == Yodo1SDK.Valdedor4GameSmsPay.PayCallbackParams.Result.Success)
+		{
+			this.myInAppData.myFunction();
+		}
 	}
 
 	private void ReciveMessage(EventMessage aMessage)
