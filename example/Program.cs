@@ -161,6 +161,13 @@ public static class Program
 	static void Click(string aName)
 	{
 		GameObject lObject = Find(aName);
+		Collider lCollider = lObject.GetComponent<Collider>();
+		if (lCollider != null && !lCollider.enabled)
+		{
+			// NGUI sends touches only to enabled colliders.
+			Console.WriteLine("not clickable: " + aName);
+			return;
+		}
 		lObject.SendMessage("OnPress", true);
 		Host.Frame();
 		if (lObject != null)

@@ -267,9 +267,13 @@ public static class ShopScreens
 			lAmulet.myBoughtObj = Build.Object("Bought", lCard);
 			Build.Label(lAmulet.myBoughtObj, "Label", "Active");
 			lAmulet.myLockObj = Build.Sprite(lCard, "Lock", "AMULET_Lock").gameObject;
-			lCounts.Add(Build.Label(lCard, "BoosterCount", ""));
-			lInfinites.Add(Build.Sprite(lCard, "BoosterInfinite", "BASE_Shop_Infinite"));
-			lTips.Add(Build.Label(lCard, "Tip", "Active from level 4"));
+			if (lTypes[i] != AmuletType.AT_HUGE_HEART)
+			{
+				// The booster's packs owned, or its infinite sign once the amulet is bought.
+				lCounts.Add(Build.Label(lCard, "BoosterCount", ""));
+				lInfinites.Add(Build.Sprite(lCard, "BoosterInfinite", "BASE_Shop_Infinite"));
+				lTips.Add(Build.Label(lCard, "Tip", "Active from level 4"));
+			}
 			Build.Button(lSlot, "InfoButton", "AMULET_Info", new Vector3(100f, 100f, 0f)).AddComponent<InfoButtonPopup>().mySettingsPopup1 = lInfoPopUp;
 			lCards.Add(lAmulet);
 		}

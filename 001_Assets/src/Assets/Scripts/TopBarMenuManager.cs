@@ -574,7 +574,7 @@ public class TopBarMenuManager : MonoBehaviour
 
             if (myTimeLeftToRefillHeart <= 0)
             {
-                myTimeLeftToRefillHeart = myTimeToRefillHeart - Mathf.Abs(myTimeLeftToRefillHeart);
+                myTimeLeftToRefillHeart = myTimeToRefillHeart - Mathf.Abs(myTimeLeftToRefillHeart) % myTimeToRefillHeart;
             }
 
             myHeartTimerActive = true;
