@@ -34,6 +34,7 @@ public static class MainScene
 		BuildSettingMenu(lAnchor);
 		SocialScreens.BuildMain(lAnchor, ourTitle);
 		RewardScreens.BuildAchievementBanner(lRoot);
+		ShopScreens.Create(lAnchor, ourCamera);
 
 		lRoot.SetActive(true);
 	}
