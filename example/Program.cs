@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const string Usage = "commands: wait S | frames N | click NAME | drag NAME NAME... | key escape | pause | resume | screen | quit";
+	const string Usage = "commands: wait S | frames N | click NAME | drag NAME|X,Y NAME|X,Y... | key escape | pause | resume | screen | seed N | quit";
 
 	public static int Main(string[] someArgs)
 	{
@@ -85,6 +85,10 @@ public static class Program
 				break;
 			case "screen":
 				PrintScreen();
+				break;
+			case "seed":
+				// A repeatable run: Unity's Random starts again from this seed.
+				UnityEngine.Random.seed = (int)ParseFloat(someWords, 0f);
 				break;
 			default:
 				Console.WriteLine(Usage);
@@ -197,13 +201,25 @@ public static class Program
 		return lBest;
 	}
 
-	static Vector3 ScreenPoint(Camera aCamera, GameObject aObject)
+	static Vector3? BoardPoint(string aWord)
+	{
+		string[] lParts = aWord.Split(',');
+		float lX, lY;
+		if (lParts.Length == 2 && float.TryParse(lParts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lX)
+			&& float.TryParse(lParts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lY))
+		{
+			return new Vector3(lX, lY, 0f);
+		}
+		return null;
+	}
+
+	static Vector3 ScreenPoint(Camera aCamera, Vector3 aPosition)
 	{
 		if (aCamera == null)
 		{
 			return new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0f);
 		}
-		Vector3 lPoint = aCamera.WorldToScreenPoint(aObject.transform.position);
+		Vector3 lPoint = aCamera.WorldToScreenPoint(aPosition);
 		lPoint.z = 0f;
 		return lPoint;
 	}
@@ -217,18 +233,22 @@ public static class Program
 			throw new ArgumentException("drag needs two names or more");
 		}
 		const int lStepsPerMove = 5;
-		GameObject lFirst = Find(someWords[1]);
-		Camera lCamera = TouchCamera(lFirst);
+		// A word "X,Y" is a point of the level's board (z = 0) seen through the main camera: where `screen` lists a shape.
+		GameObject lFirst = BoardPoint(someWords[1]) == null ? Find(someWords[1]) : null;
+		Camera lCamera = lFirst == null ? Camera.main : TouchCamera(lFirst);
 		List<Vector3> lPoints = new List<Vector3>();
-		lPoints.Add(ScreenPoint(lCamera, lFirst));
-		for (int i = 2; i < someWords.Length; i++)
+		for (int i = 1; i < someWords.Length; i++)
 		{
-			lPoints.Add(ScreenPoint(lCamera, Find(someWords[i])));
+			Vector3? lBoardPoint = BoardPoint(someWords[i]);
+			lPoints.Add(lBoardPoint != null ? ScreenPoint(lCamera, lBoardPoint.Value) : ScreenPoint(lCamera, Find(someWords[i]).transform.position));
 		}
 
 		Vector3 lCurrent = lPoints[0];
 		Input.SetMouse(lCurrent, true);
-		lFirst.SendMessage("OnPress", true);
+		if (lFirst != null)
+		{
+			lFirst.SendMessage("OnPress", true);
+		}
 		Host.Frame();
 		Host.Frame();
 		for (int i = 1; i < lPoints.Count; i++)
@@ -276,6 +296,15 @@ public static class Program
 			if (lSprite != null && lSprite.enabled && IsShown(lSprite))
 			{
 				lLines.Add(PathOf(lObject) + "  sprite " + lSprite.spriteName);
+			}
+			// A piece of the board: its kind, its material (colour) and its cell, as `drag` takes it.
+			GameShape lShape = lObject.GetComponent<GameShape>();
+			if (lShape != null && lObject.transform.localScale.x > 0.5f)
+			{
+				Vector3 lAt = lObject.transform.position;
+				lLines.Add(PathOf(lObject) + "  shape " + lShape.myShapeType + " " + lObject.GetComponent<Renderer>().sharedMaterial.name
+					+ (lShape.myIsKey ? " key" : "") + (lShape.myIsStatic ? " static" : "")
+					+ " at " + (Math.Round(lAt.x) + 0.0).ToString(CultureInfo.InvariantCulture) + "," + (Math.Round(lAt.y) + 0.0).ToString(CultureInfo.InvariantCulture));
 			}
 		}
 		foreach (string lLine in lLines)

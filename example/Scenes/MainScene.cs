@@ -259,6 +259,9 @@ public static class MainScene
 			case PopUpScreens.PUS_HEART_SCREEN:
 				ourHeartTitle = lTitle;
 				break;
+			case PopUpScreens.PUS_LOOSE_INAPP:
+				InGameGui.BuildLoseInApp(lObject);
+				break;
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));
@@ -266,6 +269,11 @@ public static class MainScene
 		{
 			// Opened from the title (ShowPopUp): its close button also lets the title's buttons take clicks again.
 			lClose.AddComponent<GUI_PM_Button_Real>().myEventMessage = PMMessageType.PM_HIDE_POP_UP;
+		}
+		else if (aScreen == PopUpScreens.PUS_LOOSE_INAPP)
+		{
+			// Closing the last-chance offer fails the level.
+			lClose.AddComponent<PopUpExit>().myType = PMMessageType.PM_GAME_LEVEL_FAILED.ToString();
 		}
 		else
 		{

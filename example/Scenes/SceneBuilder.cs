@@ -16,6 +16,7 @@ public static class SceneBuilder
 				break;
 			case "WorldMap_2D":
 				WorldScenes.BuildWorldMap();
+				global::Build.GuiRoot(aName);
 				break;
 			case "Sounds":
 				WorldScenes.BuildSounds();
@@ -28,11 +29,21 @@ public static class SceneBuilder
 			case "World6":
 			case "World7":
 				WorldScenes.BuildWorld(int.Parse(aName.Substring(5)));
+				global::Build.GuiRoot(aName);
+				break;
+			case "InGameGui":
+				InGameGui.Create();
 				break;
 			case "DestoryScene":
 				// An empty scene: loading it unloads a paused level.
 				break;
 			default:
+				int lLevel;
+				if (aName.StartsWith("Level") && int.TryParse(aName.Substring(5), out lLevel) && lLevel >= 1 && lLevel <= WorldScenes.WorldCount * WorldScenes.LevelsPerWorld)
+				{
+					LevelScene.Create(lLevel);
+					break;
+				}
 				Debug.Log("Scene not built: " + aName);
 				break;
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): legacy Animation with named clips, states, queues and AnimationEvents sent
-// to the GameObject while a clip plays; curves evaluate; nothing is sampled onto transforms.
+// to the GameObject while a clip plays; AnimationCurve keys (Hermite); clip curves move transforms' local positions.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -73,6 +73,27 @@ namespace UnityEngine
 
 		internal List<AnimationEvent> EventList { get { return myEvents; } }
 
+		// Transform curves only ("localPosition.x/y/z" of the object at relativePath, "" = the animated object itself).
+		private List<KeyValuePair<string, AnimationCurve>> myCurves = new List<KeyValuePair<string, AnimationCurve>>();
+
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			myCurves.Add(new KeyValuePair<string, AnimationCurve>(relativePath + "|" + propertyName, curve));
+		}
+
+		internal void Sample(GameObject aRoot, float aTime)
+		{
+			foreach (KeyValuePair<string, AnimationCurve> lCurve in myCurves)
+			{
+				string[] lParts = lCurve.Key.Split('|');
+				Transform lTarget = lParts[0].Length == 0 ? aRoot.transform : aRoot.transform.Find(lParts[0]);
+				if (lTarget == null || !lParts[1].StartsWith("localPosition.")) continue;
+				Vector3 lPosition = lTarget.localPosition;
+				lPosition["xyz".IndexOf(lParts[1][lParts[1].Length - 1])] = lCurve.Value.Evaluate(aTime);
+				lTarget.localPosition = lPosition;
+			}
+		}
+
 		internal override Object CloneAsset()
 		{
 			AnimationClip lCopy = (AnimationClip)base.CloneAsset();
@@ -144,6 +165,7 @@ namespace UnityEngine
 			myTime += lStep;
 			WrapMode lMode = EffectiveWrapMode;
 			bool lRepeats = lMode == WrapMode.Loop;
+			if (myClip != null) myClip.Sample(myAnimation.gameObject, lRepeats && lLength > 0f ? myTime % lLength : Math.Max(0f, Math.Min(myTime, lLength)));
 			if (lRepeats && lLength > 0f)
 			{
 				FireRepeating(lPrevious, myTime, lLength);
@@ -420,10 +442,48 @@ namespace UnityEngine
 		}
 	}
 
-	// No keys can be given here (no curve is built in code), so a curve is flat at 0.
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+		public float inTangent;
+		public float outTangent;
+
+		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
+	}
+
+	// Keys joined by cubic Hermite segments with the keys' tangents; clamped before the first and after the last key.
 	[Serializable]
 	public sealed class AnimationCurve
 	{
-		public float Evaluate(float time) { return 0f; }
+		private Keyframe[] myKeys;
+
+		public AnimationCurve(params Keyframe[] keys)
+		{
+			myKeys = (Keyframe[])keys.Clone();
+			Array.Sort(myKeys, (a, b) => a.time.CompareTo(b.time));
+		}
+
+		public Keyframe[] keys { get { return (Keyframe[])myKeys.Clone(); } }
+
+		public float Evaluate(float time)
+		{
+			if (myKeys.Length == 0) return 0f;
+			if (time <= myKeys[0].time) return myKeys[0].value;
+			for (int i = 1; i < myKeys.Length; i++)
+			{
+				Keyframe lA = myKeys[i - 1];
+				Keyframe lB = myKeys[i];
+				if (time > lB.time) continue;
+				float lSpan = lB.time - lA.time;
+				if (lSpan <= 0f) return lB.value;
+				float lT = (time - lA.time) / lSpan;
+				float lT2 = lT * lT;
+				float lT3 = lT2 * lT;
+				return (2f * lT3 - 3f * lT2 + 1f) * lA.value + (lT3 - 2f * lT2 + lT) * lSpan * lA.outTangent
+					+ (-2f * lT3 + 3f * lT2) * lB.value + (lT3 - lT2) * lSpan * lB.inTangent;
+			}
+			return myKeys[myKeys.Length - 1].value;
+		}
 	}
 }

@@ -499,6 +499,9 @@ namespace UnityEngine
 	{
 		private static System.Random sRandom = new System.Random(Environment.TickCount);
 
+		// Setting it restarts the sequence from that seed (the host fixes it for a repeatable run).
+		public static int seed { set { sRandom = new System.Random(value); } }
+
 		public static float value { get { return (float)(sRandom.Next(0, 16777217) / 16777216.0); } }
 
 		public static float Range(float aMin, float aMax) { return aMin + (aMax - aMin) * value; }
