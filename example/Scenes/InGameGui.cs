@@ -109,7 +109,7 @@ public static class InGameGui
 	{
 		GameObject lObject = Build.Inactive(aName, aParent);
 		lObject.transform.localPosition = aPosition;
-		Build.Sprite(lObject, "Body", "GAME_" + aName);
+		GameObject lHead = Build.Sprite(lObject, "Body", "GAME_" + aName).gameObject;
 		lObject.AddComponent<Animation>().playAutomatically = false;
 		CharacterAnimationEnd lCharacter = lObject.AddComponent<CharacterAnimationEnd>();
 		lCharacter.myCostumeSwitcher = Build.Clip(aName + "_Switch", 1f);
@@ -119,9 +119,21 @@ public static class InGameGui
 		lCharacter.myIdle = Build.List(Build.Clip(aName + "_Idle", 1f));
 		lCharacter.myEnd = Build.List(Build.Clip(aName + "_End", 1f));
 		lCharacter.myCostumeObjects = new List<CostumeList>();
-		lCharacter.myWinCostume = new CostumeList { myList = new List<CostumeClass>() };
-		lCharacter.myLoseCostume = new CostumeList { myList = new List<CostumeClass>() };
+		lCharacter.myWinCostume = Costume(lHead, "Prop_Winner");
+		lCharacter.myLoseCostume = Costume(lHead, "Prop_Loser");
 		return lCharacter;
+	}
+
+	// The prop a character puts on when the level is won or lost.
+	static CostumeList Costume(GameObject aHead, string aProp)
+	{
+		GameObject lProp = Build.Inactive(aProp, null);
+		Build.Sprite(lProp, "Sprite", "GAME_" + aProp);
+		Host.MakePrefab(lProp);
+		CostumeClass lCostume = new CostumeClass();
+		lCostume.myTransformation = aHead.transform;
+		lCostume.myProp = lProp;
+		return new CostumeList { myList = new List<CostumeClass> { lCostume } };
 	}
 
 	// The pop-up PUS_LOOSE_INAPP (built in GUI_Main's PopUpManager): time is up; buy extra time (billing) while a

@@ -20,6 +20,8 @@ public static class MainScene
 		// The whole scene is saved inactive and switched on at the end, once every inspector field is set.
 		GameObject lRoot = Build.Inactive("UI Root (GUI_Main)", null);
 		lRoot.transform.position = new Vector3(0f, 5000f, 0f);
+		// The GUI stays over the map and the levels: kept when a level loads.
+		lRoot.AddComponent<GUIDDontDestroy>();
 		ourCamera = Build.Camera("GUI_Camera", lRoot, new Vector3(0f, 5000f, -700f), false);
 		GameObject lCamera = ourCamera.gameObject;
 		lCamera.transform.localPosition = Vector3.zero;
