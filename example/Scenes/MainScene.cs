@@ -166,7 +166,8 @@ public static class MainScene
 		lInGameLevelSelect.SetActive(false);
 
 		GameObject lRestart = Build.Button(lMenu, "RestartButton", "MENU_Button_Restart", new Vector3(0f, -200f, 0f));
-		lRestart.AddComponent<Retry_BTN>();
+		// Restart from the panel: hides the panel, spends a heart (index 2), reloads the level.
+		lRestart.AddComponent<GUI_PM_Button_RestartHide>();
 		lRestart.SetActive(false);
 
 		GameObject lGoToMainMenu = Build.Button(lMenu, "GoToMainMenuButton", "MENU_Button_Home", new Vector3(0f, -280f, 0f));

@@ -1,6 +1,7 @@
 // Stand-in for the GoKit tween library (old API): Go keeps the live tweens and advances them from the
 // engine's loop, through a DontDestroyOnLoad GameObject "GoKit" made on first use.
-//   Update:      Update, Normal, DelayedCallUpdate (Time.deltaTime); TimeScaleIndependentUpdate (real time)
+//   Update:      Update, Normal (Time.deltaTime); DelayedCallUpdate, TimeScaleIndependentUpdate (real time: the game
+//                fades Time.timeScale to 0 and fades alphas while paused with DelayedCallUpdate tweens)
 //   LateUpdate:  LateUpdate (Time.deltaTime); LateFrameRateIndependantNoDelay (real time)
 //   FixedUpdate: FixedUpdate (Time.fixedDeltaTime per call)
 // A tween whose target is a destroyed UnityEngine.Object is dropped, as GoKit does.
@@ -54,7 +55,7 @@ public class Go : MonoBehaviour
 		myLastUpdateRealtime = Time.realtimeSinceStartup;
 		Step(UpdateType.Update, Time.deltaTime);
 		Step(UpdateType.Normal, Time.deltaTime);
-		Step(UpdateType.DelayedCallUpdate, Time.deltaTime);
+		Step(UpdateType.DelayedCallUpdate, lRealDelta);
 		Step(UpdateType.TimeScaleIndependentUpdate, lRealDelta);
 	}
 
