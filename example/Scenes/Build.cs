@@ -188,28 +188,4 @@ public static class Build
 		Transform lChild = aRoot.transform.Find(aPath);
 		return lChild != null ? lChild.gameObject : null;
 	}
-
-	// NGUI's layer: the level's chain raycasts (ChainManager) leave it out, so the map and world GUIs, which stay
-	// loaded at the origin under a level, do not catch the touches on the board.
-	public const int GuiLayer = 8;
-
-	public static void GuiRoot(string aRootName)
-	{
-		foreach (GameObject lObject in new List<GameObject>(Host.AllObjects))
-		{
-			if (lObject.transform.parent == null && lObject.name == aRootName)
-			{
-				Layer(lObject, GuiLayer);
-			}
-		}
-	}
-
-	static void Layer(GameObject aRoot, int aLayer)
-	{
-		aRoot.layer = aLayer;
-		for (int i = 0; i < aRoot.transform.childCount; i++)
-		{
-			Layer(aRoot.transform.GetChild(i).gameObject, aLayer);
-		}
-	}
 }

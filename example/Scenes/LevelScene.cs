@@ -92,24 +92,29 @@ public static class LevelScene
 		if (HasKeys(aLevel) || HasRocks(aLevel) || HasTimerShapes(aLevel))
 		{
 			GameObject lRow = Build.Object("BottomRow", lRoot);
-			for (int x = -BoardHalf; x <= BoardHalf; x += 2)
+			for (int x = -BoardHalf; x <= BoardHalf; x++)
 			{
-				// Special pieces at x = -3, -1, 1, 3, colours in turn; the cells between fill from the spawner.
-				int lColour = (x + BoardHalf) / 2;
+				// Keys: a purple key at x = -3 and a pink one at x = 3, each with two shapes of its colour beside it.
+				// Rocks at x = -1 and 1; shapes that change on a timer at x = -3, -1, 1, 3. The other cells fill from
+				// the spawner.
+				int lColour = x < 0 ? 0 : 3;
 				GameObject lPiece = null;
-				if (HasKeys(aLevel) && (x == -BoardHalf || x == BoardHalf))
+				if (HasKeys(aLevel) && x != 0)
 				{
 					lPiece = Placed(lRow, lColour, false);
-					lPiece.GetComponent<GameShape>().myIsKey = true;
-					lPiece.name = "Key";
+					if (x == -BoardHalf || x == BoardHalf)
+					{
+						lPiece.GetComponent<GameShape>().myIsKey = true;
+						lPiece.name = "Key";
+					}
 				}
 				else if (HasRocks(aLevel) && (x == -1 || x == 1))
 				{
 					lPiece = Placed(lRow, 4, false);
 				}
-				else if (HasTimerShapes(aLevel))
+				else if (HasTimerShapes(aLevel) && x % 2 != 0)
 				{
-					lPiece = Placed(lRow, lColour, true);
+					lPiece = Placed(lRow, (x + BoardHalf) / 2, true);
 					ChangeShapeOnTime lChange = lPiece.AddComponent<ChangeShapeOnTime>();
 					lChange.myDelay = 3f;
 					lChange.myTimeToChange = 5f;
@@ -253,13 +258,14 @@ public static class LevelScene
 		return lClip;
 	}
 
-	// The level name shown at the start; its clip's event starts play.
+	// The level name shown at the start; its clip's event starts play (before the spawner's first second is up, so
+	// that the start grids fill an empty board).
 	static GameObject StartGameAnimation()
 	{
 		GameObject lObject = Build.Inactive("StartGameAnimation", null);
 		UILabel lLabel = Build.Label(lObject, "LevelName", "");
 		AnimationClip lClip = Build.Clip("GUI_StartScreenLabel", 2f);
-		Build.Event(lClip, 1.5f, "SendEvent", (int)PMMessageType.PM_GAME_TRANSITION_START_GAME);
+		Build.Event(lClip, 0.8f, "SendEvent", (int)PMMessageType.PM_GAME_TRANSITION_START_GAME);
 		Build.AddClip(lObject, lClip);
 		Build.AddClip(lObject, Build.Clip("GUI_StartScreenLabel2", 2f));
 		lObject.AddComponent<AnimationPMEvent>().myLabel = lLabel;

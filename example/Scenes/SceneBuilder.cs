@@ -16,7 +16,7 @@ public static class SceneBuilder
 				break;
 			case "WorldMap_2D":
 				WorldScenes.BuildWorldMap();
-				global::Build.GuiRoot(aName);
+				MoveBehindLevels(aName);
 				break;
 			case "Sounds":
 				WorldScenes.BuildSounds();
@@ -29,7 +29,7 @@ public static class SceneBuilder
 			case "World6":
 			case "World7":
 				WorldScenes.BuildWorld(int.Parse(aName.Substring(5)));
-				global::Build.GuiRoot(aName);
+				MoveBehindLevels(aName);
 				break;
 			case "InGameGui":
 				InGameGui.Create();
@@ -46,6 +46,21 @@ public static class SceneBuilder
 				}
 				Debug.Log("Scene not built: " + aName);
 				break;
+		}
+	}
+
+	// The map and the world GUIs stay loaded while a level plays; they sit this far along the view (z) so that the
+	// level's board around the origin does not meet their colliders (touch rays, the spawner's overlap test).
+	const float GuiDepth = 5000f;
+
+	static void MoveBehindLevels(string aRootName)
+	{
+		foreach (GameObject lObject in new System.Collections.Generic.List<GameObject>(Host.AllObjects))
+		{
+			if (lObject.transform.parent == null && lObject.name == aRootName)
+			{
+				lObject.transform.position += new Vector3(0f, 0f, GuiDepth);
+			}
 		}
 	}
 }

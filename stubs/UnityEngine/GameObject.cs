@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): GameObject with components, active state, tag, layer, Find and messages.
+// Stand-in for the Unity engine (UnityEngine): GameObject with components, active state, tag, Find and messages.
 using System;
 using System.Collections.Generic;
 
@@ -28,9 +28,6 @@ namespace UnityEngine
 		public Transform transform { get { return myTransform; } }
 
 		public string tag { get { return myTag; } set { myTag = value ?? "Untagged"; } }
-
-		// 0..31; layer masks of the physics queries test it.
-		public int layer { get; set; }
 
 		public bool CompareTag(string tag) { return myTag == tag; }
 

@@ -915,7 +915,6 @@ namespace UnityEngine
 		{
 			GameObject lCopy = new GameObject(aSource.name, true);
 			lCopy.tag = aSource.tag;
-			lCopy.layer = aSource.layer;
 			lCopy.myActiveSelf = aSource.myActiveSelf;
 			aMap[aSource] = lCopy;
 			aMap[aSource.myTransform] = lCopy.myTransform;

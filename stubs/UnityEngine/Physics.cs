@@ -206,7 +206,8 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = -5;
 
-		private static bool InMask(Collider aCollider, int aLayerMask) { return (aLayerMask & (1 << aCollider.gameObject.layer)) != 0; }
+		// Every object is on layer 0 (Default) here.
+		private static bool InMask(Collider aCollider, int aLayerMask) { return (aLayerMask & 1) != 0; }
 
 		private static List<RaycastHit> Cast(Vector3 aOrigin, Vector3 aDirection, float aDistance, int aLayerMask)
 		{
