@@ -188,6 +188,23 @@ public class LevelTests
 		Assert.Matches("_Static\\(Clone\\)  shape ST_\\w+ Shape_\\w+ static at -3,-3", lRun.Screen(1));
 	}
 
+	// Level 12 has the colour laser between the rows y = 0 and y = 1: every shape placed across it turns into another
+	// colour. Level 11, without it, fills the same board from the same seed.
+	[Fact]
+	public void TheColourLaserChangesTheShapesItCrosses()
+	{
+		string[] lSave = With("Player_Progress=12", "World2_Unlocked=1", "StarCap_World2_Unlocked=1");
+		string lToWorld2 = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World2;wait 3;click Level";
+		Dictionary<string, string> lPlain = Board(StartRun.Play(lToWorld2 + "11;wait 1;click MainPlayButton;wait 6;screen", lSave).Screen(0));
+		Dictionary<string, string> lLaser = Board(StartRun.Play(lToWorld2 + "12;wait 1;click MainPlayButton;wait 6;screen", lSave).Screen(0));
+		for (int x = -3; x <= 3; x++)
+		{
+			Assert.NotEqual(lPlain[Cell(x, 0)], lLaser[Cell(x, 0)]);
+			Assert.NotEqual(lPlain[Cell(x, 1)], lLaser[Cell(x, 1)]);
+			Assert.Equal(lPlain[Cell(x, 3)], lLaser[Cell(x, 3)]);
+		}
+	}
+
 	// Level 1 needs 15 shapes: five chains win it; the score adds 500 a second left; three new stars pay the world's
 	// rewards for stars 0-3 (10 + 50 + 75 + 100); the next level opens; Next plays it.
 	[Fact]

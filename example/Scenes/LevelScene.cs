@@ -224,7 +224,7 @@ public static class LevelScene
 	{
 		GameObject lLaser = Build.Inactive("ColourLaser", aParent);
 		lLaser.transform.position = new Vector3(0f, 0.5f, 0f);
-		BoxCollider lCollider = Build.Collider(lLaser, new Vector3(2 * BoardHalf + 1, 0.1f, 0.1f));
+		BoxCollider lCollider = Build.Collider(lLaser, new Vector3(2 * BoardHalf + 1, 0.3f, 0.1f));
 		lCollider.isTrigger = true;
 		Build.Animation(lLaser, 0.5f, "Anim_Switcher_ScaleDown");
 		ChangeShapeTrigger lTrigger = lLaser.AddComponent<ChangeShapeTrigger>();
