@@ -20,6 +20,8 @@ public static class MainScene
 		// The whole scene is saved inactive and switched on at the end, once every inspector field is set.
 		GameObject lRoot = Build.Inactive("UI Root (GUI_Main)", null);
 		lRoot.transform.position = new Vector3(0f, 5000f, 0f);
+		// The GUI stays over the map and the levels: kept when a level loads.
+		lRoot.AddComponent<GUIDDontDestroy>();
 		ourCamera = Build.Camera("GUI_Camera", lRoot, new Vector3(0f, 5000f, -700f), false);
 		GameObject lCamera = ourCamera.gameObject;
 		lCamera.transform.localPosition = Vector3.zero;
@@ -167,7 +169,8 @@ public static class MainScene
 		lInGameLevelSelect.SetActive(false);
 
 		GameObject lRestart = Build.Button(lMenu, "RestartButton", "MENU_Button_Restart", new Vector3(0f, -200f, 0f));
-		lRestart.AddComponent<Retry_BTN>();
+		// Restart from the panel: hides the panel, spends a heart (index 2), reloads the level.
+		lRestart.AddComponent<GUI_PM_Button_RestartHide>();
 		lRestart.SetActive(false);
 
 		GameObject lGoToMainMenu = Build.Button(lMenu, "GoToMainMenuButton", "MENU_Button_Home", new Vector3(0f, -280f, 0f));
@@ -272,6 +275,9 @@ public static class MainScene
 			case PopUpScreens.PUS_AMULET_SALE_PESENTATION: SocialScreens.BuildSale(lObject); break;
 			case PopUpScreens.PUS_DAILY_REWARD_SCREEN:
 				return RewardScreens.DailyReward(lObject, ourCamera);
+			case PopUpScreens.PUS_LOOSE_INAPP:
+				InGameGui.BuildLoseInApp(lObject);
+				break;
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));
@@ -279,6 +285,11 @@ public static class MainScene
 		{
 			// Opened from the title (ShowPopUp): its close button also lets the title's buttons take clicks again.
 			lClose.AddComponent<GUI_PM_Button_Real>().myEventMessage = PMMessageType.PM_HIDE_POP_UP;
+		}
+		else if (aScreen == PopUpScreens.PUS_LOOSE_INAPP)
+		{
+			// Closing the last-chance offer fails the level.
+			lClose.AddComponent<PopUpExit>().myType = PMMessageType.PM_GAME_LEVEL_FAILED.ToString();
 		}
 		else
 		{

@@ -16,6 +16,7 @@ public static class SceneBuilder
 				break;
 			case "WorldMap_2D":
 				WorldScenes.BuildWorldMap();
+				MoveBehindLevels(aName);
 				break;
 			case "Sounds":
 				WorldScenes.BuildSounds();
@@ -28,13 +29,38 @@ public static class SceneBuilder
 			case "World6":
 			case "World7":
 				WorldScenes.BuildWorld(int.Parse(aName.Substring(5)));
+				MoveBehindLevels(aName);
+				break;
+			case "InGameGui":
+				InGameGui.Create();
 				break;
 			case "DestoryScene":
 				// An empty scene: loading it unloads a paused level.
 				break;
 			default:
+				int lLevel;
+				if (aName.StartsWith("Level") && int.TryParse(aName.Substring(5), out lLevel) && lLevel >= 1 && lLevel <= WorldScenes.WorldCount * WorldScenes.LevelsPerWorld)
+				{
+					LevelScene.Create(lLevel);
+					break;
+				}
 				Debug.Log("Scene not built: " + aName);
 				break;
+		}
+	}
+
+	// The map and the world GUIs stay loaded while a level plays; they sit this far along the view (z) so that the
+	// level's board around the origin does not meet their colliders (touch rays, the spawner's overlap test).
+	const float GuiDepth = 5000f;
+
+	static void MoveBehindLevels(string aRootName)
+	{
+		foreach (GameObject lObject in new System.Collections.Generic.List<GameObject>(Host.AllObjects))
+		{
+			if (lObject.transform.parent == null && lObject.name == aRootName)
+			{
+				lObject.transform.position += new Vector3(0f, 0f, GuiDepth);
+			}
 		}
 	}
 }
