@@ -37,6 +37,7 @@ public static class MainScene
 		SocialScreens.BuildMain(lAnchor, ourTitle);
 		RewardScreens.BuildAchievementBanner(lRoot);
 		ShopScreens.Create(lAnchor, ourCamera);
+		LevelUpScreens.Create(lAnchor, ourCamera);
 
 		lRoot.SetActive(true);
 	}
@@ -277,7 +278,9 @@ public static class MainScene
 				return RewardScreens.DailyReward(lObject, ourCamera);
 			case PopUpScreens.PUS_LOOSE_INAPP:
 				InGameGui.BuildLoseInApp(lObject);
+				LevelUpScreens.BuildTimeBonus(lObject);
 				break;
+			case PopUpScreens.PUS_LOGIN_REWARD_SCREEN: LevelUpScreens.BuildLoginReward(lObject); break;
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));
@@ -290,6 +293,10 @@ public static class MainScene
 		{
 			// Closing the last-chance offer fails the level.
 			lClose.AddComponent<PopUpExit>().myType = PMMessageType.PM_GAME_LEVEL_FAILED.ToString();
+		}
+		else if (aScreen == PopUpScreens.PUS_AMULET_PRESENTATION_SCREEN)
+		{
+			lClose.AddComponent<PopUpExit>().myType = PMMessageType.PM_SHOW_TOPBAR_MENU.ToString();
 		}
 		else
 		{

@@ -49,9 +49,30 @@ public static class RewardScreens
 			lRewards.Add(BuildDay(lRewardRoot, i));
 		}
 
-		// The chest with its shapes, in front of the GUI camera (the chain's rays reach 100 units).
-		GameObject lChest = Build.Object("Chest", aScreen, new Vector3(0f, 0f, 150f));
-		GameObject lModel = Build.Object("ChestModel", lChest);
+		GameObject lChest = Chest(aScreen, new Vector3(0f, 0f, 150f), aCamera);
+		UILabel lDescription = Build.Label(lChest, "UnlockDescription", "Chain the shapes or tap the chest to open it");
+		lDescription.transform.localPosition = new Vector3(0f, 25f, 0f);
+
+		GameObject lClose = Build.Button(aScreen, "CloseDailyReward", "POPUP_Button_Ok", new Vector3(0f, -200f, 0f));
+		Build.Label(lClose, "Label", "Collect");
+
+		DailyRewardController lController = Build.Object("DailyReward", aScreen).AddComponent<DailyRewardController>();
+		lController.myChestRoot = lChest;
+		lController.myChestAnimation = Build.Find(lChest, "Chest").GetComponent<Animation>();
+		lController.myUnlockDescription = lDescription;
+		lController.myRewardRoot = lRewardRoot;
+		lController.myRewards = lRewards;
+		lController.myCloseButtonRoot = lClose.transform;
+		lClose.AddComponent<CloseDailyReward>().myController = lController;
+		return lScreen;
+	}
+
+	// A chest opened by chaining its shapes or tapping it (the daily and the milestone chest), in front of the GUI camera
+	// (the chain's rays reach 100 units): the root holds the ChestChainManager, its child "Chest" the model and clips.
+	public static GameObject Chest(GameObject aParent, Vector3 aLocalPosition, Camera aCamera)
+	{
+		GameObject lChest = Build.Object("Chest", aParent, aLocalPosition);
+		GameObject lModel = Build.Object("Chest", lChest);
 		Build.Sprite(lModel, "Sprite", "DAILY_Chest");
 		AnimationClip lStart = Build.Clip("chest_start", 2f);
 		Build.Event(lStart, 1f, "PauseTheAnimation");
@@ -87,7 +108,7 @@ public static class RewardScreens
 		GameObject lLine = Build.Inactive("ChestChainLine", null);
 		lLine.AddComponent<LineRenderer>();
 		Host.MakePrefab(lLine);
-		ChestChainManager lChain = Build.Object("ChestChainManager", lChest).AddComponent<ChestChainManager>();
+		ChestChainManager lChain = lChest.AddComponent<ChestChainManager>();
 		lChain.myCamera = aCamera;
 		lChain.myLineRenderer = lLine;
 		lChain.myChestFinger = lChestFinger;
@@ -96,21 +117,7 @@ public static class RewardScreens
 		UnlockChest lUnlock = lTap.AddComponent<UnlockChest>();
 		lUnlock.myGameShapes = lShapes;
 		lUnlock.myChestChainManager = lChain;
-		UILabel lDescription = Build.Label(lChest, "UnlockDescription", "Chain the shapes or tap the chest to open it");
-		lDescription.transform.localPosition = new Vector3(0f, 25f, 0f);
-
-		GameObject lClose = Build.Button(aScreen, "CloseDailyReward", "POPUP_Button_Ok", new Vector3(0f, -200f, 0f));
-		Build.Label(lClose, "Label", "Collect");
-
-		DailyRewardController lController = Build.Object("DailyReward", aScreen).AddComponent<DailyRewardController>();
-		lController.myChestRoot = lChest;
-		lController.myChestAnimation = lModel.GetComponent<Animation>();
-		lController.myUnlockDescription = lDescription;
-		lController.myRewardRoot = lRewardRoot;
-		lController.myRewards = lRewards;
-		lController.myCloseButtonRoot = lClose.transform;
-		lClose.AddComponent<CloseDailyReward>().myController = lController;
-		return lScreen;
+		return lChest;
 	}
 
 	// One day of the chest (Reward): its box, the day's label and one slot per kind of reward it gives.

@@ -38,6 +38,7 @@ public class TimeBonusPurchaseButton : PurchaseItemInAppWorld
 
 	protected override void Init()
 	{
+		this.myInAppData.myProductIdentifier = AmuletInApp.product_dealy_clock_time;
 	}
 
 	private void OnClick()
