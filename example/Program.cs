@@ -128,9 +128,17 @@ public static class Program
 		return lPath;
 	}
 
-	// The active object of that name, or whose path ends with the given path ("Menu/Play").
+	// The active object of that name, or whose path ends with the given path ("Menu/Play"); one that is shrunk to
+	// nothing (a pop-up hidden by its ScaleScreen) only when no other has that name.
 	public static GameObject Find(string aName)
 	{
+		foreach (GameObject lObject in Host.AllObjects)
+		{
+			if (lObject != null && lObject.activeInHierarchy && lObject.name == aName && Math.Abs(lObject.transform.lossyScale.x) >= 0.01f)
+			{
+				return lObject;
+			}
+		}
 		string lPath = aName.TrimStart('/');
 		foreach (GameObject lObject in Host.AllObjects)
 		{

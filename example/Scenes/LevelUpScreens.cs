@@ -55,8 +55,8 @@ public static class LevelUpScreens
 		lManager.myReward = lReward.transform;
 		lManager.myParticlePosition = Vector3.zero;
 		lManager.myFadeSprite = lFade;
-		lManager.myHeart = Build.Sprite(lMenu, "HugeHeart", "AMULET_HugeHeartAmulet");
-		lManager.myHeart.gameObject.SetActive(false);
+		// The Huge Heart's sprite, shown on the reward at level 25 (only its name is read).
+		lManager.myHeart = Build.Sprite(Build.Inactive("HugeHeart", lObject), "Sprite", "AMULET_HugeHeartAmulet");
 		lManager.myUnlockDescription = lDescription;
 		lManager.myUnlockButton = Build.Find(lChest, "UnlockChest");
 		// The Facebook invite chest's parts (nothing sends that chest).
