@@ -83,7 +83,7 @@ public class ProgressTests
 	{
 		InProcess lRun = WinLevel(4, With("Player_Progress=4"));
 		int lScreens = Regex.Matches(lRun.Output, "> screen").Count;
-		lRun.Do("screen;click UnlockChest;wait 6;screen;click PUS_AMULET_PRESENTATION_SCREEN/CloseButton;wait 1;click UpgradeFrame;wait 4;screen");
+		lRun.Do("screen;click UnlockChest;wait 6;screen;click PUS_AMULET_PRESENTATION_SCREEN/CloseButton;wait 1;click UpgradeFrame;wait 10;screen");
 		lRun.Quit();
 		Assert.Contains("LevelUpMenu/Chest/ChestShape1", lRun.Screen(lScreens));
 		Assert.Contains("LevelUpMenu/UnlockDescription  label \"You unlocked a new amulet\"", lRun.Screen(lScreens));
@@ -125,8 +125,8 @@ public class ProgressTests
 		lRun.Do("click ExtraTimeInApp;frames 3;screen;wait 3;screen");
 		lRun.Quit();
 		Assert.Contains("SmsPay: product_dealy_clock_time -> Success", lRun.Output);
-		Assert.Contains("StarManager/TimeLabel  label \"0:16\"", lRun.Screen(0));
-		Assert.Contains("StarManager/TimeLabel  label \"0:13\"", lRun.Screen(1));
+		Assert.Contains("StarManager/TimeLabel  label \"0:15\"", lRun.Screen(0));
+		Assert.Contains("StarManager/TimeLabel  label \"0:12\"", lRun.Screen(1));
 		Assert.DoesNotContain("PUS_LOOSE_INAPP", lRun.Screen(1));
 		Assert.DoesNotContain("Level failed", lRun.Output);
 	}

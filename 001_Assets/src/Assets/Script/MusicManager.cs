@@ -93,6 +93,16 @@ public class MusicManager : MonoBehaviour
 		}
 	}
 
+	// A scene loaded without the level's pause button (the level is gone): the level music ends with the level, also
+	// when the pause button restarted it after PM_SWITCH_MUSIC in the frames before a paused level unloaded.
+	private void OnLevelWasLoaded(int aLevel)
+	{
+		if (FindObjectOfType(typeof(PauseButton)) == null && myInGameMusic != null && myInGameMusic.isPlaying)
+		{
+			SwitchToMenuMusic();
+		}
+	}
+
 	private void Update()
 	{
 		// real time: the music fades on while the game is paused (timeScale 0)
