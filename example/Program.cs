@@ -3,11 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
 {
-	const string Usage = "commands: wait S | frames N | click NAME | drag NAME|X,Y NAME|X,Y... | key escape | pause | resume | screen | seed N | quit";
+	const string Usage = "commands: wait S | frames N | click NAME | drag NAME|X,Y NAME|X,Y... | key escape | pause | resume | screen | seed N | resolution W H | quit";
 
 	public static int Main(string[] someArgs)
 	{
@@ -85,6 +86,10 @@ public static class Program
 				break;
 			case "screen":
 				PrintScreen();
+				break;
+			case "resolution":
+				// The device's screen, typed before the scenes that fit themselves to it load.
+				UnityEngine.Screen.SetResolution((int)ParseFloat(someWords, 960f), someWords.Length > 2 ? int.Parse(someWords[2]) : 640, true);
 				break;
 			case "seed":
 				// A repeatable run: Unity's Random starts again from this seed.
@@ -308,6 +313,13 @@ public static class Program
 			if (lSound != null && lSound.isPlaying)
 			{
 				lLines.Add(PathOf(lObject) + "  plays " + lSound.clip.name + " at volume " + lSound.volume.ToString(CultureInfo.InvariantCulture));
+			}
+			Camera lCamera = lObject.GetComponent<Camera>();
+			if (lCamera != null && lCamera.enabled)
+			{
+				Vector3 lAt = lObject.transform.position;
+				lLines.Add(PathOf(lObject) + "  camera fov " + Math.Round(lCamera.fieldOfView, 2).ToString(CultureInfo.InvariantCulture) + " at "
+					+ string.Join(",", new[] { lAt.x, lAt.y, lAt.z }.Select(v => Math.Round(v, 2).ToString(CultureInfo.InvariantCulture))));
 			}
 			// A piece of the board: its kind, its material (colour) and its cell, as `drag` takes it.
 			GameShape lShape = lObject.GetComponent<GameShape>();

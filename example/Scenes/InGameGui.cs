@@ -79,6 +79,7 @@ public static class InGameGui
 		lTimeBonus.AddComponent<TimeBonusMoveIn>().myPieTransform = lBar.transform;
 
 		BuildCharacters(lAnchor);
+		MenuScenes.FitInGameGui(lAnchor);
 		lRoot.SetActive(true);
 	}
 

@@ -146,6 +146,7 @@ public static class LevelScene
 		Renderer lScenery = Build.Quad(lRoot, "Scenery");
 		lScenery.transform.position = new Vector3(0f, 0f, 2f);
 		lScenery.gameObject.AddComponent<FadeOnXRay>();
+		MenuScenes.FitLevel(lRoot);
 
 		lRoot.SetActive(true);
 	}

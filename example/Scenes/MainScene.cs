@@ -37,6 +37,7 @@ public static class MainScene
 		SocialScreens.BuildMain(lAnchor, ourTitle);
 		RewardScreens.BuildAchievementBanner(lRoot);
 		ShopScreens.Create(lAnchor, ourCamera);
+		MenuScenes.BuildMain(lRoot, lAnchor);
 
 		lRoot.SetActive(true);
 	}
@@ -165,7 +166,7 @@ public static class MainScene
 		lInGamePlay.SetActive(false);
 
 		GameObject lInGameLevelSelect = Build.Button(lMenu, "InGameLevelSelectButton", "MENU_Button_LevelSelect", new Vector3(-150f, -200f, 0f));
-		lInGameLevelSelect.AddComponent<GUI_PM_Button>().myEventMessage = PMMessageType.PM_SHOW_LEVEL_SELECT_FROM_START_BUTTON;
+		lInGameLevelSelect.AddComponent<GUI_PM_Button>().myEventMessage = PMMessageType.PM_SHOW_LEVEL_SELECT;
 		lInGameLevelSelect.SetActive(false);
 
 		GameObject lRestart = Build.Button(lMenu, "RestartButton", "MENU_Button_Restart", new Vector3(0f, -200f, 0f));

@@ -63,6 +63,7 @@ public static class SplashScene
 			lSystems.Add(lPrefab);
 			lCounts.Add(ourParticleNames[i] == null ? 1 : (i <= 4 || i == 29 ? 10 : 3));
 		}
+		MenuScenes.FitEffects(lSystems);
 		lFactory.myParticleSystems = lSystems;
 		lFactory.myNrOfSystemsToInitialize = lCounts;
 		lObject.SetActive(true);

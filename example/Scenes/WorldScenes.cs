@@ -68,6 +68,7 @@ public static class WorldScenes
 
 		BuildMapCharacter(lMap);
 		RewardScreens.DailyManager(lRoot);
+		MenuScenes.FitMap(lRoot);
 
 		// Clouds in front of the map that follow the background camera.
 		GameObject lFrontClouds = Build.Object("Map_FrontClouds", lMap);
@@ -250,6 +251,7 @@ public static class WorldScenes
 		lSelect.SetActive(true);
 
 		BuildWorldDots(lRoot, aWorld);
+		MenuScenes.BuildWorld(lSelect);
 
 		if (aWorld == 1)
 		{

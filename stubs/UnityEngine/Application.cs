@@ -76,6 +76,13 @@ namespace UnityEngine
 
 		public static int width { get { return sWidth; } }
 		public static int height { get { return sHeight; } }
+
+		// Host: the device's screen (the start's `resolution` command).
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			sWidth = width;
+			sHeight = height;
+		}
 	}
 
 	// Mouse and keys, set by the host before a frame: SetMouse(position, down), PressKey(key).
