@@ -139,7 +139,7 @@ public static class Program
 	{
 		foreach (GameObject lObject in Host.AllObjects)
 		{
-			if (lObject != null && lObject.activeInHierarchy && lObject.name == aName && Math.Abs(lObject.transform.lossyScale.x) >= 0.01f)
+			if (lObject != null && lObject.activeInHierarchy && lObject.name == aName && Math.Abs(ScaleOnScreen(lObject.transform).x) >= 0.01f)
 			{
 				return lObject;
 			}
@@ -349,20 +349,44 @@ public static class Program
 	// one unit a pixel), outside that camera's screen.
 	static bool IsShown(UIWidget aWidget)
 	{
-		Vector3 lScale = aWidget.transform.lossyScale;
+		Vector3 lScale = ScaleOnScreen(aWidget.transform);
 		if (aWidget.alpha <= 0f || Math.Abs(lScale.x) < 0.01f || Math.Abs(lScale.y) < 0.01f)
 		{
 			return false;
 		}
-		for (Transform lParent = aWidget.transform.parent; lParent != null; lParent = lParent.parent)
+		Transform lCamera = GuiCamera(aWidget.transform);
+		if (lCamera != null)
 		{
-			Camera lCamera = lParent.GetComponent<Camera>();
-			if (lCamera != null)
-			{
-				Vector3 lOffset = aWidget.transform.position - lParent.position;
-				return Math.Abs(lOffset.x) <= UnityEngine.Screen.width / 2f && Math.Abs(lOffset.y) <= UnityEngine.Screen.height / 2f;
-			}
+			// In the camera's units: pixels, also under a root that scales the whole GUI (NewRoot).
+			Vector3 lOffset = lCamera.InverseTransformPoint(aWidget.transform.position);
+			return Math.Abs(lOffset.x) <= UnityEngine.Screen.width / 2f && Math.Abs(lOffset.y) <= UnityEngine.Screen.height / 2f;
 		}
 		return true;
+	}
+
+	// The GUI camera the object is below, if any.
+	static Transform GuiCamera(Transform aObject)
+	{
+		for (Transform lParent = aObject.parent; lParent != null; lParent = lParent.parent)
+		{
+			if (lParent.GetComponent<Camera>() != null)
+			{
+				return lParent;
+			}
+		}
+		return null;
+	}
+
+	// The object's scale relative to its GUI camera's (the GUI root's scale), else its world scale.
+	static Vector3 ScaleOnScreen(Transform aObject)
+	{
+		Vector3 lScale = aObject.lossyScale;
+		Transform lCamera = GuiCamera(aObject);
+		if (lCamera != null && lCamera.lossyScale.x * lCamera.lossyScale.y * lCamera.lossyScale.z != 0f)
+		{
+			Vector3 lRoot = lCamera.lossyScale;
+			lScale = new Vector3(lScale.x / lRoot.x, lScale.y / lRoot.y, lScale.z / lRoot.z);
+		}
+		return lScale;
 	}
 }

@@ -94,6 +94,8 @@ public static class InGameGui
 		PresentationCharacters lCharacters = lObject.AddComponent<PresentationCharacters>();
 		lCharacters.myLeftCharacter = Character(lObject, "LeftCharacter", new Vector3(-300f, -150f, 0f));
 		lCharacters.myRightCharacter = Character(lObject, "RightCharacter", new Vector3(300f, -150f, 0f));
+		MenuScenes.JumpIn(lCharacters.myLeftCharacter);
+		MenuScenes.JumpIn(lCharacters.myRightCharacter);
 		lCharacters.myParticleSystem = new List<GameObject> { Build.Object("Fireworks", lObject).AddComponent<ParticleSystem>().gameObject };
 		lCharacters.myPanelRoot = lPanel;
 		lCharacters.myLabel = lLabel;

@@ -159,8 +159,14 @@ namespace UnityEngine
 		internal void Advance(float aDelta)
 		{
 			float lStep = aDelta * speed;
-			if (lStep == 0f || !enabled) return;
+			if (!enabled) return;
 			float lLength = length;
+			// An enabled state is sampled each frame at its time, also when the time does not move (set by a script).
+			if (lStep == 0f)
+			{
+				if (myClip != null) myClip.Sample(myAnimation.gameObject, EffectiveWrapMode == WrapMode.Loop && lLength > 0f ? myTime % lLength : Math.Max(0f, Math.Min(myTime, lLength)));
+				return;
+			}
 			float lPrevious = myTime;
 			myTime += lStep;
 			WrapMode lMode = EffectiveWrapMode;
