@@ -148,6 +148,7 @@ public static class InGameGui
 		GameObject lRestart = Build.Button(aScreen, "RestartNoStars", "MENU_Button_Restart", new Vector3(0f, -100f, 0f));
 		lRestart.AddComponent<Retry_BTN>();
 		GameObject lMushroom = Build.Button(aScreen, "GiantMushroom", "POPUP_Button_ABomb", new Vector3(0f, -100f, 0f));
+		lMushroom.AddComponent<ABombPurchaseButton>().myPriceLabel = Build.Label(lMushroom, "PriceLabel", "");
 		lController.myExtraTime = lExtraTime;
 		lController.myRestartNoStars = lRestart;
 		lController.myGiantMushroom = lMushroom;

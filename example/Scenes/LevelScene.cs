@@ -45,11 +45,6 @@ public static class LevelScene
 		lManager.myHexagonShape_Static = Shape(1, true, false);
 		lManager.mySphereShape_Static = Shape(2, true, false);
 		lManager.myTriangleShape_Static = Shape(3, true, false);
-		// Power-up pieces (a later issue): five per colour, each a placeholder piece with a plain PowerUp.
-		lManager.myCubePowerUps = PowerUps(0);
-		lManager.myHexagonPowerUps = PowerUps(1);
-		lManager.mySpherePowerUps = PowerUps(2);
-		lManager.myPentagonPowerUps = PowerUps(3);
 
 		GameObject lPositions = Build.Object("ShapePositions", lRoot);
 		ShapePositionManager lPositionManager = lPositions.AddComponent<ShapePositionManager>();
@@ -62,10 +57,8 @@ public static class LevelScene
 		lManager.myShapePositionManager = lPositionManager;
 
 		WinCondition lWinCondition = lStartup.AddComponent<WinCondition>();
-		// Mystery boxes (a later issue) are off until their pieces are built.
-		lWinCondition.myNrOfPackagesToSpawn = 0;
 		PowerUpManager lPowerUps = lStartup.AddComponent<PowerUpManager>();
-		lPowerUps.myPowerUpNames = new List<string>();
+		PowerUpScene.Create(lManager, lPowerUps, lWinCondition);
 
 		AwesomeManager lAwesome = lStartup.AddComponent<AwesomeManager>();
 		lAwesome.myTextMesh = ScoreText("AwesomeText");
@@ -171,7 +164,7 @@ public static class LevelScene
 		return lShape;
 	}
 
-	static void Piece(GameObject aShape, int aType, bool aStatic)
+	internal static void Piece(GameObject aShape, int aType, bool aStatic)
 	{
 		Mesh lMesh = new Mesh();
 		lMesh.uv = new Vector2[] { new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(0f, 0.25f), new Vector2(1f, 0.25f) };
@@ -193,12 +186,6 @@ public static class LevelScene
 		Piece(lShape, aType, aStatic);
 		lShape.GetComponent<GameShape>().myAddToContainerOnStart = true;
 		return lShape;
-	}
-
-	static GameObject[] PowerUps(int aType)
-	{
-		GameObject lPrefab = Shape(aType, false, true);
-		return new GameObject[] { lPrefab, lPrefab, lPrefab, lPrefab, lPrefab };
 	}
 
 	static StageWinCondition Stage(GameObject aParent, int aIndex, WIN_CONDITION_MODE aMode, int aTarget, string aText)

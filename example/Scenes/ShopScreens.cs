@@ -84,7 +84,8 @@ public static class ShopScreens
 
 		PowerUpButtonManager lButtons = lObject.AddComponent<PowerUpButtonManager>();
 		lButtons.myList = new List<PowerUpButton>();
-		for (int i = 0; i < 4; i++)
+		// The three boosters sold in packs (tips 1..3); the bomb has no button: unlocking switches it on for good.
+		for (int i = 1; i < 4; i++)
 		{
 			lButtons.myList.Add(BoosterButton(lMenu, i, lButtons, aPackLabels));
 		}
