@@ -77,6 +77,7 @@ public static class PowerUpScene
 	static GameObject ClusterProjectile()
 	{
 		GameObject lObject = Build.Inactive("ClusterProjectile", null);
+		Build.Sprite(lObject, "Sprite", "EFFECT_ClusterProjectile");
 		Build.Collider(lObject, Vector3.one).isTrigger = true;
 		lObject.AddComponent<Rigidbody>().isKinematic = true;
 		Sound(lObject, "Sound_ClusterProjectile", 1f);

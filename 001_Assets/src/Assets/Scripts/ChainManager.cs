@@ -175,6 +175,8 @@ public class ChainManager : MonoBehaviour
                 MainSingleton.GetInstance().WinCondition.ReportChain(myCurrentChain.Count);
                 ApplyExplosiveEffect(myCurrentChain[myCurrentChain.Count / 2].transform.position, 1.0f, 0.05f);
                 AddChainPowerUp(myCurrentChain[myCurrentChain.Count - 1]);
+                MainSingleton.GetInstance().FeverController.ChainExploded(myCurrentChain[myCurrentChain.Count - 1].transform.position);
+                Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_CHAIN_EXPLODED);
 
                 int scoreToAdd = 0;
                 for (int i = 0; i < myCurrentChain.Count; i++ )

@@ -34,6 +34,7 @@ public class XRayPowerUp : PowerUp
 			this.myActive = false;
 			return;
 		}
+		this.myActive = true;
 		base.gameObject.GetComponentInChildren<UISprite>().alpha = 0f;
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_PUP_XRAY_ACTIVATED);
 		System.Collections.Generic.List<GameObject> activeShapes = MainSingleton.GetInstance().ShapeContainer.GetActiveShapes;

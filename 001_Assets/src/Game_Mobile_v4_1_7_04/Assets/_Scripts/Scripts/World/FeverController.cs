@@ -80,6 +80,13 @@ public class FeverController : MonoBehaviour
 
     void FeverPotUpdate()
     {
+        if( myPot >= myMaxPot )
+        {
+            myPot = 0;
+            FeverData data = new FeverData();
+            data.myID = 1;
+            Postmaster.GetInstance().SendMessage( PMMessageType.PM_UPDATE_FEVER, data );
+        }
     }
 
     private int tutorialExplodeCount;
@@ -108,6 +115,7 @@ public class FeverController : MonoBehaviour
             return;
         }
         
+        myPot += lPointsToAdd;
         FeverData data = new FeverData();
         data.myID = 0;
         data.mySystem = RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAtNoPlay( aPosition, Quaternion.identity, 29 );
