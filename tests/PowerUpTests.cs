@@ -1,0 +1,137 @@
+// Power-ups, fever and the A-bomb (P1-P8, G7, E5), played through example/ as a user would. Runs start with `seed N`,
+// so that the boards repeat: the chains dragged here were read from `screen` in earlier runs of the same seed.
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class PowerUpTests
+{
+	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1" };
+	// Past the bomb's unlock level (fever is on), every booster owned and switched on.
+	static readonly string[] Boosters = Progress(5);
+
+	static string[] Progress(int aLevel)
+	{
+		return With("Player_Progress=" + aLevel, "EPU_BOMB_IsActive=1", "EPU_MAGIC_ARROW_IsActive=1", "EPU_MAGIC_ARROW_Count=3",
+		"EPU_SLEEPY_HOURGLASS_IsActive=1", "EPU_SLEEPY_HOURGLASS_Count=3", "EPU_ELECTRIC_BUTTERFLY_IsActive=1", "EPU_ELECTRIC_BUTTERFLY_Count=3");
+	}
+
+	static string[] With(params string[] aMore)
+	{
+		List<string> lSave = new List<string>(Player);
+		lSave.AddRange(aMore);
+		return lSave.ToArray();
+	}
+
+	static string ToLevel(int aSeed, int aLevel)
+	{
+		return "seed " + aSeed + ";wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level" + aLevel + ";wait 1;click MainPlayButton;wait 6;";
+	}
+
+	static int Count(string aText, string aPattern)
+	{
+		return Regex.Matches(aText, aPattern).Count;
+	}
+
+	// ---- P8, P1, P3: a booster switched on in the menu is spent on Play; in the level a chain of 5 makes its piece ----
+
+	[Fact]
+	public void TheMagicArrowSpentOnPlayGivesAnXRayThatKeepsTheBestColourUntilTheNextExplosion()
+	{
+		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 1;screen;"
+			+ "click PowerUpPlayButton;wait 6;drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen;drag 1,0 0,0 -1,1 -1,2;wait 1;screen;drag -3,-3 -3,-2 -3,-1;wait 1;screen",
+			With("Completed_Level_Show_Shop=1", "EPU_MAGIC_ARROW_Count=3", "EPU_MAGIC_ARROW_IsActive=1"));
+		Assert.Contains("Booster_MagicArrow/Owned/Count  label \"3\"", lRun.Screen(0));
+		Assert.Contains("Starting Level:Level1", lRun.Output);
+		Assert.Equal("2", lRun.Save["EPU_MAGIC_ARROW_Count"]);
+		Assert.Contains("Triangle_XRay(Clone)  shape ST_TRIANGLE Shape_Pink at 1,0", lRun.Screen(1));
+		Assert.Contains("Triangle_XRay(Clone)/Icon  sprite POWER_XRay", lRun.Screen(1));
+		// The spheres (the colour worth most) stay as they are; every other shape turns see-through.
+		Assert.Contains("XRayEffect(Clone)  plays Sound_XRay", lRun.Screen(2));
+		Assert.True(Count(lRun.Screen(2), "Shape_Transparent") > 20);
+		Assert.Equal(Count(lRun.Screen(2), "shape ST_SPHERE"), Count(lRun.Screen(2), "Shape_Blue"));
+		Assert.Equal(0, Count(lRun.Screen(2), "ST_SPHERE Shape_Transparent"));
+		// The next chain ends it: the board is opaque again (a shape removed while see-through comes back from its pool so).
+		Assert.DoesNotContain("XRayEffect", lRun.Screen(3));
+		Assert.True(Count(lRun.Screen(3), "Shape_Opaque") > 20);
+		Assert.True(Count(lRun.Screen(3), "Shape_Transparent") < 3);
+	}
+
+	// P1's rule: the piece is capped at the best active booster (here none: the bomb), and nothing without the bomb.
+	[Fact]
+	public void AChainOfFiveMakesABombWhenNoBoosterIsOnAndNothingWhenTheBombIsLocked()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", With("EPU_BOMB_IsActive=1"));
+		Assert.Contains("Triangle_TapBomb(Clone)  shape ST_TRIANGLE Shape_Pink at 1,0", lRun.Screen(0));
+		Assert.DoesNotContain("XRay", lRun.Screen(0));
+		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", Player);
+		Assert.DoesNotContain("(Clone)/Icon", lRun.Screen(0));
+	}
+
+	// ---- P2: the explosive (sphere), the cluster bomb (hexagon) and the tap bomb (triangle) ----
+
+	[Fact]
+	public void BombsClearAroundThemselvesTheClusterBombFiresTwoProjectilesAndTheTapBombGoesOffWhenTapped()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(6, 1) + "drag 3,-1 2,-2 3,-3 2,-3;wait 1;screen;drag 2,-3 1,-2 0,-3;frames 3;screen", Boosters);
+		Assert.Contains("Sphere_Bomb(Clone)/Icon  sprite POWER_Bomb", lRun.Screen(0));
+		Assert.Contains("AT_CHAIN_POWER_UP_1  plays", lRun.Screen(1));
+		Assert.DoesNotContain("Sphere_Bomb", lRun.Screen(1));
+
+		lRun = StartRun.Play(ToLevel(6, 1) + "drag 1,-3 0,-2 0,-1 -1,-1;wait 1;screen;drag -1,-1 -2,-1 -2,0;frames 2;screen", Boosters);
+		Assert.Contains("Hexagon_ClusterBomb(Clone)/Icon  sprite POWER_ClusterBomb", lRun.Screen(0));
+		Assert.Contains("AT_CHAIN_POWER_UP_2  plays", lRun.Screen(1));
+		Assert.Equal(2, Count(lRun.Screen(1), "ClusterProjectile\\(Clone\\)/Sprite"));
+
+		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,0 1,0;wait 1;screen;click Triangle_TapBomb(Clone);frames 2;screen", Boosters);
+		Assert.Contains("FeverBar/ScoreLabel  label \"600\"", lRun.Screen(0));
+		Assert.Contains("AT_GRENADE_POWER_UP  plays", lRun.Screen(1));
+		Assert.DoesNotContain("Triangle_TapBomb", lRun.Screen(1));
+		Assert.Contains("FeverBar/ScoreLabel  label \"1400\"", lRun.Screen(1));
+	}
+
+	// ---- P4: Sleepy Hourglass: slow motion for 2 s of game time (10 s at a fifth of the speed) ----
+
+	[Fact]
+	public void TheHourglassSlowsTimeUntilTheChainManagerEndsIt()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 -2,0 -1,1 0,0 1,0;wait 1;screen;drag 1,0 1,-1 0,-1;wait 9;screen;wait 2;screen", Boosters);
+		Assert.Contains("Triangle_SlowMotion(Clone)/Icon  sprite POWER_SlowMotion", lRun.Screen(0));
+		Assert.Contains("SlowmoEffect(Clone)  plays Sound_SlowMotion", lRun.Screen(1));
+		Assert.DoesNotContain("SlowmoEffect", lRun.Screen(2));
+	}
+
+	// ---- P5: Electric Butterfly: the colour pick (sphere) and the Tezla zaps (triangle) ----
+
+	[Fact]
+	public void TheButterflyPicksAColourOrSendsZaps()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(3, 1) + "drag 0,-3 -1,-2 -1,-1 0,0 1,0 1,-1 1,-2;wait 1;screen;drag 1,-2 2,-3 3,-2;wait 0.1;screen", Boosters);
+		Assert.Contains("Sphere_ColorBomb(Clone)/Icon  sprite POWER_ColorBomb", lRun.Screen(0));
+		Assert.Contains("AT_COLOR_PICK_SHAPE_EXPLOSION  plays", lRun.Screen(1));
+
+		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,2 -1,1 -2,0 -1,-1 0,0 1,0 1,-1;wait 1;screen;drag 1,-1 0,-1 -1,-2;wait 0.6;screen", Boosters);
+		Assert.Contains("Triangle_Tezla(Clone)/Icon  sprite POWER_Tezla", lRun.Screen(0));
+		Assert.Contains("AT_CHAIN_POWER_UP_3_ZAPPER  plays", lRun.Screen(1));
+	}
+
+	// ---- G7: chains fill the fever pot; a full pot (30) starts fever for 10 s ----
+
+	const string ThreeLongChains = "drag -2,0 -1,1 0,0 1,0 1,-1 0,-1 -1,-1;wait 3;drag -2,3 -1,3 -2,2 -1,1 -1,0;wait 3;drag -3,1 -2,1 -2,2 -1,3 0,2 1,2 2,3;wait 3;screen;";
+
+	[Fact]
+	public void ThreeLongChainsStartFeverForTenSeconds()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ThreeLongChains + "wait 8;screen", Boosters);
+		Assert.Contains("FeverEffect(Clone)  plays Sound_Fever", lRun.Screen(0));
+		Assert.DoesNotContain("FeverEffect", lRun.Screen(1));
+	}
+
+	[Fact]
+	public void BeforeTheBombIsUnlockedThereIsNoFever()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ThreeLongChains, Progress(3));
+		Assert.Contains("FeverBar/ScoreLabel  label \"3900\"", lRun.Screen(0));
+		Assert.DoesNotContain("FeverEffect", lRun.Screen(0));
+	}
+}
