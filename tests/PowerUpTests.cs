@@ -134,4 +134,40 @@ public class PowerUpTests
 		Assert.Contains("FeverBar/ScoreLabel  label \"3900\"", lRun.Screen(0));
 		Assert.DoesNotContain("FeverEffect", lRun.Screen(0));
 	}
+
+	// ---- E5 and P7: after three tries the lose offer is the giant mushroom; unpaid it gives nothing, paid its A-bomb
+	// clears the board and wins the level with three stars ----
+
+	const string ToLoseOffer = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 6;wait 10;";
+	static readonly string[] ThirdTry = With("Level1_Time=8", "Level1_LoseCounter=3");
+
+	[Fact]
+	public void AfterThreeTriesTheLoseOfferIsTheGiantMushroomAndUnpaidItGivesNothing()
+	{
+		StartRun lRun = StartRun.Play(ToLoseOffer + "screen;click GiantMushroom;wait 1;screen", ThirdTry);
+		Assert.Contains("PUS_LOOSE_INAPP/GiantMushroom/Background  sprite POPUP_Button_ABomb", lRun.Screen(0));
+		Assert.DoesNotContain("ExtraTimeInApp", lRun.Screen(0));
+		Assert.Contains("SmsPay: product_mushroom -> Cancel", lRun.Output);
+		Assert.Contains("PUS_LOOSE_INAPP/GiantMushroom", lRun.Screen(1));
+		Assert.False(lRun.Save.ContainsKey("Level1_NrOfStars") && lRun.Save["Level1_NrOfStars"] == "3");
+		Assert.False(lRun.Save.ContainsKey("Buy_Abomb_nums"));
+	}
+
+	[Fact]
+	public void APaidGiantMushroomClearsTheBoardAndWinsTheLevelWithThreeStars()
+	{
+		InProcess lRun = new InProcess(ThirdTry);
+		lRun.Do(ToLoseOffer.TrimEnd(';'));
+		lRun.PayNext();
+		lRun.Do("click GiantMushroom;wait 0.5;screen;wait 12;screen");
+		lRun.Quit();
+		Assert.Contains("SmsPay: product_mushroom -> Success", lRun.Output);
+		Assert.Contains("ABombEffect(Clone)/Blast  sprite EFFECT_ABomb", lRun.Screen(0));
+		Assert.DoesNotContain("PUS_LOOSE_INAPP", lRun.Screen(0));
+		Assert.DoesNotContain(" shape ST_", lRun.Screen(0));
+		Assert.Equal("3", lRun.Save["Level1_NrOfStars"]);
+		Assert.Equal("0", lRun.Save["Level1_Locked"]);
+		Assert.Equal("2", lRun.Save["Player_Progress"]);
+		Assert.Equal("1", lRun.Save["Buy_Abomb_nums"]);
+	}
 }
