@@ -117,7 +117,7 @@ public class PowerUpTests
 
 	// ---- G7: chains fill the fever pot; a full pot (30) starts fever for 10 s ----
 
-	const string ThreeLongChains = "drag -2,0 -1,1 0,0 1,0 1,-1 0,-1 -1,-1;wait 3;drag -2,3 -1,3 -2,2 -1,1 -1,0;wait 3;drag -3,1 -2,1 -2,2 -1,3 0,2 1,2 2,3;wait 3;screen;";
+	const string ThreeLongChains = "drag -2,0 -1,1 0,0 1,0 1,-1 0,-1 -1,-1;wait 3;drag -2,3 -1,3 -2,2 -1,1 -1,0;wait 3;drag -3,1 -2,1 -1,1 0,2 1,2 2,3 3,2;wait 3;screen;";
 
 	[Fact]
 	public void ThreeLongChainsStartFeverForTenSeconds()
@@ -169,5 +169,28 @@ public class PowerUpTests
 		Assert.Equal("0", lRun.Save["Level1_Locked"]);
 		Assert.Equal("2", lRun.Save["Player_Progress"]);
 		Assert.Equal("1", lRun.Save["Buy_Abomb_nums"]);
+	}
+
+	// ---- P6: mystery boxes (one in 20 spawned shapes here); the first three are good whatever the odds ----
+
+	const string ToBox = "drag -2,0 -1,1 0,0 1,0 1,-1 0,-1 -1,-1;wait 2;screen;drag 0,0 1,0 1,1;frames 3;screen";
+
+	// A secret-box level of -4 makes the odds 0 good in 10 (40 % + 10 % a level).
+	[Fact]
+	public void TheThirdMysteryBoxIsStillGoodAndSendsZaps()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, With("Player_Progress=3", "Mystery_Box_Good_Count=2", "SI_PASSIVE_SECRET_BOX=-4"));
+		Assert.Contains("Cube_MysteryBox(Clone)/Icon  sprite POWER_MysteryBox", lRun.Screen(0));
+		Assert.Contains("AT_MYSTERYBOX_HAPPY  plays", lRun.Screen(1));
+		Assert.Equal("3", lRun.Save["Mystery_Box_Good_Count"]);
+	}
+
+	[Fact]
+	public void AfterThreeABadBoxDropsSevenRocks()
+	{
+		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, With("Player_Progress=3", "Mystery_Box_Good_Count=3", "SI_PASSIVE_SECRET_BOX=-4"));
+		Assert.Equal(0, Count(lRun.Screen(0), "shape ST_ROCK"));
+		Assert.Contains("AT_MYSTERYBOX_SAD  plays", lRun.Screen(1));
+		Assert.Equal(7, Count(lRun.Screen(1), "shape ST_ROCK"));
 	}
 }

@@ -29,9 +29,9 @@ public static class PowerUpScene
 		aPowerUps.mySlowmoEffect = Prefab(FullScreenEffect("SlowmoEffect", "Sound_SlowMotion"));
 		aPowerUps.myXRayEffect = Prefab(FullScreenEffect("XRayEffect", "Sound_XRay"));
 		aPowerUps.myFeverEffect = Prefab(FeverEffect());
-		// One mystery box in 100 spawned shapes (the inspector's default).
+		// One mystery box in 20 spawned shapes.
 		aWinCondition.myNrOfPackagesToSpawn = 1;
-		aWinCondition.myOutOf = 100;
+		aWinCondition.myOutOf = 20;
 	}
 
 	// The five power-up pieces of one colour. Finished as prefabs, so their copies in ShapeManager's pools wake at once.
