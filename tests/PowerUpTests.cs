@@ -1,6 +1,7 @@
 // Power-ups, fever and the A-bomb (P1-P8, G7, E5), played through example/ as a user would. Runs start with `seed N`,
 // so that the boards repeat: the chains dragged here were read from `screen` in earlier runs of the same seed.
 using System.Collections.Generic;
+using UnityEngine;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -192,5 +193,70 @@ public class PowerUpTests
 		Assert.Equal(0, Count(lRun.Screen(0), "shape ST_ROCK"));
 		Assert.Contains("AT_MYSTERYBOX_SAD  plays", lRun.Screen(1));
 		Assert.Equal(7, Count(lRun.Screen(1), "shape ST_ROCK"));
+	}
+}
+
+// G8: no code of the game loads an endless (Blitz) scene, so WinCondition_Endless has no way in from the start; its
+// rules are tested here on the engine stand-in in the test's own process: two stages, the objects it reaches.
+public class EndlessModeTests
+{
+	static T Inactive<T>(string aName) where T : Component
+	{
+		GameObject lObject = new GameObject(aName);
+		lObject.SetActive(false);
+		return lObject.AddComponent<T>();
+	}
+
+	[Fact]
+	public void EndlessPlaysRandomStagesWithoutWinningUntilThePlayerFails()
+	{
+		RootSingleton.GetInstance().CurrentLevelInfo = new GameObject("LevelInfo").AddComponent<LevelInfoSave>();
+		Build.Camera("Main Camera", null, Vector3.zero, true).gameObject.AddComponent<Animation>();
+		ShapeContainer lContainer = Inactive<ShapeContainer>("Container");
+		lContainer.myDontRemoveTransition = true;
+		lContainer.gameObject.SetActive(true);
+		lContainer.myStartGameAnimation = Build.Object("StartGameAnimation", null);
+		lContainer.myTransitionCube = Build.Object("TransitionCube", null);
+		Build.Animation(lContainer.myTransitionCube, 1f, "Anim_StageTransition");
+		lContainer.myTransitionCube.AddComponent<AnimationPMEvent>().myLabel = Build.Label(lContainer.myTransitionCube, "Label", "");
+		MainSingleton.GetInstance().ShapeContainer = lContainer;
+		for (int i = 1; i <= 2; i++)
+		{
+			StageWinCondition lStage = Inactive<StageWinCondition>("Stage" + i);
+			lStage.myWinConditionMode = WIN_CONDITION_MODE.WC_GENERIC;
+			lStage.myWinConditionTargetScore = 2 + i;
+			lStage.myStageText = "Stage " + i;
+			lStage.gameObject.SetActive(true);
+		}
+		WinCondition_Endless lEndless = new GameObject("Endless").AddComponent<WinCondition_Endless>();
+		Assert.True(lEndless.IsEndless());
+
+		// Each stage is one of the two at random; finishing it starts the stage change, never the win.
+		UnityEngine.Random.seed = 1;
+		List<int> lTargets = new List<int>();
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_TRANSITION_START_GAME);
+		for (int lRound = 0; lRound < 12; lRound++)
+		{
+			lTargets.Add(lEndless.WinConditionTargetScore);
+			for (int i = 0; i < lEndless.WinConditionTargetScore; i++)
+			{
+				Assert.False(lContainer.IsInTransitionToNextStage());
+				lEndless.ReportShape(100, false);
+			}
+			Assert.True(lContainer.IsInTransitionToNextStage());
+			Assert.False(lEndless.WinConditionComplete);
+			lContainer.myTransitionCube.animation.Stop();
+			Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
+		}
+		Assert.Contains(3, lTargets);
+		Assert.Contains(4, lTargets);
+
+		// After the player fails, a finished stage starts no next one.
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_LEVEL_FAILED);
+		for (int i = 0; i < lEndless.WinConditionTargetScore; i++)
+		{
+			lEndless.ReportShape(100, false);
+		}
+		Assert.False(lContainer.IsInTransitionToNextStage());
 	}
 }
