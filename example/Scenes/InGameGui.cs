@@ -116,7 +116,7 @@ public static class InGameGui
 		lCharacter.myStart = Build.List(Build.Clip(aName + "_Start", 1f));
 		lCharacter.myWinIdle = Build.List(Build.Clip(aName + "_WinIdle", 1f));
 		lCharacter.myLoseIdle = Build.List(Build.Clip(aName + "_LoseIdle", 1f));
-		lCharacter.myIdle = Build.List(Build.Clip(aName + "_Idle", 1f));
+		lCharacter.myIdle = Build.List(Build.Clip(aName + "_Idle", 1f), Build.Clip(aName + "_Idle2", 1f));
 		lCharacter.myEnd = Build.List(Build.Clip(aName + "_End", 1f));
 		lCharacter.myCostumeObjects = new List<CostumeList>();
 		lCharacter.myWinCostume = Costume(lHead, "Prop_Winner");

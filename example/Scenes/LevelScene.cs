@@ -147,6 +147,7 @@ public static class LevelScene
 		lScenery.transform.position = new Vector3(0f, 0f, 2f);
 		lScenery.gameObject.AddComponent<FadeOnXRay>();
 
+		TutorialScenes.Intro(aLevel, lRoot);
 		lRoot.SetActive(true);
 	}
 
@@ -187,7 +188,7 @@ public static class LevelScene
 	}
 
 	// A piece the designer placed in the scene (not pooled).
-	static GameObject Placed(GameObject aParent, int aType, bool aStatic)
+	public static GameObject Placed(GameObject aParent, int aType, bool aStatic)
 	{
 		GameObject lShape = Build.Object(ourShapeNames[aType] + (aStatic ? "_Static" : ""), aParent);
 		Piece(lShape, aType, aStatic);

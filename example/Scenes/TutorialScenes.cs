@@ -1,0 +1,141 @@
+// Host (example/): the tutorial scenes, as the Unity editor would have saved them, with blank placeholder art.
+// Intro: what the scene "Level1" adds for the first run (Show_Intro = 1): a designed board, InfoSpawner's steps with
+// their panels (TutorialTween, TutorialContinueButton, TutorialSelect), the last hint (TutorialIntroLast).
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class TutorialScenes
+{
+	// The designed board of the intro: three blue spheres in the middle row, four purple cubes two rows down, and the
+	// other cells green hexagons and pink triangles by turns.
+	static readonly Vector3[] ourSpheres = { new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(1f, 0f, 0f) };
+	static readonly Vector3[] ourCubes = { new Vector3(-2f, -2f, 0f), new Vector3(-1f, -2f, 0f), new Vector3(0f, -2f, 0f), new Vector3(1f, -2f, 0f) };
+
+	public static void Intro(int aLevel, GameObject aLevelRoot)
+	{
+		if (aLevel != 1 || PlayerPrefs.GetInt("Show_Intro") != 1)
+		{
+			return;
+		}
+		GameObject lStartup = Build.Find(aLevelRoot, "GameStartup");
+		// No score and no level name until the intro's last step; InfoSpawner takes the touches until then.
+		lStartup.GetComponent<WinCondition>().myStopWinCondition = true;
+		lStartup.GetComponent<ShapeContainer>().myDontShowLevelName = true;
+		lStartup.GetComponent<ChainManager>().enabled = false;
+		// The intro's stage lasts past the last hint's score (TutorialIntroLast, 4200).
+		Build.Find(aLevelRoot, "Stage1").GetComponent<StageWinCondition>().myWinConditionTargetScore = 30;
+		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeGrid"));
+		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeGrid1"));
+
+		GameObject lBoard = Build.Object("IntroBoard", aLevelRoot);
+		List<Transform> lSpheres = new List<Transform>();
+		List<Transform> lCubes = new List<Transform>();
+		for (int x = -LevelScene.BoardHalf; x <= LevelScene.BoardHalf; x++)
+		{
+			for (int y = -LevelScene.BoardHalf; y <= LevelScene.BoardHalf; y++)
+			{
+				Vector3 lAt = new Vector3(x, y, 0f);
+				int lType = (x + y) % 2 == 0 ? 1 : 3;
+				if (System.Array.IndexOf(ourSpheres, lAt) >= 0)
+				{
+					lType = 2;
+				}
+				else if (System.Array.IndexOf(ourCubes, lAt) >= 0)
+				{
+					lType = 0;
+				}
+				GameObject lPiece = LevelScene.Placed(lBoard, lType, false);
+				lPiece.transform.position = lAt;
+				if (lType == 2)
+				{
+					lSpheres.Add(lPiece.transform);
+				}
+				else if (lType == 0)
+				{
+					lCubes.Add(lPiece.transform);
+				}
+			}
+		}
+
+		// The tutorial's GUI: its own camera, far from the board; TutorialIntroLast removes it at the end.
+		GameObject lGui = Build.Object("IntroGui", aLevelRoot, new Vector3(0f, -8000f, 0f));
+		Camera lCamera = Build.Camera("TutorialCamera", lGui, Vector3.zero, false);
+		lCamera.transform.localPosition = Vector3.zero;
+		GameObject lIntro = Build.Object("Intro", lCamera.gameObject);
+		UISprite lFade = Build.Sprite(lIntro, "Fade", "TUTORIAL_Fade");
+
+		GameObject lLine = Build.Inactive("IntroChainLine", null);
+		lLine.AddComponent<LineRenderer>();
+		Host.MakePrefab(lLine);
+
+		GameObject lSpawnerObject = Build.Inactive("InfoSpawner", lIntro);
+		InfoSpawner lSpawner = lSpawnerObject.AddComponent<InfoSpawner>();
+		lSpawner.myRoot = lIntro;
+		lSpawner.myCamera = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
+		lSpawner.myLineRenderer = lLine;
+		lSpawner.mySetToNotStatic = new Rigidbody[0];
+		lSpawner.myFade = lFade;
+		lSpawner.myFirstActvate = lSpheres;
+		lSpawner.mySecondActivate = lCubes;
+		lSpawner.myTutorial2 = Lesson(lIntro, "Tutorial2", "Chain the 3 blue spheres", lSpheres);
+		lSpawner.myTutorial3 = Panel(lIntro, "Tutorial3", "Well done! Longer chains give more points", lSpawner, 5);
+		lSpawner.myTutorial4 = Lesson(lIntro, "Tutorial4", "Now chain the 4 purple cubes", lCubes);
+		GameObject lLast = Build.Inactive("Tutorial5", lCamera.gameObject);
+		Panel(lLast, "Panel", "Fill the star bar before the time runs out", lSpawner, 8).SetActive(true);
+		GameObject lHint = Build.Object("IntroLast", lLast);
+		GameObject lHintPanel = Build.Object("HintPanel", lHint, new Vector3(0f, -1000f, 0f));
+		Build.Label(lHintPanel, "Text", "Chain shapes of one colour");
+		TutorialIntroLast lIntroLast = lHint.AddComponent<TutorialIntroLast>();
+		lIntroLast.myPanel = lHintPanel.transform;
+		lIntroLast.myTutorialCamera = lCamera.gameObject;
+		lSpawner.myTutorial5 = lLast;
+		lSpawnerObject.SetActive(true);
+	}
+
+	// A step that asks for a chain: its text, the shapes it highlights (TutorialSelect, through its looping clip's
+	// events), and the clip "Tutorial_End" that moves it off the screen.
+	static GameObject Lesson(GameObject aParent, string aName, string aText, List<Transform> someShapes)
+	{
+		GameObject lLesson = Build.Inactive(aName, aParent);
+		Build.Label(lLesson, "Text", aText);
+		AnimationClip lBlink = Build.Clip("Tutorial_Select", 1f);
+		lBlink.wrapMode = WrapMode.Loop;
+		List<Renderer> lRenderers = new List<Renderer>();
+		for (int i = 0; i < someShapes.Count; i++)
+		{
+			lRenderers.Add(someShapes[i].GetComponent<Renderer>());
+			Build.Event(lBlink, 0.1f, "ToggleOffset", i);
+			Build.Event(lBlink, 0.6f, "ToggleOffset", i);
+		}
+		Build.AddClip(lLesson, lBlink).playAutomatically = true;
+		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
+		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, -1000f)));
+		Build.AddClip(lLesson, lEnd);
+		lLesson.AddComponent<TutorialSelect>().myRenderers = lRenderers;
+		return lLesson;
+	}
+
+	// A panel that moves in (TutorialTween) with its text, then shows Continue (TutorialContinueButton), which moves
+	// it out and sends InfoSpawner to the step aState.
+	static GameObject Panel(GameObject aParent, string aName, string aText, InfoSpawner aSpawner, int aState)
+	{
+		GameObject lPanel = Build.Inactive(aName, aParent);
+		GameObject lMoving = Build.Object("Panel", lPanel, new Vector3(0f, -1000f, 0f));
+		UISprite lBG = Build.Sprite(lMoving, "BG", "TUTORIAL_Panel");
+		Build.Label(lMoving, "Text", aText);
+		GameObject lButton = Build.Button(lMoving, "TutorialContinueButton", "TUTORIAL_Button_Continue", new Vector3(0f, -100f, 0f));
+		UILabel lLabel = Build.Label(lButton, "Label", "Continue");
+		lButton.SetActive(false);
+		TutorialTween lTween = lPanel.AddComponent<TutorialTween>();
+		lTween.myPanel = lMoving.transform;
+		lTween.myTargetPos = lPanel.transform;
+		lTween.myButton = lButton;
+		lTween.myBG = lBG.transform;
+		lTween.myWidgets = new UIWidget[] { Build.Find(lButton, "Background").GetComponent<UISprite>(), lLabel };
+		TutorialContinueButton lContinue = lButton.AddComponent<TutorialContinueButton>();
+		lContinue.myTutorialTween = lTween;
+		lContinue.myInfoSpawner = aSpawner;
+		lContinue.mySendTutorialState = aState;
+		return lPanel;
+	}
+}
