@@ -179,6 +179,7 @@ public static class MainScene
 		lGoToMainMenuButton.IsMenu = true;
 		lGoToMainMenuButton.gui_main = ourTitle;
 		lGoToMainMenu.SetActive(false);
+		TutorialScenes.PressPlayFinger(lMenu, lWorldPlay.transform.localPosition);
 
 		ParticleManipulatorToScore lToScore = lObject.AddComponent<ParticleManipulatorToScore>();
 		lToScore.myTarget = lBestScoreLabel.transform;
@@ -278,6 +279,8 @@ public static class MainScene
 			case PopUpScreens.PUS_LOOSE_INAPP:
 				InGameGui.BuildLoseInApp(lObject);
 				break;
+			case PopUpScreens.PUS_HEART_TUTORIAL_GAME_SCREEN: TutorialScenes.HeartTutorial(lObject, true); break;
+			case PopUpScreens.PUS_HEART_TUTORIAL_LOW_SCREEN: TutorialScenes.HeartTutorial(lObject, false); break;
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));

@@ -138,4 +138,38 @@ public static class TutorialScenes
 		lContinue.mySendTutorialState = aState;
 		return lPanel;
 	}
+
+	// Navigation tutorial, step 3 -> 4 (PressPlayFingerTutorial): a finger on the level panel's Play button; it shows
+	// when the panel opens.
+	public static void PressPlayFinger(GameObject aMenu, Vector3 aPlayPosition)
+	{
+		GameObject lObject = Build.Inactive("PressPlayFinger", aMenu);
+		lObject.transform.localPosition = aPlayPosition;
+		UISprite lFinger = Build.Sprite(lObject, "Finger", "TUTORIAL_Finger");
+		TutorialFinger lTutorialFinger = lObject.AddComponent<TutorialFinger>();
+		lTutorialFinger.myFinger = lFinger.transform;
+		lTutorialFinger.myFingerSprite = lFinger;
+		lObject.AddComponent<PressPlayFingerTutorial>();
+		lObject.SetActive(true);
+	}
+
+	// The heart tutorial's pop-ups (HeartTutorial): after the first heart is spent (with the refill time) and at two
+	// hearts left; Play (PlayButton_HeartTut) closes it and goes on to the level.
+	public static void HeartTutorial(GameObject aScreen, bool aFirst)
+	{
+		GameObject lFade = Build.Object("TutorialFade", aScreen, new Vector3(0f, 0f, 1f));
+		HeartTutorial lTutorial = aScreen.AddComponent<HeartTutorial>();
+		lTutorial.myPopUpFadeRoot = Build.Find(aScreen.transform.parent.gameObject, "PopUpFade").transform;
+		lTutorial.myFadeRoot = lFade;
+		lTutorial.myFadeSprite = Build.Sprite(lFade, "Fade", "TUTORIAL_Fade");
+		Build.Label(aScreen, "Text", aFirst ? "Playing a level costs a heart" : "You have 2 hearts left");
+		if (aFirst)
+		{
+			lTutorial.myDesc = Build.Label(aScreen, "Description", "");
+			lTutorial.myDesc.transform.localPosition = new Vector3(0f, -40f, 0f);
+		}
+		GameObject lPlay = Build.Button(aScreen, "PlayButton_HeartTut", "MENU_Button_Play", new Vector3(0f, -120f, 0f));
+		Build.Label(lPlay, "Label", "Play");
+		lPlay.AddComponent<PlayButton_HeartTut>().myHeartTutorial = lTutorial;
+	}
 }
