@@ -110,6 +110,27 @@ public class TutorialTests
 		Assert.Equal("2", lRun.Save["Current_Number_Hearts"]);
 	}
 
+	[Fact]
+	public void AfterTheBombChestTheChainTutorialUnlocksItAndPlaysTheLevel()
+	{
+		// As the milestone chest leaves it (Player.UnlockPowerUp): the bomb switched on, its tutorial next; one bomb
+		// owned keeps it on at the start (PowerUpButton switches off boosters that are not owned).
+		StartRun lRun = StartRun.Play("wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level4;wait 1;click MainPlayButton;wait 6;"
+			+ "screen;drag -3,0 -2,0 -1,0 0,0;wait 1;screen;drag 0,0 1,0 2,0;wait 6;screen",
+			"Show_Intro=0", "Navigation_Tutorial_State=4", "Heart_Tutorial_State=-1", "Player_Progress=4",
+			"ChainTutorial_To_Show=0", "EPU_BOMB_IsActive=1", "EPU_BOMB_Locked=0", "EPU_BOMB_Count=1");
+		Assert.Contains("ChainTutorial_1/TutorialGui/TutorialCamera/Tutorial/TutorialScreen/Text", lRun.Screen(0));
+		Assert.Contains("ChainTutorial_1/TutorialBoard/Hexagon  shape ST_HEXAGON Shape_Green at -3,0", lRun.Screen(0));
+		// The guided chain of four turns its last shape into the bomb's piece.
+		Assert.Contains("Hexagon_PowerUp(Clone)  shape ST_HEXAGON Shape_Green at 0,0", lRun.Screen(1));
+		Assert.DoesNotContain("TutorialBoard/Hexagon  shape ST_HEXAGON Shape_Green at -3,0", lRun.Screen(1));
+		// Chained through it: the real level.
+		Assert.DoesNotContain("ChainTutorial_1", lRun.Screen(2));
+		Assert.Contains("Level4/BottomRow", lRun.Screen(2));
+		Assert.Equal("-1", lRun.Save["ChainTutorial_To_Show"]);
+		Assert.Equal("0", lRun.Save["EPU_BOMB_Locked"]);
+	}
+
 	static string[] With(string[] aSave, params string[] aMore)
 	{
 		string[] lSave = new string[aSave.Length + aMore.Length];

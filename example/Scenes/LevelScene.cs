@@ -147,7 +147,7 @@ public static class LevelScene
 		lScenery.transform.position = new Vector3(0f, 0f, 2f);
 		lScenery.gameObject.AddComponent<FadeOnXRay>();
 
-		TutorialScenes.Intro(aLevel, lRoot);
+		TutorialScenes.Adapt(aLevel, lRoot);
 		lRoot.SetActive(true);
 	}
 

@@ -34,6 +34,12 @@ public static class SceneBuilder
 			case "InGameGui":
 				InGameGui.Create();
 				break;
+			case "ChainTutorial_1":
+			case "ChainTutorial_2":
+			case "ChainTutorial_3":
+			case "ChainTutorial_4":
+				TutorialScenes.ChainTutorial(int.Parse(aName.Substring(14)));
+				break;
 			case "DestoryScene":
 				// An empty scene: loading it unloads a paused level.
 				break;

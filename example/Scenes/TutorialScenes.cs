@@ -11,21 +11,40 @@ public static class TutorialScenes
 	static readonly Vector3[] ourSpheres = { new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(1f, 0f, 0f) };
 	static readonly Vector3[] ourCubes = { new Vector3(-2f, -2f, 0f), new Vector3(-1f, -2f, 0f), new Vector3(0f, -2f, 0f), new Vector3(1f, -2f, 0f) };
 
-	public static void Intro(int aLevel, GameObject aLevelRoot)
+	// The chain tutorial being built (1..4), 0 while a level is built.
+	static int ourChainTutorial;
+
+	// Called by LevelScene before a level's objects wake: the intro on Level1, or the level that a chain tutorial
+	// scene is made from.
+	public static void Adapt(int aLevel, GameObject aLevelRoot)
 	{
-		if (aLevel != 1 || PlayerPrefs.GetInt("Show_Intro") != 1)
+		if (ourChainTutorial > 0)
 		{
-			return;
+			ChainBoard(aLevelRoot);
 		}
+		else if (aLevel == 1 && PlayerPrefs.GetInt("Show_Intro") == 1)
+		{
+			Intro(aLevelRoot);
+		}
+	}
+
+	// A board with no score, no level name and no shapes from the spawner or the grids; the tutorial's script takes
+	// the touches.
+	static void Guided(GameObject aLevelRoot)
+	{
 		GameObject lStartup = Build.Find(aLevelRoot, "GameStartup");
-		// No score and no level name until the intro's last step; InfoSpawner takes the touches until then.
 		lStartup.GetComponent<WinCondition>().myStopWinCondition = true;
 		lStartup.GetComponent<ShapeContainer>().myDontShowLevelName = true;
 		lStartup.GetComponent<ChainManager>().enabled = false;
-		// The intro's stage lasts past the last hint's score (TutorialIntroLast, 4200).
-		Build.Find(aLevelRoot, "Stage1").GetComponent<StageWinCondition>().myWinConditionTargetScore = 30;
 		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeGrid"));
 		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeGrid1"));
+	}
+
+	static void Intro(GameObject aLevelRoot)
+	{
+		Guided(aLevelRoot);
+		// The intro's stage lasts past the last hint's score (TutorialIntroLast, 4200).
+		Build.Find(aLevelRoot, "Stage1").GetComponent<StageWinCondition>().myWinConditionTargetScore = 30;
 
 		GameObject lBoard = Build.Object("IntroBoard", aLevelRoot);
 		List<Transform> lSpheres = new List<Transform>();
@@ -171,5 +190,79 @@ public static class TutorialScenes
 		GameObject lPlay = Build.Button(aScreen, "PlayButton_HeartTut", "MENU_Button_Play", new Vector3(0f, -120f, 0f));
 		Build.Label(lPlay, "Label", "Play");
 		lPlay.AddComponent<PlayButton_HeartTut>().myHeartTutorial = lTutorial;
+	}
+
+	// "ChainTutorial_1".."4" (loaded by WorldMenuManager while ChainTutorial_To_Show > -1): the board of a level with
+	// a row of green hexagons; ChainSpawner guides a chain of four (a power-up of the booster unlocked), then a chain
+	// through it, then unlocks the booster and loads the real level.
+	public static void ChainTutorial(int aIndex)
+	{
+		ourChainTutorial = aIndex;
+		LevelScene.Create(1);
+		ourChainTutorial = 0;
+	}
+
+	static void ChainBoard(GameObject aLevelRoot)
+	{
+		aLevelRoot.name = "ChainTutorial_" + ourChainTutorial;
+		Guided(aLevelRoot);
+		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeSpawner"));
+		GameObject lBoard = Build.Object("TutorialBoard", aLevelRoot);
+		List<GameShape> lFirst = new List<GameShape>();
+		List<Transform> lSecond = new List<Transform>();
+		List<GameObject> lRest = new List<GameObject>();
+		GameObject lLast = null;
+		for (int x = -LevelScene.BoardHalf; x <= LevelScene.BoardHalf; x++)
+		{
+			for (int y = -LevelScene.BoardHalf; y <= LevelScene.BoardHalf; y++)
+			{
+				GameObject lPiece = LevelScene.Placed(lBoard, y == 0 || (x + y) % 2 != 0 ? 1 : 3, false);
+				lPiece.transform.position = new Vector3(x, y, 0f);
+				// The first chain: as long as the power-up of the booster asks (PowerUpManager: 4 for the bomb, and one
+				// more for each next booster), from the row's left end.
+				if (y == 0 && x < ourChainTutorial + 3 - LevelScene.BoardHalf)
+				{
+					lFirst.Add(lPiece.GetComponent<GameShape>());
+					lLast = lPiece;
+				}
+				else if (y == 0)
+				{
+					lSecond.Add(lPiece.transform);
+				}
+				else
+				{
+					lRest.Add(lPiece);
+				}
+			}
+		}
+
+		GameObject lGui = Build.Object("TutorialGui", aLevelRoot, new Vector3(0f, -8000f, 0f));
+		Camera lCamera = Build.Camera("TutorialCamera", lGui, Vector3.zero, false);
+		lCamera.transform.localPosition = Vector3.zero;
+		GameObject lRoot = Build.Object("Tutorial", lCamera.gameObject);
+		GameObject lScreen = Build.Object("TutorialScreen", lRoot);
+		Build.Label(lScreen, "Text", "Chain the green hexagons in the row: a booster appears. Then chain it with the others");
+		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
+		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, -1000f)));
+		Build.AddClip(lScreen, lEnd).playAutomatically = false;
+
+		GameObject lLine = Build.Inactive("TutorialChainLine", null);
+		lLine.AddComponent<LineRenderer>();
+		Host.MakePrefab(lLine);
+
+		GameObject lSpawnerObject = Build.Inactive("ChainSpawner", lRoot);
+		ChainSpawner lSpawner = lSpawnerObject.AddComponent<ChainSpawner>();
+		lSpawner.myChainCount = lFirst.Count;
+		lSpawner.myLastObj = lLast;
+		lSpawner.myFirst = lFirst;
+		lSpawner.myToActivate = lSecond;
+		lSpawner.myLastObjects = lRest;
+		lSpawner.myCamera = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
+		lSpawner.myTutorialScreen = lScreen;
+		lSpawner.myStartup = Build.Find(aLevelRoot, "GameStartup");
+		lSpawner.myLineRenderer = lLine;
+		lSpawner.myFade = Build.Sprite(lRoot, "Fade", "TUTORIAL_Fade");
+		lSpawner.myID = (E_PowerUps)(ourChainTutorial - 1);
+		lSpawnerObject.SetActive(true);
 	}
 }
