@@ -131,6 +131,29 @@ public class TutorialTests
 		Assert.Equal("0", lRun.Save["EPU_BOMB_Locked"]);
 	}
 
+	[Fact]
+	public void TheShopTutorialGivesThePackThenPlayLeadsToTheBoostersChainTutorial()
+	{
+		// As the chest leaves the magic arrow (Player.UnlockPowerUp): shop mode, its tutorial next.
+		StartRun lRun = StartRun.Play("wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level5;wait 1;click MainPlayButton;wait 1;"
+			+ "screen;click Booster_MagicArrow;wait 1;click MagicArrowPack;wait 2;screen;click TutorialPlayButton;wait 6;screen;"
+			+ "drag -3,0 -2,0 -1,0 0,0 1,0;wait 1;screen;drag 1,0 2,0 3,0;wait 6;screen",
+			"Show_Intro=0", "Navigation_Tutorial_State=4", "Heart_Tutorial_State=-1", "Player_Progress=5",
+			"ChainTutorial_To_Show=1", "Completed_Level_Show_Shop=1");
+		Assert.Contains("ShopTutorial/Finger/FingerSprite", lRun.Screen(0));
+		// The pack was free; the finger moves to Play.
+		Assert.Contains("ShopTutorial/Tutorial2/TutorialPlayButton", lRun.Screen(1));
+		Assert.DoesNotContain("SmsPay", lRun.Output);
+		Assert.Contains("ChainTutorial_2/TutorialGui", lRun.Screen(2));
+		// A chain of five: the arrow's piece; through it, the arrow is unlocked and Level5 starts.
+		Assert.Contains("Hexagon_PowerUp(Clone)  shape ST_HEXAGON Shape_Green at 1,0", lRun.Screen(3));
+		Assert.Contains("LevelName  label \"Level5\"", lRun.Screen(4));
+		Assert.DoesNotContain("ChainTutorial_2", lRun.Screen(4));
+		Assert.Equal("3", lRun.Save["EPU_MAGIC_ARROW_Count"]);
+		Assert.Equal("0", lRun.Save["EPU_MAGIC_ARROW_Locked"]);
+		Assert.Equal("-1", lRun.Save["ChainTutorial_To_Show"]);
+	}
+
 	static string[] With(string[] aSave, params string[] aMore)
 	{
 		string[] lSave = new string[aSave.Length + aMore.Length];

@@ -265,4 +265,12 @@ public static class TutorialScenes
 		lSpawner.myID = (E_PowerUps)(ourChainTutorial - 1);
 		lSpawnerObject.SetActive(true);
 	}
+
+	// The shop tutorial's last step: a tap-catcher around Play (shown with it) that ends the tutorial
+	// (TutorialCompleteButton) without starting the level.
+	public static void CompleteButton(GameObject aCollider)
+	{
+		Build.Collider(aCollider, new Vector3(960f, 640f, 1f));
+		aCollider.AddComponent<TutorialCompleteButton>();
+	}
 }
