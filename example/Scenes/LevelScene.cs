@@ -141,6 +141,7 @@ public static class LevelScene
 		lScenery.gameObject.AddComponent<FadeOnXRay>();
 		MenuScenes.FitLevel(lRoot);
 
+		TutorialScenes.Adapt(aLevel, lRoot);
 		lRoot.SetActive(true);
 	}
 
@@ -181,7 +182,7 @@ public static class LevelScene
 	}
 
 	// A piece the designer placed in the scene (not pooled).
-	static GameObject Placed(GameObject aParent, int aType, bool aStatic)
+	public static GameObject Placed(GameObject aParent, int aType, bool aStatic)
 	{
 		GameObject lShape = Build.Object(ourShapeNames[aType] + (aStatic ? "_Static" : ""), aParent);
 		Piece(lShape, aType, aStatic);

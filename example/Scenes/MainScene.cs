@@ -181,6 +181,7 @@ public static class MainScene
 		lGoToMainMenuButton.IsMenu = true;
 		lGoToMainMenuButton.gui_main = ourTitle;
 		lGoToMainMenu.SetActive(false);
+		TutorialScenes.PressPlayFinger(lMenu, lWorldPlay.transform.localPosition);
 
 		ParticleManipulatorToScore lToScore = lObject.AddComponent<ParticleManipulatorToScore>();
 		lToScore.myTarget = lBestScoreLabel.transform;
@@ -282,6 +283,8 @@ public static class MainScene
 				LevelUpScreens.BuildTimeBonus(lObject);
 				break;
 			case PopUpScreens.PUS_LOGIN_REWARD_SCREEN: LevelUpScreens.BuildLoginReward(lObject); break;
+			case PopUpScreens.PUS_HEART_TUTORIAL_GAME_SCREEN: TutorialScenes.HeartTutorial(lObject, true); break;
+			case PopUpScreens.PUS_HEART_TUTORIAL_LOW_SCREEN: TutorialScenes.HeartTutorial(lObject, false); break;
 		}
 
 		GameObject lClose = Build.Button(lObject, "CloseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f));

@@ -1,0 +1,276 @@
+// Host (example/): the tutorial scenes, as the Unity editor would have saved them, with blank placeholder art.
+// Intro: what the scene "Level1" adds for the first run (Show_Intro = 1): a designed board, InfoSpawner's steps with
+// their panels (TutorialTween, TutorialContinueButton, TutorialSelect), the last hint (TutorialIntroLast).
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class TutorialScenes
+{
+	// The designed board of the intro: three blue spheres in the middle row, four purple cubes two rows down, and the
+	// other cells green hexagons and pink triangles by turns.
+	static readonly Vector3[] ourSpheres = { new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 0f), new Vector3(1f, 0f, 0f) };
+	static readonly Vector3[] ourCubes = { new Vector3(-2f, -2f, 0f), new Vector3(-1f, -2f, 0f), new Vector3(0f, -2f, 0f), new Vector3(1f, -2f, 0f) };
+
+	// The chain tutorial being built (1..4), 0 while a level is built.
+	static int ourChainTutorial;
+
+	// Called by LevelScene before a level's objects wake: the intro on Level1, or the level that a chain tutorial
+	// scene is made from.
+	public static void Adapt(int aLevel, GameObject aLevelRoot)
+	{
+		if (ourChainTutorial > 0)
+		{
+			ChainBoard(aLevelRoot);
+		}
+		else if (aLevel == 1 && PlayerPrefs.GetInt("Show_Intro") == 1)
+		{
+			Intro(aLevelRoot);
+		}
+	}
+
+	// A board with no score, no level name and no shapes from the spawner or the grids; the tutorial's script takes
+	// the touches.
+	static void Guided(GameObject aLevelRoot)
+	{
+		GameObject lStartup = Build.Find(aLevelRoot, "GameStartup");
+		lStartup.GetComponent<WinCondition>().myStopWinCondition = true;
+		lStartup.GetComponent<ShapeContainer>().myDontShowLevelName = true;
+		lStartup.GetComponent<ChainManager>().enabled = false;
+		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeGrid"));
+		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeGrid1"));
+	}
+
+	static void Intro(GameObject aLevelRoot)
+	{
+		Guided(aLevelRoot);
+		// The intro's stage lasts past the last hint's score (TutorialIntroLast, 4200).
+		Build.Find(aLevelRoot, "Stage1").GetComponent<StageWinCondition>().myWinConditionTargetScore = 30;
+
+		GameObject lBoard = Build.Object("IntroBoard", aLevelRoot);
+		List<Transform> lSpheres = new List<Transform>();
+		List<Transform> lCubes = new List<Transform>();
+		for (int x = -LevelScene.BoardHalf; x <= LevelScene.BoardHalf; x++)
+		{
+			for (int y = -LevelScene.BoardHalf; y <= LevelScene.BoardHalf; y++)
+			{
+				Vector3 lAt = new Vector3(x, y, 0f);
+				int lType = (x + y) % 2 == 0 ? 1 : 3;
+				if (System.Array.IndexOf(ourSpheres, lAt) >= 0)
+				{
+					lType = 2;
+				}
+				else if (System.Array.IndexOf(ourCubes, lAt) >= 0)
+				{
+					lType = 0;
+				}
+				GameObject lPiece = LevelScene.Placed(lBoard, lType, false);
+				lPiece.transform.position = lAt;
+				if (lType == 2)
+				{
+					lSpheres.Add(lPiece.transform);
+				}
+				else if (lType == 0)
+				{
+					lCubes.Add(lPiece.transform);
+				}
+			}
+		}
+
+		// The tutorial's GUI: its own camera, far from the board; TutorialIntroLast removes it at the end.
+		GameObject lGui = Build.Object("IntroGui", aLevelRoot, new Vector3(0f, -8000f, 0f));
+		Camera lCamera = Build.Camera("TutorialCamera", lGui, Vector3.zero, false);
+		lCamera.transform.localPosition = Vector3.zero;
+		GameObject lIntro = Build.Object("Intro", lCamera.gameObject);
+		UISprite lFade = Build.Sprite(lIntro, "Fade", "TUTORIAL_Fade");
+
+		GameObject lLine = Build.Inactive("IntroChainLine", null);
+		lLine.AddComponent<LineRenderer>();
+		Host.MakePrefab(lLine);
+
+		GameObject lSpawnerObject = Build.Inactive("InfoSpawner", lIntro);
+		InfoSpawner lSpawner = lSpawnerObject.AddComponent<InfoSpawner>();
+		lSpawner.myRoot = lIntro;
+		lSpawner.myCamera = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
+		lSpawner.myLineRenderer = lLine;
+		lSpawner.mySetToNotStatic = new Rigidbody[0];
+		lSpawner.myFade = lFade;
+		lSpawner.myFirstActvate = lSpheres;
+		lSpawner.mySecondActivate = lCubes;
+		lSpawner.myTutorial2 = Lesson(lIntro, "Tutorial2", "Chain the 3 blue spheres", lSpheres);
+		lSpawner.myTutorial3 = Panel(lIntro, "Tutorial3", "Well done! Longer chains give more points", lSpawner, 5);
+		lSpawner.myTutorial4 = Lesson(lIntro, "Tutorial4", "Now chain the 4 purple cubes", lCubes);
+		GameObject lLast = Build.Inactive("Tutorial5", lCamera.gameObject);
+		Panel(lLast, "Panel", "Fill the star bar before the time runs out", lSpawner, 8).SetActive(true);
+		GameObject lHint = Build.Object("IntroLast", lLast);
+		GameObject lHintPanel = Build.Object("HintPanel", lHint, new Vector3(0f, -1000f, 0f));
+		Build.Label(lHintPanel, "Text", "Chain shapes of one colour");
+		TutorialIntroLast lIntroLast = lHint.AddComponent<TutorialIntroLast>();
+		lIntroLast.myPanel = lHintPanel.transform;
+		lIntroLast.myTutorialCamera = lCamera.gameObject;
+		lSpawner.myTutorial5 = lLast;
+		lSpawnerObject.SetActive(true);
+	}
+
+	// A step that asks for a chain: its text, the shapes it highlights (TutorialSelect, through its looping clip's
+	// events), and the clip "Tutorial_End" that moves it off the screen.
+	static GameObject Lesson(GameObject aParent, string aName, string aText, List<Transform> someShapes)
+	{
+		GameObject lLesson = Build.Inactive(aName, aParent);
+		Build.Label(lLesson, "Text", aText);
+		AnimationClip lBlink = Build.Clip("Tutorial_Select", 1f);
+		lBlink.wrapMode = WrapMode.Loop;
+		List<Renderer> lRenderers = new List<Renderer>();
+		for (int i = 0; i < someShapes.Count; i++)
+		{
+			lRenderers.Add(someShapes[i].GetComponent<Renderer>());
+			Build.Event(lBlink, 0.1f, "ToggleOffset", i);
+			Build.Event(lBlink, 0.6f, "ToggleOffset", i);
+		}
+		Build.AddClip(lLesson, lBlink).playAutomatically = true;
+		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
+		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, -1000f)));
+		Build.AddClip(lLesson, lEnd);
+		lLesson.AddComponent<TutorialSelect>().myRenderers = lRenderers;
+		return lLesson;
+	}
+
+	// A panel that moves in (TutorialTween) with its text, then shows Continue (TutorialContinueButton), which moves
+	// it out and sends InfoSpawner to the step aState.
+	static GameObject Panel(GameObject aParent, string aName, string aText, InfoSpawner aSpawner, int aState)
+	{
+		GameObject lPanel = Build.Inactive(aName, aParent);
+		GameObject lMoving = Build.Object("Panel", lPanel, new Vector3(0f, -1000f, 0f));
+		UISprite lBG = Build.Sprite(lMoving, "BG", "TUTORIAL_Panel");
+		Build.Label(lMoving, "Text", aText);
+		GameObject lButton = Build.Button(lMoving, "TutorialContinueButton", "TUTORIAL_Button_Continue", new Vector3(0f, -100f, 0f));
+		UILabel lLabel = Build.Label(lButton, "Label", "Continue");
+		lButton.SetActive(false);
+		TutorialTween lTween = lPanel.AddComponent<TutorialTween>();
+		lTween.myPanel = lMoving.transform;
+		lTween.myTargetPos = lPanel.transform;
+		lTween.myButton = lButton;
+		lTween.myBG = lBG.transform;
+		lTween.myWidgets = new UIWidget[] { Build.Find(lButton, "Background").GetComponent<UISprite>(), lLabel };
+		TutorialContinueButton lContinue = lButton.AddComponent<TutorialContinueButton>();
+		lContinue.myTutorialTween = lTween;
+		lContinue.myInfoSpawner = aSpawner;
+		lContinue.mySendTutorialState = aState;
+		return lPanel;
+	}
+
+	// Navigation tutorial, step 3 -> 4 (PressPlayFingerTutorial): a finger on the level panel's Play button; it shows
+	// when the panel opens.
+	public static void PressPlayFinger(GameObject aMenu, Vector3 aPlayPosition)
+	{
+		GameObject lObject = Build.Inactive("PressPlayFinger", aMenu);
+		lObject.transform.localPosition = aPlayPosition;
+		UISprite lFinger = Build.Sprite(lObject, "Finger", "TUTORIAL_Finger");
+		TutorialFinger lTutorialFinger = lObject.AddComponent<TutorialFinger>();
+		lTutorialFinger.myFinger = lFinger.transform;
+		lTutorialFinger.myFingerSprite = lFinger;
+		lObject.AddComponent<PressPlayFingerTutorial>();
+		lObject.SetActive(true);
+	}
+
+	// The heart tutorial's pop-ups (HeartTutorial): after the first heart is spent (with the refill time) and at two
+	// hearts left; Play (PlayButton_HeartTut) closes it and goes on to the level.
+	public static void HeartTutorial(GameObject aScreen, bool aFirst)
+	{
+		GameObject lFade = Build.Object("TutorialFade", aScreen, new Vector3(0f, 0f, 1f));
+		HeartTutorial lTutorial = aScreen.AddComponent<HeartTutorial>();
+		lTutorial.myPopUpFadeRoot = Build.Find(aScreen.transform.parent.gameObject, "PopUpFade").transform;
+		lTutorial.myFadeRoot = lFade;
+		lTutorial.myFadeSprite = Build.Sprite(lFade, "Fade", "TUTORIAL_Fade");
+		Build.Label(aScreen, "Text", aFirst ? "Playing a level costs a heart" : "You have 2 hearts left");
+		if (aFirst)
+		{
+			lTutorial.myDesc = Build.Label(aScreen, "Description", "");
+			lTutorial.myDesc.transform.localPosition = new Vector3(0f, -40f, 0f);
+		}
+		GameObject lPlay = Build.Button(aScreen, "PlayButton_HeartTut", "MENU_Button_Play", new Vector3(0f, -120f, 0f));
+		Build.Label(lPlay, "Label", "Play");
+		lPlay.AddComponent<PlayButton_HeartTut>().myHeartTutorial = lTutorial;
+	}
+
+	// "ChainTutorial_1".."4" (loaded by WorldMenuManager while ChainTutorial_To_Show > -1): the board of a level with
+	// a row of green hexagons; ChainSpawner guides a chain of four (a power-up of the booster unlocked), then a chain
+	// through it, then unlocks the booster and loads the real level.
+	public static void ChainTutorial(int aIndex)
+	{
+		ourChainTutorial = aIndex;
+		LevelScene.Create(1);
+		ourChainTutorial = 0;
+	}
+
+	static void ChainBoard(GameObject aLevelRoot)
+	{
+		aLevelRoot.name = "ChainTutorial_" + ourChainTutorial;
+		Guided(aLevelRoot);
+		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeSpawner"));
+		GameObject lBoard = Build.Object("TutorialBoard", aLevelRoot);
+		List<GameShape> lFirst = new List<GameShape>();
+		List<Transform> lSecond = new List<Transform>();
+		List<GameObject> lRest = new List<GameObject>();
+		GameObject lLast = null;
+		for (int x = -LevelScene.BoardHalf; x <= LevelScene.BoardHalf; x++)
+		{
+			for (int y = -LevelScene.BoardHalf; y <= LevelScene.BoardHalf; y++)
+			{
+				GameObject lPiece = LevelScene.Placed(lBoard, y == 0 || (x + y) % 2 != 0 ? 1 : 3, false);
+				lPiece.transform.position = new Vector3(x, y, 0f);
+				// The first chain: as long as the power-up of the booster asks (PowerUpManager: 4 for the bomb, and one
+				// more for each next booster), from the row's left end.
+				if (y == 0 && x < ourChainTutorial + 3 - LevelScene.BoardHalf)
+				{
+					lFirst.Add(lPiece.GetComponent<GameShape>());
+					lLast = lPiece;
+				}
+				else if (y == 0)
+				{
+					lSecond.Add(lPiece.transform);
+				}
+				else
+				{
+					lRest.Add(lPiece);
+				}
+			}
+		}
+
+		GameObject lGui = Build.Object("TutorialGui", aLevelRoot, new Vector3(0f, -8000f, 0f));
+		Camera lCamera = Build.Camera("TutorialCamera", lGui, Vector3.zero, false);
+		lCamera.transform.localPosition = Vector3.zero;
+		GameObject lRoot = Build.Object("Tutorial", lCamera.gameObject);
+		GameObject lScreen = Build.Object("TutorialScreen", lRoot);
+		Build.Label(lScreen, "Text", "Chain the green hexagons in the row: a booster appears. Then chain it with the others");
+		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
+		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, -1000f)));
+		Build.AddClip(lScreen, lEnd).playAutomatically = false;
+
+		GameObject lLine = Build.Inactive("TutorialChainLine", null);
+		lLine.AddComponent<LineRenderer>();
+		Host.MakePrefab(lLine);
+
+		GameObject lSpawnerObject = Build.Inactive("ChainSpawner", lRoot);
+		ChainSpawner lSpawner = lSpawnerObject.AddComponent<ChainSpawner>();
+		lSpawner.myChainCount = lFirst.Count;
+		lSpawner.myLastObj = lLast;
+		lSpawner.myFirst = lFirst;
+		lSpawner.myToActivate = lSecond;
+		lSpawner.myLastObjects = lRest;
+		lSpawner.myCamera = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
+		lSpawner.myTutorialScreen = lScreen;
+		lSpawner.myStartup = Build.Find(aLevelRoot, "GameStartup");
+		lSpawner.myLineRenderer = lLine;
+		lSpawner.myFade = Build.Sprite(lRoot, "Fade", "TUTORIAL_Fade");
+		lSpawner.myID = (E_PowerUps)(ourChainTutorial - 1);
+		lSpawnerObject.SetActive(true);
+	}
+
+	// The shop tutorial's last step: a tap-catcher around Play (shown with it) that ends the tutorial
+	// (TutorialCompleteButton) without starting the level.
+	public static void CompleteButton(GameObject aCollider)
+	{
+		Build.Collider(aCollider, new Vector3(960f, 640f, 1f));
+		aCollider.AddComponent<TutorialCompleteButton>();
+	}
+}
