@@ -26,6 +26,10 @@ public static class TutorialScenes
 		{
 			Intro(aLevelRoot);
 		}
+		else
+		{
+			LessonScenes.Adapt(aLevel, aLevelRoot);
+		}
 	}
 
 	// A board with no score, no level name and no shapes from the spawner or the grids; the tutorial's script takes
@@ -193,8 +197,10 @@ public static class TutorialScenes
 	}
 
 	// "ChainTutorial_1".."4" (loaded by WorldMenuManager while ChainTutorial_To_Show > -1): the board of a level with
-	// a row of green hexagons; ChainSpawner guides a chain of four (a power-up of the booster unlocked), then a chain
-	// through it, then unlocks the booster and loads the real level.
+	// a row of green hexagons; the player chains the row's first ones (as many as the power-up of the booster unlocked
+	// asks), then chains through the power-up; the booster is unlocked and the real level loads. The bomb's scene
+	// (its hexagon piece is the cluster bomb) has ClusterSpawner, whose second chain comes in after the first
+	// (myDropChain); the others ChainSpawner; the butterfly's (Tezla zaps) shows its zaps (TezlaSpawnerTutorial).
 	public static void ChainTutorial(int aIndex)
 	{
 		ourChainTutorial = aIndex;
@@ -208,6 +214,7 @@ public static class TutorialScenes
 		Guided(aLevelRoot);
 		Object.DestroyImmediate(Build.Find(aLevelRoot, "ShapeSpawner"));
 		GameObject lBoard = Build.Object("TutorialBoard", aLevelRoot);
+		GameObject lDropChain = Build.Inactive("DropChain", aLevelRoot);
 		List<GameShape> lFirst = new List<GameShape>();
 		List<Transform> lSecond = new List<Transform>();
 		List<GameObject> lRest = new List<GameObject>();
@@ -216,11 +223,13 @@ public static class TutorialScenes
 		{
 			for (int y = -LevelScene.BoardHalf; y <= LevelScene.BoardHalf; y++)
 			{
-				GameObject lPiece = LevelScene.Placed(lBoard, y == 0 || (x + y) % 2 != 0 ? 1 : 3, false);
-				lPiece.transform.position = new Vector3(x, y, 0f);
 				// The first chain: as long as the power-up of the booster asks (PowerUpManager: 4 for the bomb, and one
 				// more for each next booster), from the row's left end.
-				if (y == 0 && x < ourChainTutorial + 3 - LevelScene.BoardHalf)
+				bool lInFirst = y == 0 && x < ourChainTutorial + 3 - LevelScene.BoardHalf;
+				GameObject lParent = y == 0 && !lInFirst && ourChainTutorial == 1 ? lDropChain : lBoard;
+				GameObject lPiece = LevelScene.Placed(lParent, y == 0 || (x + y) % 2 != 0 ? 1 : 3, false);
+				lPiece.transform.position = new Vector3(x, y, 0f);
+				if (lInFirst)
 				{
 					lFirst.Add(lPiece.GetComponent<GameShape>());
 					lLast = lPiece;
@@ -249,6 +258,29 @@ public static class TutorialScenes
 		GameObject lLine = Build.Inactive("TutorialChainLine", null);
 		lLine.AddComponent<LineRenderer>();
 		Host.MakePrefab(lLine);
+		Camera lMain = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
+		GameObject lStartup = Build.Find(aLevelRoot, "GameStartup");
+		E_PowerUps lID = (E_PowerUps)(ourChainTutorial - 1);
+
+		if (ourChainTutorial == 1)
+		{
+			GameObject lClusterObject = Build.Inactive("ClusterSpawner", lRoot);
+			ClusterSpawner lCluster = lClusterObject.AddComponent<ClusterSpawner>();
+			lCluster.myFirstConnect = new List<GameObject>();
+			for (int i = 0; i < lFirst.Count; i++)
+			{
+				lCluster.myFirstConnect.Add(lFirst[i].gameObject);
+			}
+			lCluster.mySecondConnect = new List<GameObject>();
+			lCluster.myDropChain = lDropChain;
+			lCluster.myCamera = lMain;
+			lCluster.myLineRenderer = lLine;
+			lCluster.myTutorialScreen = lScreen;
+			lCluster.myStartup = lStartup;
+			lCluster.myID = lID;
+			lClusterObject.SetActive(true);
+			return;
+		}
 
 		GameObject lSpawnerObject = Build.Inactive("ChainSpawner", lRoot);
 		ChainSpawner lSpawner = lSpawnerObject.AddComponent<ChainSpawner>();
@@ -257,13 +289,49 @@ public static class TutorialScenes
 		lSpawner.myFirst = lFirst;
 		lSpawner.myToActivate = lSecond;
 		lSpawner.myLastObjects = lRest;
-		lSpawner.myCamera = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
+		lSpawner.myCamera = lMain;
 		lSpawner.myTutorialScreen = lScreen;
-		lSpawner.myStartup = Build.Find(aLevelRoot, "GameStartup");
+		lSpawner.myStartup = lStartup;
 		lSpawner.myLineRenderer = lLine;
 		lSpawner.myFade = Build.Sprite(lRoot, "Fade", "TUTORIAL_Fade");
-		lSpawner.myID = (E_PowerUps)(ourChainTutorial - 1);
+		lSpawner.myID = lID;
+		if (ourChainTutorial == 4)
+		{
+			lSpawner.myDropChain = TezlaShow(aLevelRoot, lLast.transform.position, lRest);
+		}
 		lSpawnerObject.SetActive(true);
+	}
+
+	// What the butterfly's piece does, shown once it appears (ChainSpawner's myDropChain): its clip shows the green
+	// hexagons it would zap (ActivateTargets) and zaps them (PlayTezla, TezlaSpawnerTutorial).
+	static GameObject TezlaShow(GameObject aLevelRoot, Vector3 aAt, List<GameObject> someShapes)
+	{
+		GameObject lObject = Build.Inactive("TezlaTutorial", aLevelRoot);
+		GameObject lPoint = Build.Object("SpawnerPoint", lObject);
+		lPoint.transform.position = aAt;
+		GameObject lArm = Build.Inactive("TezlaArm", null);
+		lArm.AddComponent<LineRenderer>();
+		Build.AddClip(lArm, Build.Clip("Anim_TezlaArm", 0.3f));
+		Host.MakePrefab(lArm);
+		TezlaSpawnerTutorial lTezla = lObject.AddComponent<TezlaSpawnerTutorial>();
+		lTezla.myTezlaArm = lArm.GetComponent<LineRenderer>();
+		lTezla.SpawnerPoint = lPoint.transform;
+		lTezla.myTargets = new List<GameObject>();
+		for (int i = 0; i < someShapes.Count; i++)
+		{
+			if (someShapes[i].GetComponent<GameShape>().myShapeType == GameShape.SHAPE_TYPE.ST_HEXAGON && someShapes[i].transform.position.y > 1f)
+			{
+				GameObject lTarget = Build.Inactive("ZapTarget", lObject);
+				lTarget.transform.position = someShapes[i].transform.position;
+				Build.Sprite(lTarget, "Marker", "TUTORIAL_Marker");
+				lTezla.myTargets.Add(lTarget);
+			}
+		}
+		AnimationClip lClip = Build.Clip("Anim_TezlaTutorial", 1f);
+		Build.Event(lClip, 0.1f, "ActivateTargets");
+		Build.Event(lClip, 0.5f, "PlayTezla");
+		Build.AddClip(lObject, lClip).playAutomatically = true;
+		return lObject;
 	}
 
 	// The shop tutorial's last step: a tap-catcher around Play (shown with it) that ends the tutorial
