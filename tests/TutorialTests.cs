@@ -123,6 +123,9 @@ public class TutorialTests
 		Assert.Contains("ChainTutorial_1/TutorialBoard/Hexagon  shape ST_HEXAGON Shape_Green at -3,0", lRun.Screen(0));
 		// The guided chain of four turns its last shape into the bomb's piece.
 		Assert.Contains("Hexagon_ClusterBomb(Clone)  shape ST_HEXAGON Shape_Green at 0,0", lRun.Screen(1));
+		// ClusterSpawner: the second chain's hexagons come in only now (myDropChain).
+		Assert.DoesNotContain("DropChain", lRun.Screen(0));
+		Assert.Contains("ChainTutorial_1/DropChain/Hexagon  shape ST_HEXAGON Shape_Green at 1,0", lRun.Screen(1));
 		Assert.DoesNotContain("TutorialBoard/Hexagon  shape ST_HEXAGON Shape_Green at -3,0", lRun.Screen(1));
 		// Chained through it: the real level.
 		Assert.DoesNotContain("ChainTutorial_1", lRun.Screen(2));

@@ -146,6 +146,7 @@ public static class ShopScreens
 		lTutorial.myTutorial1Collider = Build.Object("Tutorial1Collider", lObject);
 		lTutorial.myTutorial2Collider = Build.Object("Tutorial2Collider", lObject);
 		TutorialScenes.CompleteButton(lTutorial.myTutorial2Collider);
+		TutorialScenes.ShopHints(lTutorial.myTopBarCollider);
 		lTutorial.myTutorialFinger = lTutorialFinger;
 		lTutorial.myMarker = Build.Sprite(lObject, "Marker", "TUTORIAL_Marker").gameObject;
 		lTutorial.myPlayMarker = Build.Sprite(lObject, "PlayMarker", "TUTORIAL_Marker").gameObject;

@@ -341,4 +341,55 @@ public static class TutorialScenes
 		Build.Collider(aCollider, new Vector3(960f, 640f, 1f));
 		aCollider.AddComponent<TutorialCompleteButton>();
 	}
+
+	// The shop tutorial's hints (ABombTutorial, ConsumableTutorialAnimation): they follow its steps, so they sit in
+	// an object that ShopTutorial shows only while it runs. Each has a clip that pauses at each step (PauseAnimation)
+	// and a particle on the place to tap (0 the booster menu, 1 the booster, 2 the pack, 3 Play), and an end clip.
+	public static void ShopHints(GameObject aParent)
+	{
+		ABombTutorial lABomb = Hint(aParent, "ABombTutorial").AddComponent<ABombTutorial>();
+		lABomb.myAnimationstate = "Tutorial_Hint";
+		lABomb.myEndstate = "Tutorial_Hint_End";
+		lABomb.myEndAnimation = lABomb.animation;
+		lABomb.myRoot = lABomb.gameObject;
+		lABomb.mySystems = Highlights(lABomb.gameObject);
+
+		GameObject lObject = Hint(aParent, "ConsumableTutorial");
+		UILabel lLabel = Build.Label(lObject, "Label", "");
+		UISprite lSprite = Build.Sprite(lObject, "Item", "");
+		ConsumableTutorialAnimation lConsumable = lObject.AddComponent<ConsumableTutorialAnimation>();
+		lConsumable.myAnimationstate = "Tutorial_Hint";
+		lConsumable.myEndstate = "Tutorial_Hint_End";
+		lConsumable.myEndAnimation = lObject.animation;
+		lConsumable.myRoot = lObject;
+		lConsumable.mySystems = Highlights(lObject);
+		// Over the booster of the tutorial's part (0..3), as the booster menu places them.
+		lConsumable.myParticleXPos = Build.List(-262.5f, -87.5f, 87.5f, 262.5f);
+		lConsumable.myParticleTransform = lConsumable.mySystems[1].transform;
+		lConsumable.myLabel1 = lLabel;
+		lConsumable.mySprite = lSprite;
+	}
+
+	static GameObject Hint(GameObject aParent, string aName)
+	{
+		GameObject lObject = Build.Object(aName, aParent);
+		AnimationClip lClip = Build.Clip("Tutorial_Hint", 2f);
+		for (int i = 0; i < 4; i++)
+		{
+			Build.Event(lClip, 0.1f + 0.5f * i, "PauseAnimation");
+		}
+		Build.AddClip(lObject, lClip).playAutomatically = true;
+		Build.AddClip(lObject, Build.Clip("Tutorial_Hint_End", 0.5f));
+		return lObject;
+	}
+
+	static List<ParticleSystem> Highlights(GameObject aHint)
+	{
+		List<ParticleSystem> lSystems = new List<ParticleSystem>();
+		for (int i = 0; i < 4; i++)
+		{
+			lSystems.Add(Build.Child<ParticleSystem>(aHint, "Highlight" + i));
+		}
+		return lSystems;
+	}
 }
