@@ -7,7 +7,8 @@ using Xunit;
 
 public class PowerUpTests
 {
-	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1" };
+	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1",
+		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1" };
 	// Past the bomb's unlock level (fever is on), every booster owned and switched on.
 	static readonly string[] Boosters = Progress(5);
 

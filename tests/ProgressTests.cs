@@ -7,7 +7,8 @@ using Xunit;
 
 public class ProgressTests
 {
-	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1" };
+	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1",
+		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1" };
 	const string ToWorld1 = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;";
 
 	static string[] With(params string[] aMore)
