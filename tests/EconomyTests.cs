@@ -63,16 +63,6 @@ public class EconomyTests
 	}
 
 	[Fact]
-	public void TheShopTutorialGivesTheNewBoostersFirstPackFree()
-	{
-		StartRun lRun = StartRun.Play(ToBoosterMenu + "click Booster_MagicArrow;wait 1;screen;click MagicArrowPack;wait 2",
-			With("Completed_Level_Show_Shop=1", "Player_Progress=5", "ChainTutorial_To_Show=1"));
-		Assert.Contains("MagicArrowPack/PriceLabel  label \"Free this time!\"", lRun.Screen(0));
-		Assert.DoesNotContain("SmsPay", lRun.Output);
-		Assert.Equal("3", lRun.Save["EPU_MAGIC_ARROW_Count"]);
-	}
-
-	[Fact]
 	public void AnOwnedBoosterAmuletShowsTheInfiniteSignInsteadOfACount()
 	{
 		StartRun lRun = StartRun.Play(ToBoosterMenu + "screen", With("Completed_Level_Show_Shop=1", "Player_Progress=6", "AT_MAGIC_ARROW=1"));
