@@ -5,29 +5,18 @@ using Xunit;
 
 public class EconomyTests
 {
+	static readonly string[] AfterIntro = { "Show_Intro=0", "Navigation_Tutorial_State=3" };
 	const string ToMap = "wait 6;click NoThanksButton;wait 3;";
 	const string ToBoosterMenu = ToMap + "click WorldMap/World1;wait 3;click Level5;wait 1;click MainPlayButton;wait 1;";
-	static readonly string[] ShopMode = With("Completed_Level_Show_Shop=1", "Player_Progress=6");
+	static readonly string[] ShopMode = StartRun.With(AfterIntro, "Completed_Level_Show_Shop=1", "Player_Progress=6");
 
 	// A player past the intro and the navigation tutorial, with more keys.
-	static string[] With(params string[] aMore)
-	{
-		string[] lSave = new string[aMore.Length + 2];
-		lSave[0] = "Show_Intro=0";
-		lSave[1] = "Navigation_Tutorial_State=3";
-		aMore.CopyTo(lSave, 2);
-		return lSave;
-	}
-
 	// Hearts and the refill clock as the top bar saved them aAgo seconds ago with aLeft seconds to the next heart.
 	static string[] Hearts(int aHearts, int aAgo, int aLeft, params string[] aMore)
 	{
-		long lNow = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-		string[] lHearts = { "Current_Number_Hearts=" + aHearts, "Current_Heart_Refill_TimeStamp=" + (lNow - aAgo), "Current_Heart_Refill_Time=" + aLeft };
-		string[] lSave = new string[lHearts.Length + aMore.Length];
-		lHearts.CopyTo(lSave, 0);
-		aMore.CopyTo(lSave, lHearts.Length);
-		return With(lSave);
+		string[] lHearts = StartRun.With(AfterIntro, "Current_Number_Hearts=" + aHearts, "Current_Heart_Refill_TimeStamp=" + (StartRun.Now() - aAgo),
+			"Current_Heart_Refill_Time=" + aLeft);
+		return StartRun.With(lHearts, aMore);
 	}
 
 	// ---- E1 and P8: booster packs ----
@@ -65,7 +54,7 @@ public class EconomyTests
 	[Fact]
 	public void AnOwnedBoosterAmuletShowsTheInfiniteSignInsteadOfACount()
 	{
-		StartRun lRun = StartRun.Play(ToBoosterMenu + "screen", With("Completed_Level_Show_Shop=1", "Player_Progress=6", "AT_MAGIC_ARROW=1"));
+		StartRun lRun = StartRun.Play(ToBoosterMenu + "screen", StartRun.With(AfterIntro, "Completed_Level_Show_Shop=1", "Player_Progress=6", "AT_MAGIC_ARROW=1"));
 		Assert.Contains("Booster_MagicArrow/Owned/Infinite", lRun.Screen(0));
 		Assert.DoesNotContain("Booster_MagicArrow/Owned/Count  label", lRun.Screen(0));
 		Assert.Contains("Booster_SleepyHourglass/Buy", lRun.Screen(0));
@@ -111,7 +100,7 @@ public class EconomyTests
 	public void TheAmuletShopShowsItsCardsAndInfoAndAnUnpaidAmuletStaysUnbought()
 	{
 		StartRun lRun = StartRun.Play(ToMap + "click AmuletButton;wait 1;screen;click ArrowAmuletSlot/InfoButton;wait 1;screen;click ArrowAmulet;wait 1;screen",
-			With("Amuler_Notis_Count=1"));
+			StartRun.With(AfterIntro, "Amuler_Notis_Count=1"));
 		Assert.Contains("ArrowAmulet/Price/PriceLabel  label \"Buy\"", lRun.Screen(0));
 		Assert.Contains("HugeHeartAmulet/Title  label \"Huge Heart Amulet\"", lRun.Screen(0));
 		Assert.DoesNotContain("AmuletInfo", lRun.Screen(0));
@@ -142,7 +131,7 @@ public class EconomyTests
 	[Fact]
 	public void TheCoinShopShowsItsPacksAndAnUnpaidPackGivesNothing()
 	{
-		StartRun lRun = StartRun.Play(ToMap + "click AddCoinsButton;wait 1;screen;click CoinPack2;wait 2;click CloseButton;wait 1;screen", With());
+		StartRun lRun = StartRun.Play(ToMap + "click AddCoinsButton;wait 1;screen;click CoinPack2;wait 2;click CloseButton;wait 1;screen", AfterIntro);
 		Assert.Contains("CoinPack2/Coins  label \"3 000\"", lRun.Screen(0));
 		Assert.Contains("SmsPay: Coins_Pack_2 -> Cancel", lRun.Output);
 		Assert.DoesNotContain("PUS_COIN_SCREEN", lRun.Screen(1));
@@ -153,7 +142,7 @@ public class EconomyTests
 	[Fact]
 	public void APaidCoinPackAddsItsCoinsAndFliesThemToTheCounter()
 	{
-		InProcess lRun = new InProcess(With());
+		InProcess lRun = new InProcess(AfterIntro);
 		lRun.Do(ToMap + "click AddCoinsButton;wait 1");
 		lRun.PayNext();
 		lRun.Do("click CoinPack2;frames 2;screen;wait 2;screen");
@@ -165,7 +154,7 @@ public class EconomyTests
 
 	// ---- E7: the next world through its purchase screen (by stars: StartTests) ----
 
-	static readonly string[] World1Done = With("Level10_Locked=0", "Level10_NrOfStars=1", "Player_Progress=11");
+	static readonly string[] World1Done = StartRun.With(AfterIntro, "Level10_Locked=0", "Level10_NrOfStars=1", "Player_Progress=11");
 
 	[Fact]
 	public void ALockedWorldAfterTheLastLevelOffersItsPurchaseAndUnpaidItStaysLocked()
@@ -195,7 +184,7 @@ public class EconomyTests
 	[Fact]
 	public void RestoreKeepsWhatTheSaveHoldsAndAsksNoPayment()
 	{
-		StartRun lRun = StartRun.Play(ToMap + "click SettingArrowShow;wait 1;click RestoreButton;wait 1", With("AT_MAGIC_ARROW=1", "EPU_MAGIC_ARROW_Count=2"));
+		StartRun lRun = StartRun.Play(ToMap + "click SettingArrowShow;wait 1;click RestoreButton;wait 1", StartRun.With(AfterIntro, "AT_MAGIC_ARROW=1", "EPU_MAGIC_ARROW_Count=2"));
 		Assert.DoesNotContain("SmsPay", lRun.Output);
 		Assert.Equal("1", lRun.Save["AT_MAGIC_ARROW"]);
 		Assert.Equal("2", lRun.Save["EPU_MAGIC_ARROW_Count"]);

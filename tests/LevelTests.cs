@@ -10,13 +10,6 @@ public class LevelTests
 	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1",
 		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1" };
 
-	static string[] With(params string[] aMore)
-	{
-		List<string> lSave = new List<string>(Player);
-		lSave.AddRange(aMore);
-		return lSave.ToArray();
-	}
-
 	// From the title to level aLevel of world 1, pressing Play; play has started when this ends.
 	static string ToLevel(int aLevel)
 	{
@@ -101,7 +94,7 @@ public class LevelTests
 	public void WithNoHeartsPlayOpensTheHeartShop()
 	{
 		// No heart left, the last one spent a moment ago (a refill takes 30 minutes).
-		StartRun lRun = StartRun.Play(ToLevel(1) + "screen", With("Current_Number_Hearts=0", "Current_Heart_Refill_Time=1800",
+		StartRun lRun = StartRun.Play(ToLevel(1) + "screen", StartRun.With(Player, "Current_Number_Hearts=0", "Current_Heart_Refill_Time=1800",
 			"Current_Heart_Refill_TimeStamp=" + CustomUtility.GetTimeStamp()));
 		Assert.Contains("PUS_HEART_SCREEN/Title", lRun.Screen(0));
 		Assert.DoesNotContain("Starting Level", lRun.Output);
@@ -156,7 +149,7 @@ public class LevelTests
 	[Fact]
 	public void ARockCannotBeChained()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(4) + "screen;drag -1,-3 0,-3 1,-3;frames 2;screen", With("Player_Progress=4"));
+		StartRun lRun = StartRun.Play(ToLevel(4) + "screen;drag -1,-3 0,-3 1,-3;frames 2;screen", StartRun.With(Player, "Player_Progress=4"));
 		Assert.Contains("Level4/BottomRow/Rock  shape ST_ROCK Shape_Grey at -1,-3", lRun.Screen(0));
 		Assert.Contains("ScoreLabel  label \"0\"", lRun.Screen(1));
 		Assert.Contains("shape ST_ROCK Shape_Grey at 1,-3", lRun.Screen(1));
@@ -168,7 +161,7 @@ public class LevelTests
 	public void AKeyStageShowsTheKeyTipAndItsKeysChangeTheStage()
 	{
 		StartRun lRun = StartRun.Play(ToLevel(3) + "screen;wait 31;screen;drag -3,-3 -2,-3 -1,-3;drag 3,-3 2,-3 1,-3;frames 30;screen;wait 2;screen",
-			With("Player_Progress=3"));
+			StartRun.With(Player, "Player_Progress=3"));
 		Assert.Contains("Level3/BottomRow/Key  shape ST_CUBE Shape_Purple key at -3,-3", lRun.Screen(0));
 		Assert.DoesNotContain("KeyTipScreen", lRun.Screen(0));
 		Assert.Contains("KeyTip/KeyTipScreen/Label", lRun.Screen(1));
@@ -182,7 +175,7 @@ public class LevelTests
 	[Fact]
 	public void StaticShapesChangeColourOnATimer()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(5) + "screen;wait 8;screen", With("Player_Progress=5"));
+		StartRun lRun = StartRun.Play(ToLevel(5) + "screen;wait 8;screen", StartRun.With(Player, "Player_Progress=5"));
 		Assert.Contains("Level5/BottomRow/Cube_Static  shape ST_CUBE Shape_Purple static at -3,-3", lRun.Screen(0));
 		Assert.DoesNotContain("shape ST_CUBE Shape_Purple static at -3,-3", lRun.Screen(1));
 		Assert.Contains("Level5/BottomRow/", lRun.Screen(1));
@@ -194,7 +187,7 @@ public class LevelTests
 	[Fact]
 	public void TheColourLaserChangesTheShapesItCrosses()
 	{
-		string[] lSave = With("Player_Progress=12", "World2_Unlocked=1", "StarCap_World2_Unlocked=1");
+		string[] lSave = StartRun.With(Player, "Player_Progress=12", "World2_Unlocked=1", "StarCap_World2_Unlocked=1");
 		string lToWorld2 = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World2;wait 3;click Level";
 		Dictionary<string, string> lPlain = Board(StartRun.Play(lToWorld2 + "11;wait 1;click MainPlayButton;wait 6;screen", lSave).Screen(0));
 		Dictionary<string, string> lLaser = Board(StartRun.Play(lToWorld2 + "12;wait 1;click MainPlayButton;wait 6;screen", lSave).Screen(0));
@@ -235,7 +228,7 @@ public class LevelTests
 	public void StarsFollowTheThresholds()
 	{
 		List<string> lChains = Chains(Level1Board(), 3, 5);
-		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + string.Join(";drag ", lChains) + ";wait 12", With("Level1_Star_3_Score=999999"));
+		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + string.Join(";drag ", lChains) + ";wait 12", StartRun.With(Player, "Level1_Star_3_Score=999999"));
 		Assert.Equal("2", lRun.Save["Level1_NrOfStars"]);
 		Assert.Equal("235", lRun.Save["Money"]);
 		Assert.Equal("2", lRun.Save["Player_Total_Stars"]);
@@ -247,7 +240,7 @@ public class LevelTests
 	public void LosingOffersExtraTimeThenFailsAndRetryPlaysAgain()
 	{
 		StartRun lRun = StartRun.Play(ToLevel(1) + "wait 10;screen;click ExtraTimeInApp;wait 1;screen;click PUS_LOOSE_INAPP/CloseButton;wait 8;screen;click RestartButton;wait 8;screen",
-			With("Level1_Time=8"));
+			StartRun.With(Player, "Level1_Time=8"));
 		Assert.Contains("PUS_LOOSE_INAPP/ExtraTimeText  label \"Get 15 seconds that you can use right away!\"", lRun.Screen(0));
 		Assert.Contains("PUS_LOOSE_INAPP/CountDown/Seconds", lRun.Screen(0));
 		Assert.Contains("PUS_LOOSE_INAPP/CloseButton", lRun.Screen(1));

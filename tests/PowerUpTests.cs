@@ -14,15 +14,8 @@ public class PowerUpTests
 
 	static string[] Progress(int aLevel)
 	{
-		return With("Player_Progress=" + aLevel, "EPU_BOMB_IsActive=1", "EPU_MAGIC_ARROW_IsActive=1", "EPU_MAGIC_ARROW_Count=3",
+		return StartRun.With(Player, "Player_Progress=" + aLevel, "EPU_BOMB_IsActive=1", "EPU_MAGIC_ARROW_IsActive=1", "EPU_MAGIC_ARROW_Count=3",
 		"EPU_SLEEPY_HOURGLASS_IsActive=1", "EPU_SLEEPY_HOURGLASS_Count=3", "EPU_ELECTRIC_BUTTERFLY_IsActive=1", "EPU_ELECTRIC_BUTTERFLY_Count=3");
-	}
-
-	static string[] With(params string[] aMore)
-	{
-		List<string> lSave = new List<string>(Player);
-		lSave.AddRange(aMore);
-		return lSave.ToArray();
 	}
 
 	static string ToLevel(int aSeed, int aLevel)
@@ -42,7 +35,7 @@ public class PowerUpTests
 	{
 		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 1;screen;"
 			+ "click PowerUpPlayButton;wait 6;drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen;drag 1,0 0,0 -1,1 -1,2;wait 1;screen;drag -3,-3 -3,-2 -3,-1;wait 1;screen",
-			With("Completed_Level_Show_Shop=1", "EPU_MAGIC_ARROW_Count=3", "EPU_MAGIC_ARROW_IsActive=1"));
+			StartRun.With(Player, "Completed_Level_Show_Shop=1", "EPU_MAGIC_ARROW_Count=3", "EPU_MAGIC_ARROW_IsActive=1"));
 		Assert.Contains("Booster_MagicArrow/Owned/Count  label \"3\"", lRun.Screen(0));
 		Assert.Contains("Starting Level:Level1", lRun.Output);
 		Assert.Equal("2", lRun.Save["EPU_MAGIC_ARROW_Count"]);
@@ -63,7 +56,7 @@ public class PowerUpTests
 	[Fact]
 	public void AChainOfFiveMakesABombWhenNoBoosterIsOnAndNothingWhenTheBombIsLocked()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", With("EPU_BOMB_IsActive=1"));
+		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", StartRun.With(Player, "EPU_BOMB_IsActive=1"));
 		Assert.Contains("Triangle_TapBomb(Clone)  shape ST_TRIANGLE Shape_Pink at 1,0", lRun.Screen(0));
 		Assert.DoesNotContain("XRay", lRun.Screen(0));
 		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", Player);
@@ -141,7 +134,7 @@ public class PowerUpTests
 	// clears the board and wins the level with three stars ----
 
 	const string ToLoseOffer = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 6;wait 10;";
-	static readonly string[] ThirdTry = With("Level1_Time=8", "Level1_LoseCounter=3");
+	static readonly string[] ThirdTry = StartRun.With(Player, "Level1_Time=8", "Level1_LoseCounter=3");
 
 	[Fact]
 	public void AfterThreeTriesTheLoseOfferIsTheGiantMushroomAndUnpaidItGivesNothing()
@@ -181,7 +174,7 @@ public class PowerUpTests
 	[Fact]
 	public void TheThirdMysteryBoxIsStillGoodAndSendsZaps()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, With("Player_Progress=3", "Mystery_Box_Good_Count=2", "SI_PASSIVE_SECRET_BOX=-4"));
+		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, StartRun.With(Player, "Player_Progress=3", "Mystery_Box_Good_Count=2", "SI_PASSIVE_SECRET_BOX=-4"));
 		Assert.Contains("Cube_MysteryBox(Clone)/Icon  sprite POWER_MysteryBox", lRun.Screen(0));
 		Assert.Contains("AT_MYSTERYBOX_HAPPY  plays", lRun.Screen(1));
 		Assert.Equal("3", lRun.Save["Mystery_Box_Good_Count"]);
@@ -190,7 +183,7 @@ public class PowerUpTests
 	[Fact]
 	public void AfterThreeABadBoxDropsSevenRocks()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, With("Player_Progress=3", "Mystery_Box_Good_Count=3", "SI_PASSIVE_SECRET_BOX=-4"));
+		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, StartRun.With(Player, "Player_Progress=3", "Mystery_Box_Good_Count=3", "SI_PASSIVE_SECRET_BOX=-4"));
 		Assert.Equal(0, Count(lRun.Screen(0), "shape ST_ROCK"));
 		Assert.Contains("AT_MYSTERYBOX_SAD  plays", lRun.Screen(1));
 		Assert.Equal(7, Count(lRun.Screen(1), "shape ST_ROCK"));

@@ -11,13 +11,6 @@ public class ProgressTests
 		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1" };
 	const string ToWorld1 = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;";
 
-	static string[] With(params string[] aMore)
-	{
-		List<string> lSave = new List<string>(Player);
-		lSave.AddRange(aMore);
-		return lSave.ToArray();
-	}
-
 	static string ToLevel(int aLevel)
 	{
 		return ToWorld1 + "click Level" + aLevel + ";wait 1;click MainPlayButton;wait 6";
@@ -82,7 +75,7 @@ public class ProgressTests
 	[Fact]
 	public void R3_AMilestoneLevelOpensTheChestWithItsAmuletThenTheWinPanel()
 	{
-		InProcess lRun = WinLevel(4, With("Player_Progress=4"));
+		InProcess lRun = WinLevel(4, StartRun.With(Player, "Player_Progress=4"));
 		int lScreens = Regex.Matches(lRun.Output, "> screen").Count;
 		lRun.Do("screen;click UnlockChest;wait 6;screen;click PUS_AMULET_PRESENTATION_SCREEN/CloseButton;wait 1;click UpgradeFrame;wait 10;screen");
 		lRun.Quit();
@@ -105,7 +98,7 @@ public class ProgressTests
 	[Fact]
 	public void NoChestAtALevelThatIsNoAmuletsLevel()
 	{
-		InProcess lRun = WinLevel(4, With("Player_Progress=4", "AT_MAGIC_ARROW_ACTIVE_LEVEL=9"));
+		InProcess lRun = WinLevel(4, StartRun.With(Player, "Player_Progress=4", "AT_MAGIC_ARROW_ACTIVE_LEVEL=9"));
 		lRun.Do("screen");
 		lRun.Quit();
 		string lScreen = lRun.Screen(Regex.Matches(lRun.Output, "> screen").Count - 1);
@@ -120,7 +113,7 @@ public class ProgressTests
 	[Fact]
 	public void E4_PaidExtraTimeResumesTheLevelWithSixteenSeconds()
 	{
-		InProcess lRun = new InProcess(With("Level1_Time=8"));
+		InProcess lRun = new InProcess(StartRun.With(Player, "Level1_Time=8"));
 		lRun.Do(ToLevel(1) + ";wait 10");
 		lRun.PayNext();
 		lRun.Do("click ExtraTimeInApp;frames 3;screen;wait 3;screen");
@@ -137,7 +130,7 @@ public class ProgressTests
 	[Fact]
 	public void E4_TheTimeBonusStopsTheCountdownAndUnpaidGivesNothing()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1) + ";wait 10;screen;click TimeBonusPurchaseButton;wait 1;screen;wait 3;screen", With("Level1_Time=8"));
+		StartRun lRun = StartRun.Play(ToLevel(1) + ";wait 10;screen;click TimeBonusPurchaseButton;wait 1;screen;wait 3;screen", StartRun.With(Player, "Level1_Time=8"));
 		Assert.Contains("PUS_LOOSE_INAPP/TimeBonus/TimeBonusText  label \"Get 15 seconds that you can use right away!\"", lRun.Screen(0));
 		Assert.Contains("SmsPay: product_dealy_clock_time -> Cancel", lRun.Output);
 		string lSeconds = Regex.Match(lRun.Screen(1), "CountDown/Seconds  label \"\\d+\"").Value;
@@ -149,7 +142,7 @@ public class ProgressTests
 	[Fact]
 	public void E4_APaidTimeBonusIsSavedForTheLevelsToCome()
 	{
-		InProcess lRun = new InProcess(With("Level1_Time=8"));
+		InProcess lRun = new InProcess(StartRun.With(Player, "Level1_Time=8"));
 		lRun.Do(ToLevel(1) + ";wait 10");
 		lRun.PayNext();
 		lRun.Do("click TimeBonusPurchaseButton;wait 1");
@@ -166,7 +159,7 @@ public class ProgressTests
 	public void A1_BackOnTheMapAfterTheAdTimeAnUnlockedAmuletIsOffered()
 	{
 		StartRun lRun = StartRun.Play(ToWorld1 + "click BackToMapButton;wait 3;screen;click WorldMap/World1;wait 15;click BackToMapButton;wait 3;screen",
-			With("Player_Progress=7", "InGame_Advertising_Max_Timer=20"));
+			StartRun.With(Player, "Player_Progress=7", "InGame_Advertising_Max_Timer=20"));
 		Assert.DoesNotContain("PUS_AMULET_PRESENTATION_SCREEN", lRun.Screen(0));
 		Assert.Contains("PUS_AMULET_PRESENTATION_SCREEN/Title  label \"Buy amulet\"", lRun.Screen(1));
 		Assert.Matches("PUS_AMULET_PRESENTATION_SCREEN/Icon  sprite AMULET_\\w+Amulet", lRun.Screen(1));
@@ -179,7 +172,7 @@ public class ProgressTests
 	[Fact]
 	public void C3_ALevelPlaysItsMusicAndLeavingItSwitchesBackToTheMenuMusic()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(2) + ";screen;click PauseButton;wait 1;screen;click BackToMapButton;wait 4;screen", With("Player_Progress=2"));
+		StartRun lRun = StartRun.Play(ToLevel(2) + ";screen;click PauseButton;wait 1;screen;click BackToMapButton;wait 4;screen", StartRun.With(Player, "Player_Progress=2"));
 		Assert.Contains("Sounds/Music_InGame  plays Music_InGame at volume 1", lRun.Screen(0));
 		Assert.DoesNotContain("Music_Menu", lRun.Screen(0));
 		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Paused\"", lRun.Screen(1));
@@ -192,7 +185,7 @@ public class ProgressTests
 	[Fact]
 	public void C2_WithTheMusicMutedTheLevelMusicNeverStarts()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(2) + ";screen", With("Player_Progress=2", "Mute_Music=1"));
+		StartRun lRun = StartRun.Play(ToLevel(2) + ";screen", StartRun.With(Player, "Player_Progress=2", "Mute_Music=1"));
 		Assert.Contains("StarManager/TimeLabel", lRun.Screen(0));
 		Assert.DoesNotContain("Music_InGame", lRun.Screen(0));
 	}

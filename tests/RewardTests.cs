@@ -8,10 +8,6 @@ using Xunit;
 
 public class RewardTests
 {
-	static int Now
-	{
-		get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; }
-	}
 	const string Daily = "PUS_DAILY_REWARD_SCREEN";
 	const string ToMap = "wait 6;click NoThanksButton;wait 3;";
 
@@ -20,8 +16,8 @@ public class RewardTests
 	{
 		List<string> lSave = new List<string>
 		{
-			"Show_Intro=0", "Navigation_Tutorial_State=3", "Current_Heart_Refill_TimeStamp=" + Now, "Current_Heart_Refill_Time=1800",
-			"Daily_Reward_TimeStamp=" + (Now - (int)(aHoursAgo * 3600)), "Daily_Reward_Day_Count=" + aDay
+			"Show_Intro=0", "Navigation_Tutorial_State=3", "Current_Heart_Refill_TimeStamp=" + StartRun.Now(), "Current_Heart_Refill_Time=1800",
+			"Daily_Reward_TimeStamp=" + (StartRun.Now() - (int)(aHoursAgo * 3600)), "Daily_Reward_Day_Count=" + aDay
 		};
 		lSave.AddRange(aMore);
 		return lSave.ToArray();
@@ -56,11 +52,11 @@ public class RewardTests
 	[Fact]
 	public void AwayMoreThanTwoDaysResetsTheCountAndLessThanOneDayShowsNothing()
 	{
-		int lStart = Now;
+		long lStart = StartRun.Now();
 		StartRun lRun = StartRun.Play(ToMap + "screen", Save(49, 3));
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("0", lRun.Save["Daily_Reward_Day_Count"]);
-		Assert.True(int.Parse(lRun.Save["Daily_Reward_TimeStamp"]) >= lStart);
+		Assert.True(long.Parse(lRun.Save["Daily_Reward_TimeStamp"]) >= lStart);
 
 		string[] lSave = Save(23, 3);
 		lRun = StartRun.Play(ToMap + "screen", lSave);
@@ -77,7 +73,7 @@ public class RewardTests
 		try
 		{
 			return StartRun.Play(aCommands, "Show_Intro=0", "Navigation_Tutorial_State=3",
-				"Daily_Spin_TimeStamp=" + (Now - aSecondsAgo), "Daily_Spin_Day_Count=" + aDay);
+				"Daily_Spin_TimeStamp=" + (StartRun.Now() - aSecondsAgo), "Daily_Spin_Day_Count=" + aDay);
 		}
 		finally
 		{

@@ -8,14 +8,6 @@ public class SocialTests
 	const string ToMap = "wait 6;click NoThanksButton;wait 3;";
 	const string Options = ToMap + "click OptionsButton;wait 1;";
 
-	static string[] With(params string[] aMore)
-	{
-		string[] lSave = new string[AfterIntro.Length + aMore.Length];
-		AfterIntro.CopyTo(lSave, 0);
-		aMore.CopyTo(lSave, AfterIntro.Length);
-		return lSave;
-	}
-
 	[Fact]
 	public void S1_AResumeSyncsTimesOutAndTheBannerShowsTheErrorAndTheOptionsOfferTheLogin()
 	{
@@ -91,7 +83,7 @@ public class SocialTests
 	[Fact]
 	public void A1_TheSaleShowsAtTheStartAndLeadsToTheAmuletShop()
 	{
-		StartRun lRun = StartRun.Play("wait 6;screen;click SaleBuyButton;wait 1;screen", With("Player_Progress=7", "Show_Sale_Banner=1"));
+		StartRun lRun = StartRun.Play("wait 6;screen;click SaleBuyButton;wait 1;screen", StartRun.With(AfterIntro, "Player_Progress=7", "Show_Sale_Banner=1"));
 		Assert.Contains("PUS_AMULET_SALE_PESENTATION/Procent  label \"50%\"", lRun.Screen(0));
 		Assert.Contains("PUS_AMULET_SALE_PESENTATION/SaleTitle  label \"Amulet sale\"", lRun.Screen(0));
 		Assert.Contains("SaleBanner/Procent  label \"50%\"", lRun.Screen(0));
@@ -145,7 +137,7 @@ public class SocialTests
 	[Fact]
 	public void C5_AForcedUpdateHidesTheOnlineButtons()
 	{
-		StartRun lRun = StartRun.Play("wait 6;screen;click NoThanksButton;wait 3;click OptionsButton;wait 1;screen", With("FORCE_UPDATE=1"));
+		StartRun lRun = StartRun.Play("wait 6;screen;click NoThanksButton;wait 3;click OptionsButton;wait 1;screen", StartRun.With(AfterIntro, "FORCE_UPDATE=1"));
 		Assert.Contains("gui_main/Start/NoThanksButton", lRun.Screen(0));
 		Assert.DoesNotContain("MoreGameButton", lRun.Screen(0));
 		Assert.Contains("PUS_OPTIONS_SCREEN/MusicRow", lRun.Screen(1));
@@ -166,7 +158,7 @@ public class SocialTests
 	[Fact]
 	public void WithTheFacebookBonusTakenTheLoginOffersFriendsInstead()
 	{
-		StartRun lRun = StartRun.Play(Options + "screen", With("FB_Bonus=1"));
+		StartRun lRun = StartRun.Play(Options + "screen", StartRun.With(AfterIntro, "FB_Bonus=1"));
 		Assert.Contains("LoginBonus/Label  label \"Log in to compete with friends\"", lRun.Screen(0));
 		Assert.DoesNotContain("LoginBonus/Star", lRun.Screen(0));
 	}
@@ -174,7 +166,7 @@ public class SocialTests
 	[Fact]
 	public void NoSaleBelowTheAdvertisingLevel()
 	{
-		StartRun lRun = StartRun.Play("wait 6;screen", With("Player_Progress=5", "Show_Sale_Banner=1"));
+		StartRun lRun = StartRun.Play("wait 6;screen", StartRun.With(AfterIntro, "Player_Progress=5", "Show_Sale_Banner=1"));
 		Assert.DoesNotContain("PUS_AMULET_SALE_PESENTATION", lRun.Screen(0));
 	}
 
@@ -188,7 +180,7 @@ public class SocialTests
 	[Fact]
 	public void ASavedMuteKeepsTheMusicSilentAndShowsTheOverlay()
 	{
-		StartRun lRun = StartRun.Play(Options + "screen", With("Mute_Music=1"));
+		StartRun lRun = StartRun.Play(Options + "screen", StartRun.With(AfterIntro, "Mute_Music=1"));
 		Assert.Contains("Sounds/Music_Menu  plays Music_Menu at volume 0", lRun.Screen(0));
 		Assert.Contains("MusicButton/Off", lRun.Screen(0));
 	}

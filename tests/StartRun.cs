@@ -12,6 +12,21 @@ public class StartRun
 	public string Output;
 	public Dictionary<string, string> Save = new Dictionary<string, string>();
 
+	// A save: aSave, then aMore.
+	public static string[] With(string[] aSave, params string[] aMore)
+	{
+		string[] lSave = new string[aSave.Length + aMore.Length];
+		aSave.CopyTo(lSave, 0);
+		aMore.CopyTo(lSave, aSave.Length);
+		return lSave;
+	}
+
+	// The time now as the game saves its time stamps: seconds since 1970.
+	public static long Now()
+	{
+		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
 	// aSave: "Key=Value" ints written into the save before the start.
 	public static StartRun Play(string aCommands, params string[] aSave)
 	{

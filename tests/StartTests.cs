@@ -7,14 +7,6 @@ public class StartTests
 	static readonly string[] AfterIntro = { "Show_Intro=0", "Navigation_Tutorial_State=3" };
 	const string ToMap = "wait 6;click NoThanksButton;wait 3;";
 
-	static string[] With(params string[] aMore)
-	{
-		string[] lSave = new string[AfterIntro.Length + aMore.Length];
-		AfterIntro.CopyTo(lSave, 0);
-		aMore.CopyTo(lSave, AfterIntro.Length);
-		return lSave;
-	}
-
 	[Fact]
 	public void BootSeedsThePlayerAndTheSettingsButASaveWins()
 	{
@@ -66,7 +58,7 @@ public class StartTests
 	public void AWorldUnlocksWhenItsStarCapIsReachedAndThePreviousWorldIsDone()
 	{
 		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World2;wait 3;screen",
-			With("StarCap_World2_Unlocked=1", "Level10_Locked=0", "Level10_NrOfStars=1", "Player_Progress=11"));
+			StartRun.With(AfterIntro, "StarCap_World2_Unlocked=1", "Level10_Locked=0", "Level10_NrOfStars=1", "Player_Progress=11"));
 		Assert.Equal("1", lRun.Save["World2_Unlocked"]);
 		Assert.Contains("World2/GUI_LevelSelect/Level11", lRun.Screen(0));
 		Assert.DoesNotContain("PUS_STAR_CAP", lRun.Screen(0));
@@ -85,7 +77,7 @@ public class StartTests
 	public void ThePanelAimsAtTheNextStarAndShowsTheBestScore()
 	{
 		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World1;wait 3;click Level1;wait 1;screen",
-			With("Level1_NrOfStars=2", "Level1_HighScore=4567", "Player_Progress=2", "Level1_Locked=0"));
+			StartRun.With(AfterIntro, "Level1_NrOfStars=2", "Level1_HighScore=4567", "Player_Progress=2", "Level1_Locked=0"));
 		Assert.Contains("GoalLabel  label \"Goal:7000\"", lRun.Screen(0));
 		Assert.Contains("label \"4567\"", lRun.Screen(0));
 	}
@@ -115,11 +107,11 @@ public class StartTests
 	public void ALockedAmuletLevelOpensItsChestUnlessAFacebookChestTakesItsPlace()
 	{
 		const string lCommands = ToMap + "click WorldMap/World3;wait 3;click Level25;wait 1;screen";
-		StartRun lRun = StartRun.Play(lCommands, With("World3_Unlocked=1", "Player_Progress=24"));
+		StartRun lRun = StartRun.Play(lCommands, StartRun.With(AfterIntro, "World3_Unlocked=1", "Player_Progress=24"));
 		Assert.Contains("Level25/GUI_Levelselect_Chest", lRun.Screen(0));
 		Assert.Contains("PUS_CHEST_POPUP/Title", lRun.Screen(0));
 
-		lRun = StartRun.Play(lCommands, With("World3_Unlocked=1", "Player_Progress=24", "FB_CHEST_ACTIVE_WORLD_3=25"));
+		lRun = StartRun.Play(lCommands, StartRun.With(AfterIntro, "World3_Unlocked=1", "Player_Progress=24", "FB_CHEST_ACTIVE_WORLD_3=25"));
 		Assert.Contains("Level25/Lock", lRun.Screen(0));
 		Assert.DoesNotContain("PUS_CHEST_POPUP", lRun.Screen(0));
 	}

@@ -7,21 +7,13 @@ public class TutorialLessonTests
 	const string ToWorld1 = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;";
 	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=4", "Heart_Tutorial_State=-1" };
 
-	static string[] With(params string[] aMore)
-	{
-		string[] lSave = new string[Player.Length + aMore.Length];
-		Player.CopyTo(lSave, 0);
-		aMore.CopyTo(lSave, Player.Length);
-		return lSave;
-	}
-
 	[Fact]
 	public void TheButterflysChainTutorialShowsItsZapsBeforeTheChainThroughIt()
 	{
 		// The whole row (seven) makes the butterfly's piece; its show marks the green hexagons above and zaps them.
 		StartRun lRun = StartRun.Play(ToWorld1 + "click Level2;wait 1;click MainPlayButton;wait 6;drag -3,0 -2,0 -1,0 0,0 1,0 2,0 3,0;frames 10;screen;"
 			+ "wait 2;screen;drag 3,0 2,1 1,2;wait 6;screen",
-			With("Player_Progress=16", "ChainTutorial_To_Show=3", "EPU_ELECTRIC_BUTTERFLY_IsActive=1", "EPU_ELECTRIC_BUTTERFLY_Count=1"));
+			StartRun.With(Player, "Player_Progress=16", "ChainTutorial_To_Show=3", "EPU_ELECTRIC_BUTTERFLY_IsActive=1", "EPU_ELECTRIC_BUTTERFLY_Count=1"));
 		Assert.Contains("Hexagon_Tezla(Clone)  shape ST_HEXAGON Shape_Green at 3,0", lRun.Screen(0));
 		Assert.Contains("ChainTutorial_4/TezlaTutorial/ZapTarget/Marker", lRun.Screen(0));
 		Assert.DoesNotContain("ZapTarget", lRun.Screen(1));
@@ -37,7 +29,7 @@ public class TutorialLessonTests
 		// The Magic Arrow's part of the booster tutorial (Completed_Consumable_Tutorial = 1).
 		StartRun lRun = StartRun.Play(ToWorld1 + "click Level5;wait 1;click MainPlayButton;wait 1;screen;click Booster_MagicArrow;wait 1;"
 			+ "click MagicArrowPack;wait 2;click Tutorial2Collider;wait 1;screen;click PowerUpPlayButton;wait 6;screen",
-			With("Player_Progress=5", "ChainTutorial_To_Show=1", "Completed_Level_Show_Shop=1", "Completed_Consumable_Tutorial=1"));
+			StartRun.With(Player, "Player_Progress=5", "ChainTutorial_To_Show=1", "Completed_Level_Show_Shop=1", "Completed_Consumable_Tutorial=1"));
 		Assert.Contains("ShopTutorial/TopBarCollider/ConsumableTutorial/Label  label \"Tap the Magic Arrow to activate it\"", lRun.Screen(0));
 		// The tap ends the tutorial and its hints, and starts nothing.
 		Assert.DoesNotContain("ConsumableTutorial", lRun.Screen(1));
@@ -55,7 +47,7 @@ public class TutorialLessonTests
 	public void TheFirstKeyLevelTeachesKeysBeforeItStarts()
 	{
 		StartRun lRun = StartRun.Play(ToWorld1 + "click Level3;wait 1;click MainPlayButton;wait 6;screen;drag -1,0 0,0 1,0;wait 2;screen",
-			With("Player_Progress=3"));
+			StartRun.With(Player, "Player_Progress=3"));
 		Assert.Contains("Level3/KeyTutorial/KeyShapes/Key  shape ST_CUBE Shape_Purple key at -1,0", lRun.Screen(0));
 		Assert.DoesNotContain("TimeLabel", lRun.Screen(0));
 		// Chained: the lesson goes, the level starts with its key stage, the lesson's key not counted.
@@ -69,7 +61,7 @@ public class TutorialLessonTests
 	public void TheFirstRockLevelTeachesTheMysteryBoxOnce()
 	{
 		StartRun lRun = StartRun.Play(ToWorld1 + "click Level4;wait 1;click MainPlayButton;wait 6;screen;drag -1,0 0,0 1,0;wait 3;screen",
-			With("Player_Progress=4"));
+			StartRun.With(Player, "Player_Progress=4"));
 		Assert.Contains("Level4/MysteryTutorial/Stones/Wave/MysteryBox/Icon  sprite POWER_MysteryBox", lRun.Screen(0));
 		Assert.DoesNotContain("TimeLabel", lRun.Screen(0));
 		Assert.DoesNotContain("MysteryTutorial", lRun.Screen(1));

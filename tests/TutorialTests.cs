@@ -1,5 +1,4 @@
 // Tutorials (T1-T6), run through example/ as a user would, from a fresh save or from a save as the step before left it.
-using System;
 using Xunit;
 
 public class TutorialTests
@@ -13,11 +12,6 @@ public class TutorialTests
 	// What the intro left: the navigation finger's first step, Level2 next.
 	static readonly string[] AfterIntro = { "Show_Intro=0", "Navigation_Tutorial_State=1", "Player_Progress=2", "Level1_Locked=0", "Level1_NrOfStars=3" };
 	const string ToLevel2 = "wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 4;click GUI_LevelSelect_Tutorial;click Level2;wait 2;";
-
-	static long Now()
-	{
-		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-	}
 
 	[Fact]
 	public void AFreshSavesFirstPlayIsTheIntroLevel()
@@ -66,7 +60,7 @@ public class TutorialTests
 	{
 		StartRun lRun = StartRun.Play("wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 4;screen;click Level2;"
 			+ "click GUI_LevelSelect_Tutorial;click Level2;wait 2;screen;click MainPlayButton;wait 6",
-			With(AfterIntro, "Heart_Tutorial_State=-1"));
+			StartRun.With(AfterIntro, "Heart_Tutorial_State=-1"));
 		// The world's finger (state 1 -> 2) leads to the level select's (2 -> 3).
 		Assert.Contains("GUI_LevelSelect_Tutorial/TutorialText/Label  label \"Tap the level to play it\"", lRun.Screen(0));
 		// The level waits for the tap on the tutorial; then the finger is on Play.
@@ -80,7 +74,7 @@ public class TutorialTests
 	public void TheFirstHeartSpentShowsTheHeartTutorial()
 	{
 		StartRun lRun = StartRun.Play(ToLevel2 + "click MainPlayButton;wait 2;screen;click PlayButton_HeartTut;wait 6",
-			With(AfterIntro, "Navigation_Tutorial_State=3"));
+			StartRun.With(AfterIntro, "Navigation_Tutorial_State=3"));
 		Assert.Contains("PUS_HEART_TUTORIAL_GAME_SCREEN/Description  label \"You get a new heart every30minutes\"", lRun.Screen(0));
 		Assert.Contains("Starting Level:Level2", lRun.Output);
 		Assert.Equal("1", lRun.Save["Heart_Tutorial_State"]);
@@ -92,7 +86,7 @@ public class TutorialTests
 	{
 		StartRun lRun = StartRun.Play("wait 6;screen;click BuyHeartsButton;wait 2",
 			"Show_Intro=0", "Navigation_Tutorial_State=4", "Heart_Tutorial_State=1", "Current_Number_Hearts=0",
-			"Current_Heart_Refill_Time=1800", "Current_Heart_Refill_TimeStamp=" + Now());
+			"Current_Heart_Refill_Time=1800", "Current_Heart_Refill_TimeStamp=" + StartRun.Now());
 		Assert.Contains("PUS_HEART_SCREEN/Title  label \"You are out of hearts\"", lRun.Screen(0));
 		Assert.Equal("5", lRun.Save["Current_Number_Hearts"]);
 		Assert.Equal("2", lRun.Save["Heart_Tutorial_State"]);
@@ -102,8 +96,8 @@ public class TutorialTests
 	public void AtTwoHeartsLeftTheTutorialWarnsOnce()
 	{
 		StartRun lRun = StartRun.Play(ToLevel2 + "click MainPlayButton;wait 2;screen;click PlayButton_HeartTut;wait 6",
-			With(AfterIntro, "Navigation_Tutorial_State=4", "Heart_Tutorial_State=2", "Current_Number_Hearts=3",
-			"Current_Heart_Refill_Time=1800", "Current_Heart_Refill_TimeStamp=" + Now()));
+			StartRun.With(AfterIntro, "Navigation_Tutorial_State=4", "Heart_Tutorial_State=2", "Current_Number_Hearts=3",
+			"Current_Heart_Refill_Time=1800", "Current_Heart_Refill_TimeStamp=" + StartRun.Now()));
 		Assert.Contains("PUS_HEART_TUTORIAL_LOW_SCREEN/Text  label \"You have 2 hearts left\"", lRun.Screen(0));
 		Assert.Contains("Starting Level:Level2", lRun.Output);
 		Assert.Equal("-1", lRun.Save["Heart_Tutorial_State"]);
@@ -155,13 +149,5 @@ public class TutorialTests
 		Assert.Equal("3", lRun.Save["EPU_MAGIC_ARROW_Count"]);
 		Assert.Equal("0", lRun.Save["EPU_MAGIC_ARROW_Locked"]);
 		Assert.Equal("-1", lRun.Save["ChainTutorial_To_Show"]);
-	}
-
-	static string[] With(string[] aSave, params string[] aMore)
-	{
-		string[] lSave = new string[aSave.Length + aMore.Length];
-		aSave.CopyTo(lSave, 0);
-		aMore.CopyTo(lSave, aSave.Length);
-		return lSave;
 	}
 }
