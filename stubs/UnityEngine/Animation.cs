@@ -74,22 +74,21 @@ namespace UnityEngine
 		internal List<AnimationEvent> EventList { get { return myEvents; } }
 
 		// Transform curves only ("localPosition.x/y/z" of the object at relativePath, "" = the animated object itself).
-		private List<KeyValuePair<string, AnimationCurve>> myCurves = new List<KeyValuePair<string, AnimationCurve>>();
+		private List<(string Path, string Property, AnimationCurve Curve)> myCurves = new List<(string Path, string Property, AnimationCurve Curve)>();
 
 		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
 		{
-			myCurves.Add(new KeyValuePair<string, AnimationCurve>(relativePath + "|" + propertyName, curve));
+			myCurves.Add((relativePath, propertyName, curve));
 		}
 
 		internal void Sample(GameObject aRoot, float aTime)
 		{
-			foreach (KeyValuePair<string, AnimationCurve> lCurve in myCurves)
+			foreach ((string Path, string Property, AnimationCurve Curve) lCurve in myCurves)
 			{
-				string[] lParts = lCurve.Key.Split('|');
-				Transform lTarget = lParts[0].Length == 0 ? aRoot.transform : aRoot.transform.Find(lParts[0]);
-				if (lTarget == null || !lParts[1].StartsWith("localPosition.")) continue;
+				Transform lTarget = lCurve.Path.Length == 0 ? aRoot.transform : aRoot.transform.Find(lCurve.Path);
+				if (lTarget == null || !lCurve.Property.StartsWith("localPosition.")) continue;
 				Vector3 lPosition = lTarget.localPosition;
-				lPosition["xyz".IndexOf(lParts[1][lParts[1].Length - 1])] = lCurve.Value.Evaluate(aTime);
+				lPosition["xyz".IndexOf(lCurve.Property[lCurve.Property.Length - 1])] = lCurve.Curve.Evaluate(aTime);
 				lTarget.localPosition = lPosition;
 			}
 		}
@@ -98,6 +97,7 @@ namespace UnityEngine
 		{
 			AnimationClip lCopy = (AnimationClip)base.CloneAsset();
 			lCopy.myEvents = new List<AnimationEvent>(myEvents);
+			lCopy.myCurves = new List<(string Path, string Property, AnimationCurve Curve)>(myCurves);
 			return lCopy;
 		}
 	}
@@ -161,17 +161,13 @@ namespace UnityEngine
 			float lStep = aDelta * speed;
 			if (!enabled) return;
 			float lLength = length;
-			// An enabled state is sampled each frame at its time, also when the time does not move (set by a script).
-			if (lStep == 0f)
-			{
-				if (myClip != null) myClip.Sample(myAnimation.gameObject, EffectiveWrapMode == WrapMode.Loop && lLength > 0f ? myTime % lLength : Math.Max(0f, Math.Min(myTime, lLength)));
-				return;
-			}
 			float lPrevious = myTime;
 			myTime += lStep;
 			WrapMode lMode = EffectiveWrapMode;
 			bool lRepeats = lMode == WrapMode.Loop;
+			// An enabled state is sampled each frame at its time, also when the time does not move (set by a script).
 			if (myClip != null) myClip.Sample(myAnimation.gameObject, lRepeats && lLength > 0f ? myTime % lLength : Math.Max(0f, Math.Min(myTime, lLength)));
+			if (lStep == 0f) return;
 			if (lRepeats && lLength > 0f)
 			{
 				FireRepeating(lPrevious, myTime, lLength);
