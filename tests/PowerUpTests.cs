@@ -34,18 +34,18 @@ public class PowerUpTests
 	public void TheMagicArrowSpentOnPlayGivesAnXRayThatKeepsTheBestColourUntilTheNextExplosion()
 	{
 		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 1;screen;"
-			+ "click PowerUpPlayButton;wait 6;drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen;drag 1,0 0,0 -1,1 -1,2;wait 1;screen;drag -3,-3 -3,-2 -3,-1;wait 1;screen",
+			+ "click PowerUpPlayButton;wait 6;drag 0,-3 1,-3 1,-2 0,-2 0,-1;wait 1;screen;drag -1,-1 0,-1 1,-1;wait 1;screen;drag -3,-1 -3,-2 -2,-2;wait 1;screen",
 			StartRun.With(Player, "Completed_Level_Show_Shop=1", "EPU_MAGIC_ARROW_Count=3", "EPU_MAGIC_ARROW_IsActive=1"));
 		Assert.Contains("Booster_MagicArrow/Owned/Count  label \"3\"", lRun.Screen(0));
 		Assert.Contains("Starting Level:Level1", lRun.Output);
 		Assert.Equal("2", lRun.Save["EPU_MAGIC_ARROW_Count"]);
-		Assert.Contains("Triangle_XRay(Clone)  shape ST_TRIANGLE Shape_Pink at 1,0", lRun.Screen(1));
-		Assert.Contains("Triangle_XRay(Clone)/Icon  sprite POWER_XRay", lRun.Screen(1));
-		// The spheres (the colour worth most) stay as they are; every other shape turns see-through.
+		Assert.Contains("Sphere_XRay(Clone)  shape ST_SPHERE Shape_Blue at 0,-1", lRun.Screen(1));
+		Assert.Contains("Sphere_XRay(Clone)/Icon  sprite POWER_XRay", lRun.Screen(1));
+		// The hexagons (the colour worth most) stay as they are; every other shape turns see-through.
 		Assert.Contains("XRayEffect(Clone)  plays Sound_XRay", lRun.Screen(2));
 		Assert.True(Count(lRun.Screen(2), "Shape_Transparent") > 20);
-		Assert.Equal(Count(lRun.Screen(2), "shape ST_SPHERE"), Count(lRun.Screen(2), "Shape_Blue"));
-		Assert.Equal(0, Count(lRun.Screen(2), "ST_SPHERE Shape_Transparent"));
+		Assert.Equal(Count(lRun.Screen(2), "shape ST_HEXAGON"), Count(lRun.Screen(2), "Shape_Green"));
+		Assert.Equal(0, Count(lRun.Screen(2), "ST_HEXAGON Shape_Transparent"));
 		// The next chain ends it: the board is opaque again (a shape removed while see-through comes back from its pool so).
 		Assert.DoesNotContain("XRayEffect", lRun.Screen(3));
 		Assert.True(Count(lRun.Screen(3), "Shape_Opaque") > 20);
@@ -56,10 +56,10 @@ public class PowerUpTests
 	[Fact]
 	public void AChainOfFiveMakesABombWhenNoBoosterIsOnAndNothingWhenTheBombIsLocked()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", StartRun.With(Player, "EPU_BOMB_IsActive=1"));
-		Assert.Contains("Triangle_TapBomb(Clone)  shape ST_TRIANGLE Shape_Pink at 1,0", lRun.Screen(0));
+		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag 3,-2 3,-1 2,0 3,1 3,2;wait 1;screen", StartRun.With(Player, "EPU_BOMB_IsActive=1"));
+		Assert.Contains("Triangle_TapBomb(Clone)  shape ST_TRIANGLE Shape_Pink at 3,2", lRun.Screen(0));
 		Assert.DoesNotContain("XRay", lRun.Screen(0));
-		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,-1 1,-1 1,0;wait 1;screen", Player);
+		lRun = StartRun.Play(ToLevel(1, 1) + "drag 3,-2 3,-1 2,0 3,1 3,2;wait 1;screen", Player);
 		Assert.DoesNotContain("(Clone)/Icon", lRun.Screen(0));
 	}
 
@@ -68,17 +68,17 @@ public class PowerUpTests
 	[Fact]
 	public void BombsClearAroundThemselvesTheClusterBombFiresTwoProjectilesAndTheTapBombGoesOffWhenTapped()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(6, 1) + "drag 3,-1 2,-2 3,-3 2,-3;wait 1;screen;drag 2,-3 1,-2 0,-3;frames 3;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag 1,-3 0,-3 0,-2 -1,-1;wait 1;screen;drag -1,-1 0,-1 1,-2;frames 3;screen", Boosters);
 		Assert.Contains("Sphere_Bomb(Clone)/Icon  sprite POWER_Bomb", lRun.Screen(0));
 		Assert.Contains("AT_CHAIN_POWER_UP_1  plays", lRun.Screen(1));
 		Assert.DoesNotContain("Sphere_Bomb", lRun.Screen(1));
 
-		lRun = StartRun.Play(ToLevel(6, 1) + "drag 1,-3 0,-2 0,-1 -1,-1;wait 1;screen;drag -1,-1 -2,-1 -2,0;frames 2;screen", Boosters);
+		lRun = StartRun.Play(ToLevel(6, 1) + "drag 1,-3 0,-2 -1,-2 -1,-1;wait 1;screen;drag -1,-1 0,0 -1,1;frames 2;screen", Boosters);
 		Assert.Contains("Hexagon_ClusterBomb(Clone)/Icon  sprite POWER_ClusterBomb", lRun.Screen(0));
 		Assert.Contains("AT_CHAIN_POWER_UP_2  plays", lRun.Screen(1));
 		Assert.Equal(2, Count(lRun.Screen(1), "ClusterProjectile\\(Clone\\)/Sprite"));
 
-		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 0,0 1,0;wait 1;screen;click Triangle_TapBomb(Clone);frames 2;screen", Boosters);
+		lRun = StartRun.Play(ToLevel(1, 1) + "drag -3,-2 -2,-2 -3,-1 -2,-1;wait 1;screen;click Triangle_TapBomb(Clone);frames 2;screen", Boosters);
 		Assert.Contains("FeverBar/ScoreLabel  label \"600\"", lRun.Screen(0));
 		Assert.Contains("AT_GRENADE_POWER_UP  plays", lRun.Screen(1));
 		Assert.DoesNotContain("Triangle_TapBomb", lRun.Screen(1));
@@ -90,7 +90,7 @@ public class PowerUpTests
 	[Fact]
 	public void TheHourglassSlowsTimeUntilTheChainManagerEndsIt()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,-2 -1,-1 -2,0 -1,1 0,0 1,0;wait 1;screen;drag 1,0 1,-1 0,-1;wait 9;screen;wait 2;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(11, 1) + "drag -1,-2 -2,-1 -2,0 -2,1 -1,0 0,0;wait 1;screen;drag 0,0 0,1 1,1;wait 9;screen;wait 2;screen", Boosters);
 		Assert.Contains("Triangle_SlowMotion(Clone)/Icon  sprite POWER_SlowMotion", lRun.Screen(0));
 		Assert.Contains("SlowmoEffect(Clone)  plays Sound_SlowMotion", lRun.Screen(1));
 		Assert.DoesNotContain("SlowmoEffect", lRun.Screen(2));
@@ -101,23 +101,23 @@ public class PowerUpTests
 	[Fact]
 	public void TheButterflyPicksAColourOrSendsZaps()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(3, 1) + "drag 0,-3 -1,-2 -1,-1 0,0 1,0 1,-1 1,-2;wait 1;screen;drag 1,-2 2,-3 3,-2;wait 0.1;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(9, 1) + "drag 0,-3 -1,-3 -1,-2 -1,-1 -2,0 -2,1 -1,1;wait 1;screen;drag 0,0 -1,1 -1,2;wait 0.1;screen", Boosters);
 		Assert.Contains("Sphere_ColorBomb(Clone)/Icon  sprite POWER_ColorBomb", lRun.Screen(0));
 		Assert.Contains("AT_COLOR_PICK_SHAPE_EXPLOSION  plays", lRun.Screen(1));
 
-		lRun = StartRun.Play(ToLevel(1, 1) + "drag -1,2 -1,1 -2,0 -1,-1 0,0 1,0 1,-1;wait 1;screen;drag 1,-1 0,-1 -1,-2;wait 0.6;screen", Boosters);
+		lRun = StartRun.Play(ToLevel(5, 1) + "drag -2,-3 -3,-3 -3,-2 -3,-1 -2,0 -1,0 -1,1;wait 1;screen;drag 1,1 0,2 -1,1;wait 0.6;screen", Boosters);
 		Assert.Contains("Triangle_Tezla(Clone)/Icon  sprite POWER_Tezla", lRun.Screen(0));
 		Assert.Contains("AT_CHAIN_POWER_UP_3_ZAPPER  plays", lRun.Screen(1));
 	}
 
 	// ---- G7: chains fill the fever pot; a full pot (30) starts fever for 10 s ----
 
-	const string ThreeLongChains = "drag -2,0 -1,1 0,0 1,0 1,-1 0,-1 -1,-1;wait 3;drag -2,3 -1,3 -2,2 -1,1 -1,0;wait 3;drag -3,1 -2,1 -1,1 0,2 1,2 2,3 3,2;wait 3;screen;";
+	const string ThreeLongChains = "drag 3,-1 3,0 2,-1 1,0 2,1 3,2 3,3;wait 3;drag -1,1 -1,2 -2,3 -2,2 -3,1;wait 3;drag -2,1 -1,0 0,-1 0,0 0,1 0,2 1,3;wait 3;screen;";
 
 	[Fact]
 	public void ThreeLongChainsStartFeverForTenSeconds()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ThreeLongChains + "wait 8;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(7, 3) + ThreeLongChains + "wait 8;screen", Boosters);
 		Assert.Contains("FeverEffect(Clone)  plays Sound_Fever", lRun.Screen(0));
 		Assert.DoesNotContain("FeverEffect", lRun.Screen(1));
 	}
@@ -125,7 +125,7 @@ public class PowerUpTests
 	[Fact]
 	public void BeforeTheBombIsUnlockedThereIsNoFever()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ThreeLongChains, Progress(3));
+		StartRun lRun = StartRun.Play(ToLevel(7, 3) + ThreeLongChains, Progress(3));
 		Assert.Contains("FeverBar/ScoreLabel  label \"3900\"", lRun.Screen(0));
 		Assert.DoesNotContain("FeverEffect", lRun.Screen(0));
 	}
@@ -168,13 +168,13 @@ public class PowerUpTests
 
 	// ---- P6: mystery boxes (one in 20 spawned shapes here); the first three are good whatever the odds ----
 
-	const string ToBox = "drag -2,0 -1,1 0,0 1,0 1,-1 0,-1 -1,-1;wait 2;screen;drag 0,0 1,0 1,1;frames 3;screen";
+	const string ToBox = "drag -2,1 -1,0 0,-1 0,0 0,1 0,2 1,3;wait 2;screen;drag 0,0 1,-1 2,-1;frames 3;screen";
 
 	// A secret-box level of -4 makes the odds 0 good in 10 (40 % + 10 % a level).
 	[Fact]
 	public void TheThirdMysteryBoxIsStillGoodAndSendsZaps()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, StartRun.With(Player, "Player_Progress=3", "Mystery_Box_Good_Count=2", "SI_PASSIVE_SECRET_BOX=-4"));
+		StartRun lRun = StartRun.Play(ToLevel(7, 3) + ToBox, StartRun.With(Player, "Player_Progress=3", "Mystery_Box_Good_Count=2", "SI_PASSIVE_SECRET_BOX=-4"));
 		Assert.Contains("Cube_MysteryBox(Clone)/Icon  sprite POWER_MysteryBox", lRun.Screen(0));
 		Assert.Contains("AT_MYSTERYBOX_HAPPY  plays", lRun.Screen(1));
 		Assert.Equal("3", lRun.Save["Mystery_Box_Good_Count"]);
@@ -183,7 +183,7 @@ public class PowerUpTests
 	[Fact]
 	public void AfterThreeABadBoxDropsSevenRocks()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 3) + ToBox, StartRun.With(Player, "Player_Progress=3", "Mystery_Box_Good_Count=3", "SI_PASSIVE_SECRET_BOX=-4"));
+		StartRun lRun = StartRun.Play(ToLevel(7, 3) + ToBox, StartRun.With(Player, "Player_Progress=3", "Mystery_Box_Good_Count=3", "SI_PASSIVE_SECRET_BOX=-4"));
 		Assert.Equal(0, Count(lRun.Screen(0), "shape ST_ROCK"));
 		Assert.Contains("AT_MYSTERYBOX_SAD  plays", lRun.Screen(1));
 		Assert.Equal(7, Count(lRun.Screen(1), "shape ST_ROCK"));

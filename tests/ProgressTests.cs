@@ -53,7 +53,9 @@ public class ProgressTests
 		return null;
 	}
 
-	// Plays level aLevel of world 1 to its win: one chain at a time, read from the board, until the level is won.
+	// Plays level aLevel of world 1 to its win: one chain at a time, read from the board, until the level is won. A board
+	// with no chain of three in sight (cells still refilling, or the win's sweep already running once the target is
+	// reached, before "LevelWon" is logged) is left to play on for two seconds instead of dragged.
 	static InProcess WinLevel(int aLevel, params string[] aSave)
 	{
 		InProcess lRun = new InProcess(aSave);
@@ -61,7 +63,8 @@ public class ProgressTests
 		for (int i = 0; i < 12 && !lRun.Output.Contains("LevelWon"); i++)
 		{
 			lRun.Do("screen");
-			lRun.Do("drag " + Chain(lRun.Screen(i)) + ";wait 2");
+			string lChain = Chain(lRun.Screen(i));
+			lRun.Do(lChain == null ? "wait 2" : "drag " + lChain + ";wait 2");
 		}
 		lRun.Do("wait 15");
 		return lRun;

@@ -154,7 +154,10 @@ public static class WorldScenes
 		AnimationFunk lFunk = lCharacter.AddComponent<AnimationFunk>();
 		// Looping clips: AnimationFunk moves on when a state's time passes the clip's length.
 		lFunk.myStart = Build.List(LoopClip("Character_Start", 1f));
-		lFunk.myIdle = Build.List(LoopClip("Character_Idle_1", 2f), LoopClip("Character_Idle_2", 3f));
+		// More idles than AnimationFunk's minimum (3): it picks them from its own bag, not from Unity's Random, so the
+		// map that stays loaded under a level leaves a seeded run (`seed N`) repeatable.
+		lFunk.myIdle = Build.List(LoopClip("Character_Idle_1", 2f), LoopClip("Character_Idle_2", 3f), LoopClip("Character_Idle_3", 2f),
+			LoopClip("Character_Idle_4", 3f));
 		lFunk.myEnd = Build.List(Build.Clip("Character_End", 1f));
 		lFunk.myCostumeSwitcher = Build.Event(LoopClip("Character_Costume_Switch", 1f), 0.5f, "SwitchProps");
 
