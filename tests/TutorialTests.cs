@@ -142,6 +142,8 @@ public class TutorialTests
 		Assert.Contains("ShopTutorial/Tutorial2/TutorialPlayButton", lRun.Screen(1));
 		Assert.DoesNotContain("SmsPay", lRun.Output);
 		Assert.Contains("ChainTutorial_2/TutorialGui", lRun.Screen(2));
+		// The tutorial's Play hides the booster menu, so its Play can't start the level again.
+		Assert.DoesNotContain("PowerUpPlayButton", lRun.Screen(2));
 		// A chain of five: the arrow's piece; through it, the arrow is unlocked and Level5 starts.
 		Assert.Contains("Hexagon_XRay(Clone)  shape ST_HEXAGON Shape_Green at 1,0", lRun.Screen(3));
 		Assert.Contains("LevelName  label \"Level5\"", lRun.Screen(4));

@@ -112,6 +112,11 @@ public class PowerUpMenuManager : MonoBehaviour
             myTween.id = 1;
             myTween.playBackwards();
         }
+        else if (aMessage.PMMessageType == PMMessageType.PM_START_A_LEVEL)
+        {
+            myTween.id = 3;
+            myTween.playBackwards();
+        }
         else if (aMessage.PMMessageType == PMMessageType.PM_GO_TO_MAP)
         {
             myTween.id = 3;
