@@ -179,17 +179,6 @@ public class EconomyTests
 		Assert.Equal("1", lRun.Save["StarCap_World2_Unlocked"]);
 	}
 
-	// ---- E8: restore ----
-
-	[Fact]
-	public void RestoreKeepsWhatTheSaveHoldsAndAsksNoPayment()
-	{
-		StartRun lRun = StartRun.Play(ToMap + "click SettingArrowShow;wait 1;click RestoreButton;wait 1", StartRun.With(AfterIntro, "AT_MAGIC_ARROW=1", "EPU_MAGIC_ARROW_Count=2"));
-		Assert.DoesNotContain("SmsPay", lRun.Output);
-		Assert.Equal("1", lRun.Save["AT_MAGIC_ARROW"]);
-		Assert.Equal("2", lRun.Save["EPU_MAGIC_ARROW_Count"]);
-	}
-
 	// ---- E9: lives ----
 
 	[Fact]

@@ -139,7 +139,7 @@ public class ProgressTests
 		string lSeconds = Regex.Match(lRun.Screen(1), "CountDown/Seconds  label \"\\d+\"").Value;
 		Assert.NotEqual("", lSeconds);
 		Assert.Contains(lSeconds, lRun.Screen(2));
-		Assert.Equal("0", lRun.Save["TIME_BONUS"]);
+		Assert.False(lRun.Save.ContainsKey("TIME_BONUS"));
 	}
 
 	[Fact]

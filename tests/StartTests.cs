@@ -65,7 +65,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void AnUnlockedLevelOpensThePanelWithGoalBestScoreAndStars()
+	public void AnUnlockedLevelOpensThePanelWithItsNameGoalAndPlay()
 	{
 		StartRun lRun = StartRun.Play(ToMap + "click WorldMap/World1;wait 3;click Level1;wait 1;screen", AfterIntro);
 		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Level1\"", lRun.Screen(0));

@@ -1,4 +1,4 @@
-// Stand-in for the game's Yodo1 pay glue (Yodo1PayProduct, Yodo1Pay_AmuletPresentation, Yodo1PayRefill_Hearts):
+// Stand-in for the Yodo1 kit's pay classes (Yodo1PayProduct, Yodo1Pay_AmuletPresentation, Yodo1PayRefill_Hearts):
 // each asks the SMS billing stand-in (Valdedor4GameSmsPay) and reports only a paid answer.
 using System;
 using Yodo1SDK;

@@ -60,16 +60,7 @@ public class AchiementsManager : MonoBehaviour
 			return;
 		}
 
-		int lMaxStars;
-		try
-		{
-			lMaxStars = lLevelInfoManager.GetTotalStarsOnWorld(lWorldID);
-		}
-		catch (KeyNotFoundException)
-		{
-			// the world's level select is not loaded
-			return;
-		}
+		int lMaxStars = lLevelInfoManager.GetTotalStarsOnWorld(lWorldID);
 
 		if (lMaxStars > 0 && aTotalWorldStars >= lMaxStars)
 		{

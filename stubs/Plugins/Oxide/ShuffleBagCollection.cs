@@ -1,3 +1,4 @@
+// Stand-in for Oxide's weighted shuffle bag (Oxide.Collections.ShuffleBagCollection): the members the game calls.
 using System.Collections.Generic;
 
 namespace Oxide.Collections

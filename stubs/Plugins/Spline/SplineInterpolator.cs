@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-// A Hermite (Catmull-Rom) spline through timed points, after the Unity-wiki Spline Controller's interpolator.
+// Stand-in for the Unity-wiki Spline Controller's SplineInterpolator: a Hermite (Catmull-Rom) spline through timed points.
 // Use: Reset(), AddPoint() for each point with increasing times, SetAddMode(), then GetHermiteAtTime(t).
 // The chain lines are drawn with it.
 public class SplineInterpolator

@@ -1,4 +1,5 @@
-// The MT19937 pseudo-random generator (Matsumoto and Nishimura, 1998), seeded with a uint.
+// Stand-in for the MersenneTwister class that Oxide's shuffle bags draw from: the MT19937 pseudo-random generator
+// (Matsumoto and Nishimura, 1998), seeded with a uint.
 // The shuffle bags draw from it.
 public class MersenneTwister
 {
