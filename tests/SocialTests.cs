@@ -44,16 +44,17 @@ public class SocialTests
 		Assert.Contains("PUS_REQUESTS_SCREEN/NoRequests  label \"No requests\"", lRun.Screen(1));
 		Assert.DoesNotContain("RequestEntry", lRun.Screen(1));
 		Assert.Contains("PUS_PREFILLED_SEND_HEART_SCREEN/Title", lRun.Screen(2));
+		Assert.DoesNotContain("FriendEntry", lRun.Screen(2));
 		Assert.Contains("Sending Send Heart Request", lRun.Output);
 	}
 
 	[Fact]
-	public void S4_InvitingAsksForHalfOfTheFriendsFirst()
+	public void S4_WithoutFriendsTheInviteShowsNoRowAndSendsAtOnce()
 	{
-		StartRun lRun = StartRun.Play(ToMap + "click InviteButton;wait 1;click SendButton;wait 1;screen;click SendButton;wait 1;screen", AfterIntro);
-		Assert.Contains("NeedMoreFriends/Desc  label \"You need to invite25more friends\"", lRun.Screen(0));
+		StartRun lRun = StartRun.Play(ToMap + "click InviteButton;wait 1;screen;click SendButton;wait 1;screen", AfterIntro);
+		Assert.DoesNotContain("FriendEntry", lRun.Screen(0));
 		Assert.DoesNotContain("NeedMoreFriends", lRun.Screen(1));
-		Assert.DoesNotContain("Sending Invite Request", lRun.Output);
+		Assert.Contains("Sending Invite Request", lRun.Output);
 	}
 
 	[Fact]

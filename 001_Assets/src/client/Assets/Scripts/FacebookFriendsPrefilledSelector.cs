@@ -244,6 +244,23 @@ public class FacebookFriendsPrefilledSelector : MonoBehaviour
 
 	private void PickFifthyFriends()
 	{
+		myCurrentCount = 0;
+		if (FacebookOrganizer.instance.Friends != null)
+		{
+			foreach (Facebook_User lFriend in FacebookOrganizer.instance.Friends.Values)
+			{
+				if (myCurrentCount < myEntries.Count && lFriend.myHasGame != (myRequestType == Facebook_RequestType.FACEBOOK_REQUEST_INVITE))
+				{
+					myEntries[myCurrentCount].myFacebookUser = lFriend;
+					myEntries[myCurrentCount].myNameLabel.text = lFriend.myName;
+					++myCurrentCount;
+				}
+			}
+		}
+		for (int i = 0; i < myEntries.Count; ++i)
+		{
+			myEntries[i].gameObject.SetActiveRecursively(i < myCurrentCount);
+		}
 	}
 
 	private void OnTweenCompleteCallback(bool isOpen)
