@@ -102,13 +102,14 @@ public class EconomyTests
 		StartRun lRun = StartRun.Play(ToMap + "click AmuletButton;wait 1;screen;click ArrowAmuletSlot/InfoButton;wait 1;screen;click ArrowAmulet;wait 1;screen",
 			StartRun.With(AfterIntro, "Amuler_Notis_Count=1"));
 		Assert.Contains("ArrowAmulet/Price/PriceLabel  label \"Buy\"", lRun.Screen(0));
+		Assert.DoesNotContain("ArrowAmulet/Bought", lRun.Screen(0));
 		Assert.Contains("HugeHeartAmulet/Title  label \"Huge Heart Amulet\"", lRun.Screen(0));
 		Assert.DoesNotContain("AmuletInfo", lRun.Screen(0));
 		Assert.Contains("AmuletInfo/Description", lRun.Screen(1));
 		Assert.Contains("SmsPay: product_arrow -> Cancel", lRun.Output);
 		Assert.Contains("ArrowAmulet/Price/PriceLabel", lRun.Screen(2));
 		Assert.Equal("0", lRun.Save["AT_MAGIC_ARROW"]);
-		Assert.Equal("1", lRun.Save["Amuler_Notis_Count"]);
+		Assert.Equal("0", lRun.Save["Amuler_Notis_Count"]);
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 // Host (example/): the milestone chest of "GUI_Main" (ExpLevelUpMenuManager): after a won milestone level its panel
 // slides in with the chest (chain or tap it open), the reward rises from it, the amulet presentation opens over a dimmed
 // frame, and a tap on the frame (UpgradeOkButton) closes the chest back to the win panel. Also the amulet
-// presentation's links, the amulet shop saved active, and the Facebook login reward pop-up.
+// presentation's links, the amulet shop saved active (switched off at load), and the Facebook login reward pop-up.
 using UnityEngine;
 
 public static class LevelUpScreens
@@ -10,7 +10,8 @@ public static class LevelUpScreens
 	{
 		GameObject lPopUps = Build.Find(aAnchor, "PopUpManager");
 		// Saved active (its AmuletResetNotification skips the first enable): the cards register the amulets with the
-		// player at load, for the milestone chest and the amulet ad; its ScaleScreen shrinks it to nothing.
+		// player at load, for the milestone chest and the amulet ad; then its DisableOnAwake switches it off (MainScene),
+		// so each opening enables the cards and shows their states.
 		Build.Find(lPopUps, "PUS_AMULET_SCREEN").SetActive(true);
 
 		GameObject lPresentation = Build.Find(lPopUps, "PUS_AMULET_PRESENTATION_SCREEN");

@@ -41,6 +41,8 @@ public static class MainScene
 		MenuScenes.BuildMain(lRoot, lAnchor);
 
 		lRoot.SetActive(true);
+		// The amulet shop's DisableOnAwake wakes last, once its cards have registered the amulets (LevelUpScreens).
+		Build.Find(lAnchor, "PopUpManager/PUS_AMULET_SCREEN").AddComponent<DisableOnAwake>();
 	}
 
 	// ---- The title ("gui_main") ----
