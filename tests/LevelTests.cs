@@ -7,8 +7,9 @@ using Xunit;
 
 public class LevelTests
 {
+	// Past the intro (Level1), with Level2 open.
 	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1",
-		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1" };
+		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1", "Player_Progress=2" };
 
 	// From the title to level aLevel of world 1, pressing Play; play has started when this ends.
 	static string ToLevel(int aLevel)
@@ -71,9 +72,9 @@ public class LevelTests
 		return null;
 	}
 
-	static Dictionary<string, string> Level1Board()
+	static Dictionary<string, string> Level2Board()
 	{
-		string lScreen = StartRun.Play(ToLevel(1) + "screen", Player).Screen(0);
+		string lScreen = StartRun.Play(ToLevel(2) + "screen", Player).Screen(0);
 		Assert.Equal(49, Regex.Matches(lScreen, " shape ST_").Count);
 		return Board(lScreen);
 	}
@@ -81,10 +82,10 @@ public class LevelTests
 	[Fact]
 	public void PlaySpendsAHeartAndLoadsTheLevelWithItsGui()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1) + "screen", Player);
-		Assert.Contains("Starting Level:Level1", lRun.Output);
+		StartRun lRun = StartRun.Play(ToLevel(2) + "screen", Player);
+		Assert.Contains("Starting Level:Level2", lRun.Output);
 		Assert.Equal("4", lRun.Save["Current_Number_Hearts"]);
-		Assert.Contains("StartGameAnimation(Clone)/LevelName  label \"Level1\"", lRun.Screen(0));
+		Assert.Contains("StartGameAnimation(Clone)/LevelName  label \"Level2\"", lRun.Screen(0));
 		Assert.Contains("StarManager/TimeLabel  label \"0:5", lRun.Screen(0));
 		Assert.Contains("FeverBar/ScoreLabel  label \"0\"", lRun.Screen(0));
 		Assert.DoesNotContain("Scene not built", lRun.Output);
@@ -103,10 +104,10 @@ public class LevelTests
 	[Fact]
 	public void TheBoardFillsAndRefillsAfterAChain()
 	{
-		Dictionary<string, string> lBoard = Level1Board();
+		Dictionary<string, string> lBoard = Level2Board();
 		Assert.Equal(49, lBoard.Count);
 		string lChain = Chains(lBoard, 3, 1)[0];
-		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + lChain + ";wait 10;screen", Player);
+		StartRun lRun = StartRun.Play(ToLevel(2) + "drag " + lChain + ";wait 10;screen", Player);
 		Assert.Contains("ScoreLabel  label \"300\"", lRun.Screen(0));
 		Assert.Equal(49, Regex.Matches(lRun.Screen(0), " shape ST_").Count);
 		Assert.Equal(49, Board(lRun.Screen(0)).Count);
@@ -116,7 +117,7 @@ public class LevelTests
 	[Fact]
 	public void ThreeShapesOfOneColourChainButTwoOrAnotherColourDoNot()
 	{
-		Dictionary<string, string> lBoard = Level1Board();
+		Dictionary<string, string> lBoard = Level2Board();
 		string[] lThree = Chains(lBoard, 3, 1)[0].Split(' ');
 		string lOther = null;
 		foreach (KeyValuePair<string, string> lCell in lBoard)
@@ -127,7 +128,7 @@ public class LevelTests
 				lOther = lCell.Key;
 			}
 		}
-		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + lThree[0] + " " + lThree[1] + ";frames 2;screen;drag " + lThree[0] + " " + lThree[1] + " " + lOther
+		StartRun lRun = StartRun.Play(ToLevel(2) + "drag " + lThree[0] + " " + lThree[1] + ";frames 2;screen;drag " + lThree[0] + " " + lThree[1] + " " + lOther
 			+ ";frames 2;screen;drag " + string.Join(" ", lThree) + ";frames 2;screen", Player);
 		Assert.Contains("ScoreLabel  label \"0\"", lRun.Screen(0));
 		Assert.Equal(49, Board(lRun.Screen(0)).Count);
@@ -140,8 +141,8 @@ public class LevelTests
 	[Fact]
 	public void AChainOfFourScoresTheChainBonus()
 	{
-		string lChain = Chains(Level1Board(), 4, 1)[0];
-		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + lChain + ";frames 2;screen", Player);
+		string lChain = Chains(Level2Board(), 4, 1)[0];
+		StartRun lRun = StartRun.Play(ToLevel(2) + "drag " + lChain + ";frames 2;screen", Player);
 		Assert.Contains("ScoreLabel  label \"600\"", lRun.Screen(0));
 	}
 
@@ -199,27 +200,27 @@ public class LevelTests
 		}
 	}
 
-	// Level 1 needs 15 shapes: five chains win it; the score adds 500 a second left; three new stars pay the world's
+	// Level 2 needs 15 shapes: five chains win it; the score adds 500 a second left; three new stars pay the world's
 	// rewards for stars 0-3 (10 + 50 + 75 + 100); the next level opens; Next plays it.
 	[Fact]
 	public void WinningSavesTheLevelAndNextPlaysTheNextOne()
 	{
-		List<string> lChains = Chains(Level1Board(), 3, 5);
+		List<string> lChains = Chains(Level2Board(), 3, 5);
 		Assert.Equal(5, lChains.Count);
-		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + string.Join(";drag ", lChains) + ";wait 20;screen;click NextButton;wait 8;screen", Player);
-		Assert.Contains("LevelWon: CurrentLevel: 1", lRun.Output);
+		StartRun lRun = StartRun.Play(ToLevel(2) + "drag " + string.Join(";drag ", lChains) + ";wait 20;screen;click NextButton;wait 8;screen", Player);
+		Assert.Contains("LevelWon: CurrentLevel: 2", lRun.Output);
 		Assert.Contains("WorldMenu/Menu/NextButton", lRun.Screen(0));
 		Assert.Contains("WorldMenu/Menu/Stars/Star3", lRun.Screen(0));
-		int lScore = int.Parse(lRun.Save["Level1_HighScore"]);
+		int lScore = int.Parse(lRun.Save["Level2_HighScore"]);
 		Assert.True(lScore > 1500 + 50 * 500 && (lScore - 1500) % 500 == 0, "score " + lScore);
-		Assert.Equal("3", lRun.Save["Level1_NrOfStars"]);
+		Assert.Equal("3", lRun.Save["Level2_NrOfStars"]);
 		Assert.Equal("335", lRun.Save["Money"]);
 		Assert.Equal("3", lRun.Save["Player_Total_Stars"]);
 		Assert.Equal("3", lRun.Save["World1_Total_Stars"]);
-		Assert.Equal("2", lRun.Save["Player_Progress"]);
-		Assert.Equal("Level2", lRun.Save["Player_Progress_LevelName"]);
-		Assert.Contains("Starting Level:Level2", lRun.Output);
-		Assert.Contains("LevelName  label \"Level2\"", lRun.Screen(1));
+		Assert.Equal("3", lRun.Save["Player_Progress"]);
+		Assert.Equal("Level3", lRun.Save["Player_Progress_LevelName"]);
+		Assert.Contains("Starting Level:Level3", lRun.Output);
+		Assert.Contains("LevelName  label \"Level3\"", lRun.Screen(1));
 		Assert.Equal("3", lRun.Save["Current_Number_Hearts"]);
 	}
 
@@ -227,9 +228,9 @@ public class LevelTests
 	[Fact]
 	public void StarsFollowTheThresholds()
 	{
-		List<string> lChains = Chains(Level1Board(), 3, 5);
-		StartRun lRun = StartRun.Play(ToLevel(1) + "drag " + string.Join(";drag ", lChains) + ";wait 12", StartRun.With(Player, "Level1_Star_3_Score=999999"));
-		Assert.Equal("2", lRun.Save["Level1_NrOfStars"]);
+		List<string> lChains = Chains(Level2Board(), 3, 5);
+		StartRun lRun = StartRun.Play(ToLevel(2) + "drag " + string.Join(";drag ", lChains) + ";wait 12", StartRun.With(Player, "Level2_Star_3_Score=999999"));
+		Assert.Equal("2", lRun.Save["Level2_NrOfStars"]);
 		Assert.Equal("235", lRun.Save["Money"]);
 		Assert.Equal("2", lRun.Save["Player_Total_Stars"]);
 	}
@@ -239,8 +240,8 @@ public class LevelTests
 	[Fact]
 	public void LosingOffersExtraTimeThenFailsAndRetryPlaysAgain()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1) + "wait 10;screen;click ExtraTimeInApp;wait 1;screen;click PUS_LOOSE_INAPP/CloseButton;wait 8;screen;click RestartButton;wait 8;screen",
-			StartRun.With(Player, "Level1_Time=8"));
+		StartRun lRun = StartRun.Play(ToLevel(2) + "wait 10;screen;click ExtraTimeInApp;wait 1;screen;click PUS_LOOSE_INAPP/CloseButton;wait 8;screen;click RestartButton;wait 8;screen",
+			StartRun.With(Player, "Level2_Time=8"));
 		Assert.Contains("PUS_LOOSE_INAPP/ExtraTimeText  label \"Get 15 seconds that you can use right away!\"", lRun.Screen(0));
 		Assert.Contains("PUS_LOOSE_INAPP/CountDown/Seconds", lRun.Screen(0));
 		Assert.Contains("PUS_LOOSE_INAPP/CloseButton", lRun.Screen(1));
@@ -248,11 +249,11 @@ public class LevelTests
 		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Level failed\"", lRun.Screen(2));
 		Assert.Contains("PresentationPanel/Label  label \"Loser\"", lRun.Screen(2));
 		Assert.Contains("WorldMenu/Menu/RestartButton", lRun.Screen(2));
-		Assert.Equal(2, Regex.Matches(lRun.Output, "Starting Level:Level1").Count);
-		Assert.Contains("LevelName  label \"Level1\"", lRun.Screen(3));
+		Assert.Equal(2, Regex.Matches(lRun.Output, "Starting Level:Level2").Count);
+		Assert.Contains("LevelName  label \"Level2\"", lRun.Screen(3));
 		Assert.DoesNotContain("Level failed", lRun.Screen(3));
-		Assert.Equal("2", lRun.Save["Level1_LoseCounter"]);
-		Assert.False(lRun.Save.ContainsKey("Level1_NrOfStars"));
+		Assert.Equal("2", lRun.Save["Level2_LoseCounter"]);
+		Assert.False(lRun.Save.ContainsKey("Level2_NrOfStars"));
 		// A level without a new star pays the world's star-0 reward, lost or won.
 		Assert.Equal("110", lRun.Save["Money"]);
 		Assert.Equal("3", lRun.Save["Current_Number_Hearts"]);

@@ -10,7 +10,7 @@ public class MenuTests
 {
 	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1", "Player_Progress=3" };
 
-	// Level aLevel of world 1 is playing when this ends (Level1 has no pause button).
+	// Level aLevel of world 1 is playing when this ends (Level1 is the intro: its pause button waits for the intro's end).
 	static string ToLevel(int aLevel)
 	{
 		return "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level" + aLevel + ";wait 1;click MainPlayButton;wait 6;";

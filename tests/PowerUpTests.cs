@@ -8,7 +8,7 @@ using Xunit;
 public class PowerUpTests
 {
 	static readonly string[] Player = { "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1",
-		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1" };
+		"Completed_Key_Tutorial=1", "Completed_Mystery_Tutorial=1", "Player_Progress=2" };
 	// Past the bomb's unlock level (fever is on), every booster owned and switched on.
 	static readonly string[] Boosters = Progress(5);
 
@@ -33,11 +33,11 @@ public class PowerUpTests
 	[Fact]
 	public void TheMagicArrowSpentOnPlayGivesAnXRayThatKeepsTheBestColourUntilTheNextExplosion()
 	{
-		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 1;screen;"
+		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level2;wait 1;click MainPlayButton;wait 1;screen;"
 			+ "click PowerUpPlayButton;wait 6;drag 0,-3 1,-3 1,-2 0,-2 0,-1;wait 1;screen;drag -1,-1 0,-1 1,-1;wait 1;screen;drag -3,-1 -3,-2 -2,-2;wait 1;screen",
 			StartRun.With(Player, "Completed_Level_Show_Shop=1", "EPU_MAGIC_ARROW_Count=3", "EPU_MAGIC_ARROW_IsActive=1"));
 		Assert.Contains("Booster_MagicArrow/Owned/Count  label \"3\"", lRun.Screen(0));
-		Assert.Contains("Starting Level:Level1", lRun.Output);
+		Assert.Contains("Starting Level:Level2", lRun.Output);
 		Assert.Equal("2", lRun.Save["EPU_MAGIC_ARROW_Count"]);
 		Assert.Contains("Sphere_XRay(Clone)  shape ST_SPHERE Shape_Blue at 0,-1", lRun.Screen(1));
 		Assert.Contains("Sphere_XRay(Clone)/Icon  sprite POWER_XRay", lRun.Screen(1));
@@ -56,10 +56,10 @@ public class PowerUpTests
 	[Fact]
 	public void AChainOfFiveMakesABombWhenNoBoosterIsOnAndNothingWhenTheBombIsLocked()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag 3,-2 3,-1 2,0 3,1 3,2;wait 1;screen", StartRun.With(Player, "EPU_BOMB_IsActive=1"));
+		StartRun lRun = StartRun.Play(ToLevel(1, 2) + "drag 3,-2 3,-1 2,0 3,1 3,2;wait 1;screen", StartRun.With(Player, "EPU_BOMB_IsActive=1"));
 		Assert.Contains("Triangle_TapBomb(Clone)  shape ST_TRIANGLE Shape_Pink at 3,2", lRun.Screen(0));
 		Assert.DoesNotContain("XRay", lRun.Screen(0));
-		lRun = StartRun.Play(ToLevel(1, 1) + "drag 3,-2 3,-1 2,0 3,1 3,2;wait 1;screen", Player);
+		lRun = StartRun.Play(ToLevel(1, 2) + "drag 3,-2 3,-1 2,0 3,1 3,2;wait 1;screen", Player);
 		Assert.DoesNotContain("(Clone)/Icon", lRun.Screen(0));
 	}
 
@@ -68,17 +68,17 @@ public class PowerUpTests
 	[Fact]
 	public void BombsClearAroundThemselvesTheClusterBombFiresTwoProjectilesAndTheTapBombGoesOffWhenTapped()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1, 1) + "drag 1,-3 0,-3 0,-2 -1,-1;wait 1;screen;drag -1,-1 0,-1 1,-2;frames 3;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(1, 2) + "drag 1,-3 0,-3 0,-2 -1,-1;wait 1;screen;drag -1,-1 0,-1 1,-2;frames 3;screen", Boosters);
 		Assert.Contains("Sphere_Bomb(Clone)/Icon  sprite POWER_Bomb", lRun.Screen(0));
 		Assert.Contains("AT_CHAIN_POWER_UP_1  plays", lRun.Screen(1));
 		Assert.DoesNotContain("Sphere_Bomb", lRun.Screen(1));
 
-		lRun = StartRun.Play(ToLevel(6, 1) + "drag 1,-3 0,-2 -1,-2 -1,-1;wait 1;screen;drag -1,-1 0,0 -1,1;frames 2;screen", Boosters);
+		lRun = StartRun.Play(ToLevel(6, 2) + "drag 1,-3 0,-2 -1,-2 -1,-1;wait 1;screen;drag -1,-1 0,0 -1,1;frames 2;screen", Boosters);
 		Assert.Contains("Hexagon_ClusterBomb(Clone)/Icon  sprite POWER_ClusterBomb", lRun.Screen(0));
 		Assert.Contains("AT_CHAIN_POWER_UP_2  plays", lRun.Screen(1));
 		Assert.Equal(2, Count(lRun.Screen(1), "ClusterProjectile\\(Clone\\)/Sprite"));
 
-		lRun = StartRun.Play(ToLevel(1, 1) + "drag -3,-2 -2,-2 -3,-1 -2,-1;wait 1;screen;click Triangle_TapBomb(Clone);frames 2;screen", Boosters);
+		lRun = StartRun.Play(ToLevel(1, 2) + "drag -3,-2 -2,-2 -3,-1 -2,-1;wait 1;screen;click Triangle_TapBomb(Clone);frames 2;screen", Boosters);
 		Assert.Contains("FeverBar/ScoreLabel  label \"600\"", lRun.Screen(0));
 		Assert.Contains("AT_GRENADE_POWER_UP  plays", lRun.Screen(1));
 		Assert.DoesNotContain("Triangle_TapBomb", lRun.Screen(1));
@@ -90,7 +90,7 @@ public class PowerUpTests
 	[Fact]
 	public void TheHourglassSlowsTimeUntilTheChainManagerEndsIt()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(11, 1) + "drag -1,-2 -2,-1 -2,0 -2,1 -1,0 0,0;wait 1;screen;drag 0,0 0,1 1,1;wait 9;screen;wait 2;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(11, 2) + "drag -1,-2 -2,-1 -2,0 -2,1 -1,0 0,0;wait 1;screen;drag 0,0 0,1 1,1;wait 9;screen;wait 2;screen", Boosters);
 		Assert.Contains("Triangle_SlowMotion(Clone)/Icon  sprite POWER_SlowMotion", lRun.Screen(0));
 		Assert.Contains("SlowmoEffect(Clone)  plays Sound_SlowMotion", lRun.Screen(1));
 		Assert.DoesNotContain("SlowmoEffect", lRun.Screen(2));
@@ -101,11 +101,11 @@ public class PowerUpTests
 	[Fact]
 	public void TheButterflyPicksAColourOrSendsZaps()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(9, 1) + "drag 0,-3 -1,-3 -1,-2 -1,-1 -2,0 -2,1 -1,1;wait 1;screen;drag 0,0 -1,1 -1,2;wait 0.1;screen", Boosters);
+		StartRun lRun = StartRun.Play(ToLevel(9, 2) + "drag 0,-3 -1,-3 -1,-2 -1,-1 -2,0 -2,1 -1,1;wait 1;screen;drag 0,0 -1,1 -1,2;wait 0.1;screen", Boosters);
 		Assert.Contains("Sphere_ColorBomb(Clone)/Icon  sprite POWER_ColorBomb", lRun.Screen(0));
 		Assert.Contains("AT_COLOR_PICK_SHAPE_EXPLOSION  plays", lRun.Screen(1));
 
-		lRun = StartRun.Play(ToLevel(5, 1) + "drag -2,-3 -3,-3 -3,-2 -3,-1 -2,0 -1,0 -1,1;wait 1;screen;drag 1,1 0,2 -1,1;wait 0.6;screen", Boosters);
+		lRun = StartRun.Play(ToLevel(5, 2) + "drag -2,-3 -3,-3 -3,-2 -3,-1 -2,0 -1,0 -1,1;wait 1;screen;drag 1,1 0,2 -1,1;wait 0.6;screen", Boosters);
 		Assert.Contains("Triangle_Tezla(Clone)/Icon  sprite POWER_Tezla", lRun.Screen(0));
 		Assert.Contains("AT_CHAIN_POWER_UP_3_ZAPPER  plays", lRun.Screen(1));
 	}
@@ -133,8 +133,8 @@ public class PowerUpTests
 	// ---- E5 and P7: after three tries the lose offer is the giant mushroom; unpaid it gives nothing, paid its A-bomb
 	// clears the board and wins the level with three stars ----
 
-	const string ToLoseOffer = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 6;wait 10;";
-	static readonly string[] ThirdTry = StartRun.With(Player, "Level1_Time=8", "Level1_LoseCounter=3");
+	const string ToLoseOffer = "seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level2;wait 1;click MainPlayButton;wait 6;wait 10;";
+	static readonly string[] ThirdTry = StartRun.With(Player, "Level2_Time=8", "Level2_LoseCounter=3");
 
 	[Fact]
 	public void AfterThreeTriesTheLoseOfferIsTheGiantMushroomAndUnpaidItGivesNothing()
@@ -144,7 +144,7 @@ public class PowerUpTests
 		Assert.DoesNotContain("ExtraTimeInApp", lRun.Screen(0));
 		Assert.Contains("SmsPay: product_mushroom -> Cancel", lRun.Output);
 		Assert.Contains("PUS_LOOSE_INAPP/GiantMushroom", lRun.Screen(1));
-		Assert.False(lRun.Save.ContainsKey("Level1_NrOfStars") && lRun.Save["Level1_NrOfStars"] == "3");
+		Assert.False(lRun.Save.ContainsKey("Level2_NrOfStars") && lRun.Save["Level2_NrOfStars"] == "3");
 		Assert.False(lRun.Save.ContainsKey("Buy_Abomb_nums"));
 	}
 
@@ -160,9 +160,9 @@ public class PowerUpTests
 		Assert.Contains("ABombEffect(Clone)/Blast  sprite EFFECT_ABomb", lRun.Screen(0));
 		Assert.DoesNotContain("PUS_LOOSE_INAPP", lRun.Screen(0));
 		Assert.DoesNotContain(" shape ST_", lRun.Screen(0));
-		Assert.Equal("3", lRun.Save["Level1_NrOfStars"]);
-		Assert.Equal("0", lRun.Save["Level1_Locked"]);
-		Assert.Equal("2", lRun.Save["Player_Progress"]);
+		Assert.Equal("3", lRun.Save["Level2_NrOfStars"]);
+		Assert.Equal("0", lRun.Save["Level2_Locked"]);
+		Assert.Equal("3", lRun.Save["Player_Progress"]);
 		Assert.Equal("1", lRun.Save["Buy_Abomb_nums"]);
 	}
 

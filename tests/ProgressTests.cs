@@ -116,8 +116,8 @@ public class ProgressTests
 	[Fact]
 	public void E4_PaidExtraTimeResumesTheLevelWithSixteenSeconds()
 	{
-		InProcess lRun = new InProcess(StartRun.With(Player, "Level1_Time=8"));
-		lRun.Do(ToLevel(1) + ";wait 10");
+		InProcess lRun = new InProcess(StartRun.With(Player, "Player_Progress=2", "Level2_Time=8"));
+		lRun.Do(ToLevel(2) + ";wait 10");
 		lRun.PayNext();
 		lRun.Do("click ExtraTimeInApp;frames 3;screen;wait 3;screen");
 		lRun.Quit();
@@ -133,7 +133,7 @@ public class ProgressTests
 	[Fact]
 	public void E4_TheTimeBonusStopsTheCountdownAndUnpaidGivesNothing()
 	{
-		StartRun lRun = StartRun.Play(ToLevel(1) + ";wait 10;screen;click TimeBonusPurchaseButton;wait 1;screen;wait 3;screen", StartRun.With(Player, "Level1_Time=8"));
+		StartRun lRun = StartRun.Play(ToLevel(2) + ";wait 10;screen;click TimeBonusPurchaseButton;wait 1;screen;wait 3;screen", StartRun.With(Player, "Player_Progress=2", "Level2_Time=8"));
 		Assert.Contains("PUS_LOOSE_INAPP/TimeBonus/TimeBonusText  label \"Get 15 seconds that you can use right away!\"", lRun.Screen(0));
 		Assert.Contains("SmsPay: product_dealy_clock_time -> Cancel", lRun.Output);
 		string lSeconds = Regex.Match(lRun.Screen(1), "CountDown/Seconds  label \"\\d+\"").Value;
@@ -145,8 +145,8 @@ public class ProgressTests
 	[Fact]
 	public void E4_APaidTimeBonusIsSavedForTheLevelsToCome()
 	{
-		InProcess lRun = new InProcess(StartRun.With(Player, "Level1_Time=8"));
-		lRun.Do(ToLevel(1) + ";wait 10");
+		InProcess lRun = new InProcess(StartRun.With(Player, "Player_Progress=2", "Level2_Time=8"));
+		lRun.Do(ToLevel(2) + ";wait 10");
 		lRun.PayNext();
 		lRun.Do("click TimeBonusPurchaseButton;wait 1");
 		lRun.Quit();

@@ -6,7 +6,7 @@ public class TutorialTests
 	// The intro's board is designed: blue spheres at (-1..1, 0), purple cubes at (-2..1, -2), green hexagons and pink
 	// triangles by turns elsewhere (diagonal chains of one colour).
 	const string Intro = "seed 1;wait 6;click NoThanksButton;wait 5;";
-	const string IntroSteps = Intro + "drag -1,0 0,0 1,0;wait 4;click TutorialContinueButton;wait 2;drag -2,-2 -1,-2 0,-2 1,-2;wait 4;"
+	const string IntroSteps = "drag -1,0 0,0 1,0;wait 4;click TutorialContinueButton;wait 2;drag -2,-2 -1,-2 0,-2 1,-2;wait 4;"
 		+ "click TutorialContinueButton;wait 3;";
 
 	// What the intro left: the navigation finger's first step, Level2 next.
@@ -41,6 +41,18 @@ public class TutorialTests
 		Assert.Equal("1", lRun.Save["Navigation_Tutorial_State"]);
 		Assert.Contains("BackToMapMenu/FingerTutorial  sprite TUTORIAL_Finger", lRun.Screen(6));
 		Assert.DoesNotContain("Starting Level", lRun.Output);
+	}
+
+	// A replay (Show_Intro 0) plays the same intro; at its end the game shows the pause button, which pauses.
+	[Fact]
+	public void AReplayOfTheIntroLevelShowsThePauseButtonAfterItsSteps()
+	{
+		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World1;wait 3;click Level1;wait 1;click MainPlayButton;wait 5;"
+			+ "screen;" + IntroSteps + "screen;click PauseButton;wait 1;screen", "Show_Intro=0", "Navigation_Tutorial_State=3", "Heart_Tutorial_State=-1");
+		Assert.Contains("Tutorial2/Text  label \"Chain the 3 blue spheres\"", lRun.Screen(0));
+		Assert.DoesNotContain("PauseButton", lRun.Screen(0));
+		Assert.Contains("PauseRoot/PauseButton/Background", lRun.Screen(1));
+		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Paused\"", lRun.Screen(2));
 	}
 
 	[Fact]

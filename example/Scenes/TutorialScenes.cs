@@ -1,6 +1,7 @@
 // Host (example/): the tutorial scenes, as the Unity editor would have saved them, with blank placeholder art.
-// Intro: what the scene "Level1" adds for the first run (Show_Intro = 1): a designed board, InfoSpawner's steps with
-// their panels (TutorialTween, TutorialContinueButton, TutorialSelect), the last hint (TutorialIntroLast).
+// Intro: what the scene "Level1" holds on every run (the game's code tells a first run from a replay): a designed
+// board, InfoSpawner's steps with their panels (TutorialTween, TutorialContinueButton, TutorialSelect), the last hint
+// (TutorialIntroLast).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ public static class TutorialScenes
 		{
 			ChainBoard(aLevelRoot);
 		}
-		else if (aLevel == 1 && PlayerPrefs.GetInt("Show_Intro") == 1)
+		else if (aLevel == 1)
 		{
 			Intro(aLevelRoot);
 		}
