@@ -43,6 +43,15 @@ public static class Build
 		return lObject;
 	}
 
+	// A chain's line: a prefab (inactive, with a LineRenderer) that the chain's manager copies.
+	public static GameObject LinePrefab(string aName)
+	{
+		GameObject lLine = Inactive(aName, null);
+		lLine.AddComponent<LineRenderer>();
+		Host.MakePrefab(lLine);
+		return lLine;
+	}
+
 	// A named child object carrying a component, returning the component.
 	public static T Child<T>(GameObject aParent, string aName) where T : Component
 	{

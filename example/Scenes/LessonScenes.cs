@@ -32,9 +32,7 @@ public static class LessonScenes
 	{
 		GameObject lScreen = Build.Object("TutorialScreen", aRoot, new Vector3(0f, 300f, 0f));
 		Build.Label(lScreen, "Text", aText);
-		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
-		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 300f), new Keyframe(0.5f, 1300f)));
-		Build.AddClip(lScreen, lEnd);
+		TutorialScenes.EndClip(lScreen, 300f, 1300f);
 		return lScreen;
 	}
 
@@ -61,9 +59,7 @@ public static class LessonScenes
 		lStartup.GetComponent<ChainManager>().enabled = false;
 
 		GameObject lRoot = Build.Object("KeyTutorial", aLevelRoot);
-		GameObject lLine = Build.Inactive("KeyChainLine", null);
-		lLine.AddComponent<LineRenderer>();
-		Host.MakePrefab(lLine);
+		GameObject lLine = Build.LinePrefab("KeyChainLine");
 		GameObject lShapes = Build.Object("KeyShapes", lRoot);
 		Row(lShapes, -1, "Key", "GAME_Key");
 		lShapes.transform.GetChild(0).GetComponent<GameShape>().myIsKey = true;

@@ -65,9 +65,7 @@ public static class LevelScene
 		lAwesome.myHighScoreTextMesh = ScoreText("AwesomeHighScoreText");
 		lAwesome.myStrings = Build.List("Good", "Great", "Super", "Awesome", "Amazing", "Fantastic", "Incredible", "Unbelievable", "Legendary", "Godlike");
 
-		GameObject lLine = Build.Inactive("ChainLine", null);
-		lLine.AddComponent<LineRenderer>();
-		Host.MakePrefab(lLine);
+		GameObject lLine = Build.LinePrefab("ChainLine");
 		lStartup.AddComponent<ChainManager>().myLineRenderer = lLine;
 		lStartup.AddComponent<ShapeTransitionManager>();
 		lStartup.AddComponent<FeverController>();

@@ -85,15 +85,21 @@ public static class PowerUpScene
 		return Prefab(lObject);
 	}
 
-	// The spawner of the zaps; each arm is a line that flashes once (its clip) before its shape goes.
+	// The spawner of the zaps.
 	static GameObject TezlaSpawner()
+	{
+		GameObject lObject = Build.Inactive("TezlaSpawner", null);
+		lObject.AddComponent<TezlaSpawner>().myTezlaArm = TezlaArm();
+		return Prefab(lObject);
+	}
+
+	// A zap's arm: a line that flashes once (its clip) before its shape goes.
+	public static LineRenderer TezlaArm()
 	{
 		GameObject lArm = Build.Inactive("TezlaArm", null);
 		lArm.AddComponent<LineRenderer>();
 		Build.AddClip(lArm, Build.Clip("Anim_TezlaArm", 0.3f));
-		GameObject lObject = Build.Inactive("TezlaSpawner", null);
-		lObject.AddComponent<TezlaSpawner>().myTezlaArm = Prefab(lArm).GetComponent<LineRenderer>();
-		return Prefab(lObject);
+		return Prefab(lArm).GetComponent<LineRenderer>();
 	}
 
 	// The giant mushroom's blast: its clip plays when it appears, and its end tells that the A-bomb is done.

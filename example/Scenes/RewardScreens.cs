@@ -105,9 +105,7 @@ public static class RewardScreens
 		lChestFinger.myFinger = lFinger.transform;
 		lChestFinger.myFingerSprite = lFinger;
 
-		GameObject lLine = Build.Inactive("ChestChainLine", null);
-		lLine.AddComponent<LineRenderer>();
-		Host.MakePrefab(lLine);
+		GameObject lLine = Build.LinePrefab("ChestChainLine");
 		ChestChainManager lChain = lChest.AddComponent<ChestChainManager>();
 		lChain.myCamera = aCamera;
 		lChain.myLineRenderer = lLine;

@@ -81,16 +81,12 @@ public static class TutorialScenes
 			}
 		}
 
-		// The tutorial's GUI: its own camera, far from the board; TutorialIntroLast removes it at the end.
-		GameObject lGui = Build.Object("IntroGui", aLevelRoot, new Vector3(0f, -8000f, 0f));
-		Camera lCamera = Build.Camera("TutorialCamera", lGui, Vector3.zero, false);
-		lCamera.transform.localPosition = Vector3.zero;
+		// TutorialIntroLast removes the tutorial's camera at the end.
+		Camera lCamera = TutorialCamera(aLevelRoot, "IntroGui");
 		GameObject lIntro = Build.Object("Intro", lCamera.gameObject);
 		UISprite lFade = Build.Sprite(lIntro, "Fade", "TUTORIAL_Fade");
 
-		GameObject lLine = Build.Inactive("IntroChainLine", null);
-		lLine.AddComponent<LineRenderer>();
-		Host.MakePrefab(lLine);
+		GameObject lLine = Build.LinePrefab("IntroChainLine");
 
 		GameObject lSpawnerObject = Build.Inactive("InfoSpawner", lIntro);
 		InfoSpawner lSpawner = lSpawnerObject.AddComponent<InfoSpawner>();
@@ -116,6 +112,14 @@ public static class TutorialScenes
 		lSpawnerObject.SetActive(true);
 	}
 
+	// The tutorial's GUI aName: its own camera, far from the board.
+	static Camera TutorialCamera(GameObject aLevelRoot, string aName)
+	{
+		Camera lCamera = Build.Camera("TutorialCamera", Build.Object(aName, aLevelRoot, new Vector3(0f, -8000f, 0f)), Vector3.zero, false);
+		lCamera.transform.localPosition = Vector3.zero;
+		return lCamera;
+	}
+
 	// A step that asks for a chain: its text, the shapes it highlights (TutorialSelect, through its looping clip's
 	// events), and the clip "Tutorial_End" that moves it off the screen.
 	static GameObject Lesson(GameObject aParent, string aName, string aText, List<Transform> someShapes)
@@ -132,11 +136,17 @@ public static class TutorialScenes
 			Build.Event(lBlink, 0.6f, "ToggleOffset", i);
 		}
 		Build.AddClip(lLesson, lBlink).playAutomatically = true;
-		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
-		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, -1000f)));
-		Build.AddClip(lLesson, lEnd);
+		EndClip(lLesson, 0f, -1000f);
 		lLesson.AddComponent<TutorialSelect>().myRenderers = lRenderers;
 		return lLesson;
+	}
+
+	// The clip "Tutorial_End" that moves a tutorial's text from aFromY to aToY (off the screen).
+	public static void EndClip(GameObject aObject, float aFromY, float aToY)
+	{
+		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
+		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, aFromY), new Keyframe(0.5f, aToY)));
+		Build.AddClip(aObject, lEnd);
 	}
 
 	// A panel that moves in (TutorialTween) with its text, then shows Continue (TutorialContinueButton), which moves
@@ -246,19 +256,13 @@ public static class TutorialScenes
 			}
 		}
 
-		GameObject lGui = Build.Object("TutorialGui", aLevelRoot, new Vector3(0f, -8000f, 0f));
-		Camera lCamera = Build.Camera("TutorialCamera", lGui, Vector3.zero, false);
-		lCamera.transform.localPosition = Vector3.zero;
+		Camera lCamera = TutorialCamera(aLevelRoot, "TutorialGui");
 		GameObject lRoot = Build.Object("Tutorial", lCamera.gameObject);
 		GameObject lScreen = Build.Object("TutorialScreen", lRoot);
 		Build.Label(lScreen, "Text", "Chain the green hexagons in the row: a booster appears. Then chain it with the others");
-		AnimationClip lEnd = Build.Clip("Tutorial_End", 0.5f);
-		lEnd.SetCurve("", typeof(Transform), "localPosition.y", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, -1000f)));
-		Build.AddClip(lScreen, lEnd).playAutomatically = false;
+		EndClip(lScreen, 0f, -1000f);
 
-		GameObject lLine = Build.Inactive("TutorialChainLine", null);
-		lLine.AddComponent<LineRenderer>();
-		Host.MakePrefab(lLine);
+		GameObject lLine = Build.LinePrefab("TutorialChainLine");
 		Camera lMain = Build.Find(aLevelRoot, "Main Camera").GetComponent<Camera>();
 		GameObject lStartup = Build.Find(aLevelRoot, "GameStartup");
 		E_PowerUps lID = (E_PowerUps)(ourChainTutorial - 1);
@@ -310,12 +314,8 @@ public static class TutorialScenes
 		GameObject lObject = Build.Inactive("TezlaTutorial", aLevelRoot);
 		GameObject lPoint = Build.Object("SpawnerPoint", lObject);
 		lPoint.transform.position = aAt;
-		GameObject lArm = Build.Inactive("TezlaArm", null);
-		lArm.AddComponent<LineRenderer>();
-		Build.AddClip(lArm, Build.Clip("Anim_TezlaArm", 0.3f));
-		Host.MakePrefab(lArm);
 		TezlaSpawnerTutorial lTezla = lObject.AddComponent<TezlaSpawnerTutorial>();
-		lTezla.myTezlaArm = lArm.GetComponent<LineRenderer>();
+		lTezla.myTezlaArm = PowerUpScene.TezlaArm();
 		lTezla.SpawnerPoint = lPoint.transform;
 		lTezla.myTargets = new List<GameObject>();
 		for (int i = 0; i < someShapes.Count; i++)
