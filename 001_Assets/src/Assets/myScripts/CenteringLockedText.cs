@@ -25,7 +25,7 @@ public class CenteringLockedText : MonoBehaviour {
 	{
 		
 		myNeededPos = myNeeded.cachedTransform.localPosition;
-		myStarLabelPos = myNeeded.cachedTransform.localPosition;
+		myStarLabelPos = myStarLabel.cachedTransform.localPosition;
 		myStarSpritePos = myStarSprite.localPosition;
 		
 		WidthNeeded = myNeeded.relativeSize.x * myNeeded.cachedTransform.localScale.x;

@@ -14,7 +14,7 @@ public class GUI_PM_Hide_Heart : MonoBehaviour
 		{
 			return;
 		}
-		myHasClicked = false;
+		myHasClicked = true;
 		myAwall.SetActiveRecursively( false );
 		Debug.Log( "GUI_PM_................." );
 	}

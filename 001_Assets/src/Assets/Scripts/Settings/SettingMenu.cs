@@ -39,6 +39,11 @@ public class SettingMenu : MonoBehaviour
 		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_SHOW_ZOOM_BUTTON);
 		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_GO_TO_MAP);
 	}
+
+    void OnDestroy()
+    {
+		myTween.destroy();
+	}
 	
     public void ShowMenu()
     {

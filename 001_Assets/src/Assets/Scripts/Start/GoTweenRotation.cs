@@ -28,4 +28,9 @@ public class GoTweenRotation : MonoBehaviour
 	{
 		((AbstractTween)myTween).pause();
 	}
+
+	void OnDestroy()
+	{
+		((AbstractTween)myTween).destroy();
+	}
 }

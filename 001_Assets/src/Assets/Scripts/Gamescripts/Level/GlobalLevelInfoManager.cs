@@ -22,9 +22,9 @@ public class GlobalLevelInfoManager : MonoBehaviour
 		if ( !myLevelInfoManagers.ContainsKey( aManager.WorldID ) )
 		{
 			myLevelInfoManagers.Add( aManager.WorldID, aManager );
+			myTotalNrOfLevels += aManager.GetNrOfLevels();
 		}
 		aManager.Init();
-		myTotalNrOfLevels += aManager.GetNrOfLevels();
 		if ( aManager.WorldID == RootSingleton.GetInstance().WorldCount )
 		{
 			RootSingleton.GetInstance().CurrentLevelInfo.Init();

@@ -41,6 +41,7 @@ public class LevelDots : MonoBehaviour
 			}
 			else
 			{
+				myTransform.GetChild( myLastValue ).GetComponent<UISprite>().spriteName = "Shop_Dot_UnChecked";
 				myTransform.GetChild( myWorldIndex + tempValue ).GetComponent<UISprite>().spriteName = "Shop_Dot";
 				myTransform.GetChild( myWorldIndex ).GetComponent<UISprite>().spriteName = "Shop_Dot_UnChecked";
 				myLastValue = myWorldIndex + tempValue;

@@ -60,6 +60,11 @@ public class LevelInfoManager : MonoBehaviour
 		myLevelSelectMarker.active = false;
 	}
 	
+	private void OnDestroy()
+	{
+		Postmaster.GetInstance().RemoveSubscriber( this.RecieveMessage, PMMessageType.PM_LEVEL_UNLOCKED );
+	}
+	
 	public void Init()
 	{
 		foreach ( KeyValuePair< int, LevelInfo > pair in myLevelInfos )
