@@ -208,6 +208,7 @@ public class FacebookSyncManager : MonoBehaviour
 			FacebookOrganizer.instance.ResetSession();
 			
 			myTween.id=(int)myCurrentState;
+			CancelInvoke("StartSyncFailed");
 			Invoke("StartSyncFailed",2);
 			break;
 		
@@ -231,6 +232,8 @@ public class FacebookSyncManager : MonoBehaviour
 			else
 			{
 				mySyncSucessMessage=PMMessageType.PM_DATABASE_UPDATED;
+				RegisterSucessMessage();
+				StartSync();
 				StartCoroutine("LogOnToServers");
 			}
 			break;
