@@ -286,7 +286,7 @@ public class FacebookOrganizer : MonoBehaviour {
 				var hashTablePictureData = (Hashtable)hashTablePictureDataInformation["data"];
 
 				var fbPictureURL = (string)hashTablePictureData["url"];
-				var friendHasPicture = (bool)hashTablePictureData["is_silhouette"];
+				var friendHasPicture = !(bool)hashTablePictureData["is_silhouette"];
 				
 				Facebook_User newFriend = new Facebook_User();
 				newFriend.myID = Int64.Parse(friendId);
@@ -310,6 +310,13 @@ public class FacebookOrganizer : MonoBehaviour {
 			Debug.Log("FriendsRecieved, Same amount as last time, Updating friends in game");
             // if we have recieved the same change, means nbody new joined
             // only be the in game list
+
+            foreach (Hashtable friendEntry in data)
+            {
+                Facebook_User friend;
+                if (friendEntry.ContainsKey("installed") && myFacebookFriends.TryGetValue(Int64.Parse((string)friendEntry["id"]), out friend))
+                    friend.myHasGame = (bool)friendEntry["installed"];
+            }
 
             foreach (var facebookFriend in myFacebookFriends)
             {
@@ -396,7 +403,7 @@ public class FacebookOrganizer : MonoBehaviour {
         var hashTablePictureData = (Hashtable)pictureDataInformation["data"];
         
         myMe.myPictureURL = (string)hashTablePictureData["url"];
-        myMe.myHasProfilePicture = (bool)hashTablePictureData["is_silhouette"];
+        myMe.myHasProfilePicture = !(bool)hashTablePictureData["is_silhouette"];
         
         myMe.myProfileMaterial = null;
 
@@ -477,7 +484,9 @@ public class FacebookOrganizer : MonoBehaviour {
             Hashtable hashTableEntry = (Hashtable)sentArray[length];
             
             Facebook_User sender = myMe;
-            Facebook_User reciever = myFacebookFriends[Int64.Parse(hashTableEntry["receiver_fid"].ToString())];
+            Facebook_User reciever;
+            if (myFacebookFriends.TryGetValue(Int64.Parse(hashTableEntry["receiver_fid"].ToString()), out reciever) == false)
+                continue;
 
             string requestID = hashTableEntry["request_id"].ToString();
             int timestamp = Int32.Parse(hashTableEntry["timestamp"].ToString());
@@ -487,7 +496,7 @@ public class FacebookOrganizer : MonoBehaviour {
             Facebook_Request newRequest = new Facebook_Request(reciever, sender, requestID, timestamp, requesttype, isProcessed);
 
             int requestIndex = 0;
-            if (RequestExists(newRequest, out requestIndex) == false)
+            if (RequestExists(newRequest, mySentRequests, out requestIndex) == false)
             {
                 mySentRequests.Add(newRequest);
             }
@@ -503,7 +512,9 @@ public class FacebookOrganizer : MonoBehaviour {
         {
             Hashtable hashTableEntry = (Hashtable)recievedArray[length];
 
-            Facebook_User sender = myFacebookFriends[Int64.Parse(hashTableEntry["sender_fid"].ToString())];
+            Facebook_User sender;
+            if (myFacebookFriends.TryGetValue(Int64.Parse(hashTableEntry["sender_fid"].ToString()), out sender) == false)
+                continue;
             Facebook_User reciever = myMe;
 
             string requestID = hashTableEntry["request_id"].ToString();
@@ -517,7 +528,7 @@ public class FacebookOrganizer : MonoBehaviour {
             Facebook_Request newRequest = new Facebook_Request(reciever, sender, requestID, timestamp, requesttype, isProcessed);
 
             int requestIndex = 0;
-            if (RequestExists(newRequest, out requestIndex) == false)
+            if (RequestExists(newRequest, myRecievedRequests, out requestIndex) == false)
             {
                 myRecievedRequests.Add(newRequest);
             }
@@ -545,7 +556,7 @@ public class FacebookOrganizer : MonoBehaviour {
     {
 		Debug.Log("Trying to find FB Request in List: " + aRequest.LogString());
         int index = 0;
-        if (RequestExists(aRequest, out index))
+        if (RequestExists(aRequest, myRecievedRequests, out index))
         {
             Debug.Log("Deleted FB Request from Organizer: " + aRequest.LogString());
             myRecievedRequests.RemoveAt(index);
@@ -553,18 +564,18 @@ public class FacebookOrganizer : MonoBehaviour {
         }
 
     }
-    bool RequestExists(Facebook_Request aRequest, out int aIndex)
+    bool RequestExists(Facebook_Request aRequest, List<Facebook_Request> aRequests, out int aIndex)
     {
-        for (int i = myRecievedRequests.Count - 1; i >= 0; i--)
+        for (int i = aRequests.Count - 1; i >= 0; i--)
         {
-            Facebook_Request req = myRecievedRequests[i];
+            Facebook_Request req = aRequests[i];
             if (req.myReciever.myID == aRequest.myReciever.myID && req.mySender.myID == aRequest.mySender.myID)
             {
                 if (req.myType != aRequest.myType)
                 {
                     if (aRequest.myType != 1) // prioritize new present
                     {
-                        myRecievedRequests[i] = aRequest; // A Heart has been recieved, the recieving player wants a heart, so we can just change the request
+                        aRequests[i] = aRequest; // A Heart has been recieved, the recieving player wants a heart, so we can just change the request
                     }
                 }
                 aIndex = i;
