@@ -21,7 +21,7 @@ public class SettingsController : MonoBehaviour {
     {
         myPopUp.SetActiveRecursively(false);
 
-        myLogOutButton.SetActiveRecursively(false);
+        myLogOutButton.SetActiveRecursively(!myLoginButton.active);
         myUserID.gameObject.SetActiveRecursively(false);
 
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_GOT_FRIENDS);
