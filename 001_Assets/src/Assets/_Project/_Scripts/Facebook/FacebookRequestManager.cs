@@ -207,6 +207,7 @@ public class FacebookRequestManager : MonoBehaviour
 		if(profilePic.error!=null || profilePic.texture==null)
 		{
 			Debug.Log("Error retrieving profile picture:"+profilePic.error);
+			profilePic.Dispose();
 			yield break;	
 		}
 		

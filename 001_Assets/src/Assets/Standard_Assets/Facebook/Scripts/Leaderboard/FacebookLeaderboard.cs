@@ -38,6 +38,7 @@ public class FacebookLeaderboard : MonoBehaviour {
 
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_UPDATE_LEADERBOARD);
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU);
+        Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_SHOW_LEVEL_SELECT);
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU_RESTART);
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_GO_TO_MAP);
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_LOGGED_OUT);
@@ -60,9 +61,11 @@ public class FacebookLeaderboard : MonoBehaviour {
     {
         Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_UPDATE_LEADERBOARD);
         Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU);
+        Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_SHOW_LEVEL_SELECT);
         Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU_RESTART);
         Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_GO_TO_MAP);
         Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_LOGGED_OUT);
+        Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_GOT_FRIENDS_PROGRESS);
     }
 
     private void RecieveMessage(EventMessage aMessage)
@@ -92,6 +95,7 @@ public class FacebookLeaderboard : MonoBehaviour {
                     myLeaderBoardEntries[i].Reset();
                 }
                 break;
+            case PMMessageType.PM_HIDE_MAIN_MENU:
             case PMMessageType.PM_HIDE_MAIN_MENU_RESTART:
                 for (int i = 0; i < 6; i++)
                 {
@@ -183,9 +187,9 @@ public class FacebookLeaderboard : MonoBehaviour {
                 array[4] = array[arrayIndex];
                 array[5] = array[indexPlusOne];
 
-                myLeaderBoardPlacementLabels[0].text = indexMinusOne.ToString();
-                myLeaderBoardPlacementLabels[1].text = arrayIndex.ToString();
-                myLeaderBoardPlacementLabels[2].text = indexPlusOne.ToString();
+                myLeaderBoardPlacementLabels[0].text = (indexMinusOne + 1).ToString();
+                myLeaderBoardPlacementLabels[1].text = (arrayIndex + 1).ToString();
+                myLeaderBoardPlacementLabels[2].text = (indexPlusOne + 1).ToString();
             }
             //if its the last
             else if (arrayIndex == array.Count - 1)
@@ -197,9 +201,9 @@ public class FacebookLeaderboard : MonoBehaviour {
                 array[4] = array[indexMinusOne ];
                 array[5] = array [arrayIndex];
 
-                myLeaderBoardPlacementLabels[0].text = indexMinusTwo.ToString();
-                myLeaderBoardPlacementLabels[1].text = indexMinusOne.ToString();
-                myLeaderBoardPlacementLabels[2].text = arrayIndex.ToString();
+                myLeaderBoardPlacementLabels[0].text = (indexMinusTwo + 1).ToString();
+                myLeaderBoardPlacementLabels[1].text = (indexMinusOne + 1).ToString();
+                myLeaderBoardPlacementLabels[2].text = (arrayIndex + 1).ToString();
             }
         }
         
@@ -220,6 +224,7 @@ public class FacebookLeaderboard : MonoBehaviour {
         if (ProfilePic.error != null || ProfilePic.texture == null)
         {
             Debug.Log("Error retrieving profile picture:" + ProfilePic.error);
+            ProfilePic.Dispose();
             yield break;
         }
 
