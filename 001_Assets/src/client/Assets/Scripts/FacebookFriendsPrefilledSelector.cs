@@ -35,7 +35,18 @@ public class FacebookFriendsPrefilledSelector : MonoBehaviour
 			Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_ASK_FOR_HEARTS_FROM_FRIENDS);
 			Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_SELECT_FRIEND_IN_LIST);
 			Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_UNSELECT_FRIEND_IN_LIST);
+			Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_FACEBOOK_GOT_FRIENDS);
 		}
+	}
+
+	void OnDestroy()
+	{
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_SEND_INVITE_TO_FRIENDS);
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_SEND_HEART_TO_FRIENDS);
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_ASK_FOR_HEARTS_FROM_FRIENDS);
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_SELECT_FRIEND_IN_LIST);
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_UNSELECT_FRIEND_IN_LIST);
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_FACEBOOK_GOT_FRIENDS);
 	}
 
 	void Start()
@@ -162,7 +173,12 @@ public class FacebookFriendsPrefilledSelector : MonoBehaviour
 	public void FacebookDialogDidCompleteWithUrl(string url)
 	{
 		RemoveCallbacks();
-		string requestId = url.Split('=')[1];
+		string[] lUrlParts = url.Split('=');
+		if (lUrlParts.Length < 2)
+		{
+			return;
+		}
+		string requestId = lUrlParts[1];
 		requestId = requestId.Split('&')[0];
 		Debug.Log("Request ID: " + requestId);
 		long currentUserFbId = FacebookOrganizer.instance.CurrentUser.myID;

@@ -151,7 +151,12 @@ public class FacebookRequestEntry : MonoBehaviour
 	{
 		RemoveCallbacks();
 		
-		string requestURL=url.Split('=')[1];
+		string[] lUrlParts=url.Split('=');
+		if(lUrlParts.Length<2)
+		{
+			return;
+		}
+		string requestURL=lUrlParts[1];
 		string reqID=requestURL.Split('&')[0];
 		Debug.Log("Request ID: "+reqID);
 		long recieverID=myFBRequest.myReciever.myID;
