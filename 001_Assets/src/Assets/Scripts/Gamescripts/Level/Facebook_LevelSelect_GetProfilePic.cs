@@ -22,11 +22,15 @@ public class Facebook_LevelSelect_GetProfilePic : MonoBehaviour
 		{
 			foreach (Facebook_User lFriend in lFriends.Values)
 			{
+				while (lSlot < mySlots.Length && mySlots[lSlot] == null)
+				{
+					lSlot++;
+				}
 				if (lSlot >= mySlots.Length)
 				{
 					break;
 				}
-				if (lFriend.myProgress == lLevelID && lFriend.myProfileMaterial != null && mySlots[lSlot] != null)
+				if (lFriend.myProgress == lLevelID && lFriend.myProfileMaterial != null)
 				{
 					mySlots[lSlot].material = lFriend.myProfileMaterial;
 					mySlots[lSlot].gameObject.active = true;
