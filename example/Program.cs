@@ -8,7 +8,7 @@ using UnityEngine;
 
 public static class Program
 {
-	const string Usage = "commands: wait S | frames N | click NAME | drag NAME|X,Y NAME|X,Y... | key escape | pause | resume | screen | seed N | resolution W H | quit";
+	const string Usage = "commands: wait S | frames N | click NAME | drag NAME|X,Y NAME|X,Y... [hold] | key escape | pause | resume | screen | seed N | resolution W H | quit";
 
 	public static int Main(string[] someArgs)
 	{
@@ -244,13 +244,33 @@ public static class Program
 		return lPoint;
 	}
 
-	// A finger pressed on the first object, moved over each next one, released. The first object also gets NGUI's
-	// OnPress/OnDrag(delta), as NGUI sends them to the widget the touch started on.
+	// A finger still down after `drag ... hold`, and the widget it started on (null on the board).
+	static bool ourHeld;
+	static GameObject ourHeldFirst;
+
+	// A finger pressed on the first object, moved over each next one, released (kept down if the last word is "hold":
+	// it leaves the screen at the start of the next drag). The first object also gets NGUI's OnPress/OnDrag(delta), as
+	// NGUI sends them to the widget the touch started on.
 	static void Drag(string[] someWords)
 	{
+		bool lHold = someWords[someWords.Length - 1] == "hold";
+		if (lHold)
+		{
+			Array.Resize(ref someWords, someWords.Length - 1);
+		}
 		if (someWords.Length < 3)
 		{
 			throw new ArgumentException("drag needs two names or more");
+		}
+		if (ourHeld)
+		{
+			ourHeld = false;
+			Input.SetMouse(Input.mousePosition, false);
+			if (ourHeldFirst != null)
+			{
+				ourHeldFirst.SendMessage("OnPress", false);
+			}
+			Host.Frame();
 		}
 		const int lStepsPerMove = 5;
 		// A word "X,Y" is a point of the level's board (z = 0) seen through the main camera: where `screen` lists a shape.
@@ -287,6 +307,12 @@ public static class Program
 				}
 				Host.Frame();
 			}
+		}
+		if (lHold)
+		{
+			ourHeld = true;
+			ourHeldFirst = lFirst;
+			return;
 		}
 		Input.SetMouse(lCurrent, false);
 		if (lFirst != null)
