@@ -57,6 +57,18 @@ public class TutorialLessonTests
 		Assert.Equal("1", lRun.Save["Completed_Key_Tutorial"]);
 	}
 
+	// A suspend while the lesson's chain is being dragged shows the pause panel; resumed, the same shapes chain again.
+	[Fact]
+	public void TheKeyLessonsShapesChainAgainAfterAPauseInTheMiddleOfADrag()
+	{
+		StartRun lRun = StartRun.Play(ToWorld1 + "click Level3;wait 1;click MainPlayButton;wait 6;drag -1,0 0,0 hold;pause;resume;wait 1;screen;"
+			+ "click NextButton;wait 2;drag -1,0 0,0 1,0;wait 2;screen",
+			StartRun.With(Player, "Player_Progress=3"));
+		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Paused\"", lRun.Screen(0));
+		Assert.DoesNotContain("KeyTutorial", lRun.Screen(1));
+		Assert.Equal("1", lRun.Save["Completed_Key_Tutorial"]);
+	}
+
 	[Fact]
 	public void TheFirstRockLevelTeachesTheMysteryBoxOnce()
 	{

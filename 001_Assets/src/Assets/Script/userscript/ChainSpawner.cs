@@ -155,7 +155,7 @@ public class ChainSpawner : MonoBehaviour
 
 			if(elapsed < myCurrentChain.Count-1)
 			{
-				elapsed+=Time.fixedDeltaTime*12.0f;
+				elapsed+=Time.deltaTime*12.0f;
 			}
 		}
 		else
@@ -390,6 +390,10 @@ public class ChainSpawner : MonoBehaviour
 	{
 		if(aMessage.PMMessageType == PMMessageType.PM_SHOW_PAUSE_MENU)
 		{
+			for (int i = 0; i < myCurrentChain.Count; i++)
+			{
+				myCurrentChain[i].GetComponent<GameShape>().SetInChain(false);
+			}
 			myCurrentChain.Clear();
 			myIsDragStopped = true;
 		}

@@ -113,7 +113,7 @@ public class ClusterSpawner : MonoBehaviour
 
             if (elapsed < myCurrentChain.Count - 1)
             {
-                elapsed += Time.fixedDeltaTime * 12.0f;
+                elapsed += Time.deltaTime * 12.0f;
             }
         }
         else
@@ -320,6 +320,10 @@ public class ClusterSpawner : MonoBehaviour
     {
         if (aMessage.PMMessageType == PMMessageType.PM_SHOW_PAUSE_MENU)
         {
+            for (int i = 0; i < myCurrentChain.Count; i++)
+            {
+                myCurrentChain[i].GetComponent<GameShape>().SetInChain(false);
+            }
             myCurrentChain.Clear();
             myIsDragStopped = true;
         }
