@@ -191,8 +191,8 @@ public class ChainManager : MonoBehaviour
                 }
 
                 GameObject chainEnd = myCurrentChain[myCurrentChain.Count-1];
-                myCurrentChain.Clear();
                 MainSingleton.GetInstance().AwesomeManager.ShowScoreEffect(chainEnd, scoreToAdd, myCurrentChain.Count);
+                myCurrentChain.Clear();
                 myCurrentType = GameShape.SHAPE_TYPE.ST_NR_TYPES;
                 Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_SHAPE_DESTROYED);
             }
@@ -362,7 +362,7 @@ public class ChainManager : MonoBehaviour
             }
             if(elapsed < myCurrentChain.Count-1)
             {
-                elapsed +=Time.fixedDeltaTime*12;
+                elapsed +=Time.deltaTime*12;
             }
             else
             {

@@ -144,7 +144,7 @@ public class InfoSpawner : MonoBehaviour
             }
 
             if (elapsed < myCurrentChain.Count - 1)
-                elapsed += Time.fixedDeltaTime * 12f;
+                elapsed += Time.deltaTime * 12f;
         }
         else
         {

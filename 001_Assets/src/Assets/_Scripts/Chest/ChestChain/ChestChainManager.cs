@@ -123,7 +123,7 @@ public class ChestChainManager : MonoBehaviour
 		        myRealLineRenderer.SetPosition(i, position);
 		   }
 		   if(elapsed < myCurrentChain.Count - 1)
-		       elapsed += Time.fixedDeltaTime * 12;
+		       elapsed += Time.deltaTime * 12;
 			else
 			{
 				Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_CHAIN_LINE_COMPLETE);
