@@ -253,4 +253,39 @@ public class EndlessModeTests
 		}
 		Assert.False(lContainer.IsInTransitionToNextStage());
 	}
+
+	// Each stage change leaves the copy of the stage it ends: only the stage being played stays.
+	[Fact]
+	public void EndlessKeepsOnlyTheStageBeingPlayed()
+	{
+		RootSingleton.GetInstance().CurrentLevelInfo = new GameObject("LevelInfo").AddComponent<LevelInfoSave>();
+		Build.Camera("Main Camera", null, Vector3.zero, true).gameObject.AddComponent<Animation>();
+		MainSingleton.GetInstance().ShapeContainer = Inactive<ShapeContainer>("Container");
+		for (int i = 1; i <= 2; i++)
+		{
+			StageWinCondition lStage = Inactive<StageWinCondition>("Stage" + i);
+			lStage.myWinConditionMode = WIN_CONDITION_MODE.WC_GENERIC;
+			lStage.myWinConditionTargetScore = 3;
+			lStage.myStageText = "Kept " + i;
+			lStage.gameObject.SetActive(true);
+		}
+		MainSingleton.GetInstance().WinCondition = new GameObject("Endless").AddComponent<WinCondition_Endless>();
+
+		Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_TRANSITION_START_GAME);
+		for (int lRound = 0; lRound < 5; lRound++)
+		{
+			Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
+		}
+		Host.Frame();
+		int lCopies = 0;
+		foreach (GameObject lObject in Host.AllObjects)
+		{
+			StageWinCondition lStage = lObject.GetComponent<StageWinCondition>();
+			if (lStage != null && lStage.myStageText.StartsWith("Kept") && lObject.name.EndsWith("(Clone)"))
+			{
+				lCopies++;
+			}
+		}
+		Assert.Equal(1, lCopies);
+	}
 }

@@ -78,6 +78,7 @@ public class WinCondition_Endless : WinCondition
         else if (aMessage.PMMessageType == PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE)
         {
             myCurrentStage.gameObject.SetActiveRecursively(false);
+            Destroy(myCurrentStage.gameObject);
             Camera.main.fieldOfView = 180f;
             Camera.main.animation.Play();
             myWinConditionCurrentScore = 0;
