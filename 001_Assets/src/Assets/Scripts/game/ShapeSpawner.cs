@@ -236,7 +236,6 @@ public class ShapeSpawner : MonoBehaviour
             if (CheckOverlap(RNewPos))
             {
                 RNewPos.y += 1;
-                return;
             }
 
             GameObject RObj = MainSingleton.GetInstance().ShapeManager.GetShape(Random.Range(0, 4));

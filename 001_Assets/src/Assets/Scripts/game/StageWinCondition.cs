@@ -75,6 +75,6 @@ public class StageWinCondition : MonoBehaviour
     public void Reset()
     {
         myWinConditionCurrentScore = 0;
-        myWinContidionGoalScore = 0;
+        myWinConditionCurrentGoalScore = 0;
     }
 }

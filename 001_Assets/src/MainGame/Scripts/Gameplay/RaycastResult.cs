@@ -9,7 +9,7 @@ public class RaycastResult : IComparable
 	}
 	public int CompareTo(object obj)
 	{
-		RaycastHit raycastHit = (RaycastHit)obj;
-		return this.myHit.distance.CompareTo(raycastHit.distance);
+		RaycastResult raycastResult = (RaycastResult)obj;
+		return this.myHit.distance.CompareTo(raycastResult.myHit.distance);
 	}
 }

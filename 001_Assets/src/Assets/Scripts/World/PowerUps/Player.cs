@@ -292,7 +292,7 @@ public class Player
         }
         if (power > 0)
         {
-            return Random.Range(1, power);
+            return Random.Range(1, power + 1);
         }
         return power;
     }
