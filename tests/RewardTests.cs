@@ -156,6 +156,18 @@ public class RewardTests
 		Assert.DoesNotContain("PopUpManager/", lRun.Screen(2));
 	}
 
+	// A pop-up closed while its dimmed background fades in (a second opening, a few frames after it) leaves the
+	// background to fade out and switch off, so the next pop-up dims the screen again.
+	[Fact]
+	public void APopUpClosedWhileItsBackgroundFadesInLetsTheNextOneDim()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "click HeartButton;wait 1;click CloseButton;wait 1;click HeartButton;frames 4;click CloseButton;wait 1;screen;"
+			+ "click HeartButton;wait 1;screen", "Show_Intro=0", "Navigation_Tutorial_State=3");
+		Assert.DoesNotContain("PopUpManager/", lRun.Screen(0));
+		Assert.Contains("PopUpManager/PopUpFade/BG  sprite POPUP_Fade", lRun.Screen(1));
+		Assert.Contains("PUS_HEART_SCREEN/Title", lRun.Screen(1));
+	}
+
 	[Fact]
 	public void TheDailyRewardPopUpIsNotReplacedUntilItCloses()
 	{

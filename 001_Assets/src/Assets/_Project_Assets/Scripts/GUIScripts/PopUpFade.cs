@@ -79,6 +79,7 @@ public class PopUpFade : MonoBehaviour
 				myStopHide  = false;
 				return;
 			}
+			myFadeUp = false;
 			myFadeDown = true;
 			myAlphaTween.playBackwards();
 		}
