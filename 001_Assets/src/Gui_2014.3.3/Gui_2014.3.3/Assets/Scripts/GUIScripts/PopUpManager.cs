@@ -61,6 +61,7 @@ public class PopUpManager : MonoBehaviour
             myCurrentPopScreen = myStruct.myScreen;
             myPopUpFade.SetActiveRecursively(true);
             myLastPopStruct = myStruct;
+            myHideScreen = false;
             
         }
         else if (aMessage.PMMessageType == PMMessageType.PM_HIDE_POP_UP)
@@ -103,11 +104,14 @@ public class PopUpManager : MonoBehaviour
             myCurrentPopScreen = myStruct.myScreen;
             myPopUpFade.SetActiveRecursively(true);
             myPopUpFade.GetComponent<PopUpFade>().myStopHide = true;
+            myHideScreen = false;
         }
     }
 
     private void DeactivateCurrentScreen(AbstractTween aTween)
     {
+        if (!myHideScreen)
+            return;
 	    if (aTween.id == 0)
 		{
         myCurrentScaleScreen.Deactivate();
