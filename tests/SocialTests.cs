@@ -104,6 +104,14 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void A2_TheOfferWallClosedByItsButtonSlidesInAgain()
+	{
+		StartRun lRun = StartRun.Play(Options + "click ShowAwall;wait 1;click AwallColseButton;wait 1;click OptionsButton;wait 1;click ShowAwall;wait 1;screen", AfterIntro);
+		Assert.Contains("AwallPopUp/Awall6", lRun.Screen(0));
+		Assert.Contains("AwallPopUp/AwallColseButton", lRun.Screen(0));
+	}
+
+	[Fact]
 	public void C1_TheSettingsMenuSlidesInAndItsInfoPopUpsAndCheckWork()
 	{
 		StartRun lRun = StartRun.Play(ToMap + "screen;click OptionsButton;wait 1;click MusicInfo;wait 1;screen;click InfoCloseButton;wait 1;screen;click NotificationsButton", AfterIntro);

@@ -357,11 +357,14 @@ public static class SocialScreens
 		lSinaRequest.ButtonTencentFriendsRequest = lTencentRequest.ButtonTencentFriendsRequest = lTencentRequestTab;
 	}
 
-	// The offer wall, opened from the options: one button per ad network (AwallType 0-6) and three that leave it.
+	// The offer wall, opened from the options: one button per ad network (AwallType 0-6) and three that leave it. It
+	// slides in from below (MoveScreen); saved active so that its scripts wake, then its DisableOnAwake switches it off.
 	static AwallPopUp BuildAwall(GameObject aPopUps)
 	{
-		ScaleScreen lScreen = InnerPopUp(aPopUps, "AwallPopUp");
-		GameObject lWall = lScreen.gameObject;
+		GameObject lWall = Build.Object("AwallPopUp", aPopUps);
+		Build.SlicedSprite(lWall, "Background", "POPUP_Background_Small");
+		MoveScreen lScreen = lWall.AddComponent<MoveScreen>();
+		lScreen.myCamera = CameraOf(aPopUps);
 		Build.Button(lWall, "AwallColseButton", "POPUP_Button_Close", new Vector3(200f, 150f, 0f)).AddComponent<AwallColseButton>().myScaleScreen = lScreen;
 		for (int i = 0; i < 7; i++)
 		{
@@ -369,7 +372,9 @@ public static class SocialScreens
 		}
 		Build.Button(lWall, "ShowHeartButton", "AWALL_Hearts", new Vector3(-100f, -120f, 0f)).AddComponent<GUI_PM_Show_Heart>().myAwall = lWall;
 		Build.Button(lWall, "HideHeartButton", "AWALL_NoThanks", new Vector3(100f, -120f, 0f)).AddComponent<GUI_PM_Hide_Heart>().myAwall = lWall;
-		return lWall.AddComponent<AwallPopUp>();
+		AwallPopUp lPopUp = lWall.AddComponent<AwallPopUp>();
+		lWall.AddComponent<DisableOnAwake>();
+		return lPopUp;
 	}
 
 	// The amulet sale: the saved percentage, title and description, and a button to the amulet shop.

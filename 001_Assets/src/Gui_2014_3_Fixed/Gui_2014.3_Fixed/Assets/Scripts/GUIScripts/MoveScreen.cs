@@ -28,6 +28,7 @@ public class MoveScreen : ScaleScreen
 	
 	public override void Activate(Vector3 aTarget)
     {
+		myTransform.localScale = myScale;
 		myTargerVec = myMoveStart;
         myTransform.position = myTargerVec;
 
