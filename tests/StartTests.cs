@@ -1,4 +1,6 @@
 // The jobs of the start, title and world map (M1-M6), each run through example/ as a user would.
+using System;
+using System.Reflection;
 using Xunit;
 
 public class StartTests
@@ -35,6 +37,34 @@ public class StartTests
 		Assert.Contains("WorldMap_2D/WorldMap/World1/Unlocked", lRun.Screen(0));
 		Assert.Contains("WorldMap_2D/WorldMap/World2/Locked", lRun.Screen(0));
 		Assert.DoesNotContain("gui_main/Logo", lRun.Screen(0));
+	}
+
+	// Once the map has loaded, the title fades out: its widgets go transparent before it moves away.
+	[Fact]
+	public void PlayFadesTheTitleOut()
+	{
+		InProcess lGame = new InProcess(AfterIntro);
+		lGame.Do("wait 6;click NoThanksButton");
+		Assembly lAssembly = (Assembly)typeof(InProcess).GetField("myGame", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lGame);
+		Type lSprite = lAssembly.GetType("UISprite");
+		Type lComponent = lSprite;
+		while (lComponent.FullName != "UnityEngine.Component")
+		{
+			lComponent = lComponent.BaseType;
+		}
+		MethodInfo lFind = lComponent.Assembly.GetType("UnityEngine.GameObject").GetMethod("Find");
+		float lLeast = 1f;
+		for (int i = 0; i < 120; i++)
+		{
+			lGame.Do("frames 1");
+			object lLogo = lFind.Invoke(null, new object[] { "gui_main/Logo" });
+			object lWidget = lLogo.GetType().GetMethod("GetComponent", new[] { typeof(Type) }).Invoke(lLogo, new object[] { lSprite });
+			lLeast = Math.Min(lLeast, (float)lSprite.GetProperty("alpha").GetValue(lWidget));
+		}
+		lGame.Do("screen");
+		lGame.Quit();
+		Assert.True(lLeast < 0.2f, "the title's least alpha: " + lLeast);
+		Assert.DoesNotContain("gui_main/Logo", lGame.Screen(0));
 	}
 
 	[Fact]

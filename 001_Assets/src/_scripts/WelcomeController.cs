@@ -36,7 +36,7 @@ public class WelcomeController : MonoBehaviour
 	{
 		myAlpha = 1.0f;
 		myIsFading = true;		
-		Go.to(this, 0.5f,new TweenConfig().floatProp("myAlpha", 1.0f, false).setUpdateType(UpdateType.Update).onComplete(OnTweenComplete));		
+		Go.to(this, 0.5f,new TweenConfig().floatProp("myAlpha", 0.0f, false).setUpdateType(UpdateType.Update).onComplete(OnTweenComplete));		
 	}
 
 	void OnTweenComplete(AbstractTween aTween)
@@ -46,6 +46,7 @@ public class WelcomeController : MonoBehaviour
 		loading.SetActiveRecursively(false);
 		login_paly.SetActiveRecursively(true);
 		ShowPopUp.HasClicked = false;
+		myAlpha = 1.0f;
 	}
 	
 	void Update()
