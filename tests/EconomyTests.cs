@@ -25,7 +25,7 @@ public class EconomyTests
 	public void PlayInShopModeOpensTheBoosterMenuAndAnUnpaidPackGivesNothing()
 	{
 		StartRun lRun = StartRun.Play(ToBoosterMenu + "screen;click Booster_MagicArrow;wait 1;screen;click MagicArrowPack;wait 1;screen", ShopMode);
-		Assert.Contains("PowerUpMenuPanel/Description  label \"MagicArrowInPUP\"", lRun.Screen(0));
+		Assert.Contains("PowerUpMenuPanel/Description  label \"The Magic Arrow shows the best colour to chain\"", lRun.Screen(0));
 		Assert.Contains("PowerUpMenuPanel/Booster_MagicArrow/Buy", lRun.Screen(0));
 		Assert.Contains("MagicArrowPack/Description  label \"3 Magic Arrows\"", lRun.Screen(1));
 		Assert.DoesNotContain("SleepyHourglassPack", lRun.Screen(1));

@@ -63,7 +63,7 @@ public class PowerUpMenuManager : MonoBehaviour
         }
         else if (index == 1)
         {
-            myDescription.text = myMagicArrowDesc;
+            myDescription.text = Localization.instance.Get(myMagicArrowDesc);
             myBooster.gameObject.active = true;
             myBooster.spriteName = "POWER_XRay";
             myBooster.MakePixelPerfect();
@@ -71,7 +71,7 @@ public class PowerUpMenuManager : MonoBehaviour
         }
         else if (index == 2)
         {
-            myDescription.text = mySleepyHourglassDesc;
+            myDescription.text = Localization.instance.Get(mySleepyHourglassDesc);
             myBooster.gameObject.active = true;
             myBooster.spriteName = "POWER_SlowMotion";
             myBooster.MakePixelPerfect();
@@ -79,7 +79,7 @@ public class PowerUpMenuManager : MonoBehaviour
         }
         else if (index == 3)
         {
-            myDescription.text = myElectricButterflyDesc;
+            myDescription.text = Localization.instance.Get(myElectricButterflyDesc);
             myBooster.gameObject.active = true;
             myBooster.spriteName = "POWER_ColorBomb";
             myBooster.MakePixelPerfect();
