@@ -19,7 +19,7 @@ public class TutorialTests
 		StartRun lRun = StartRun.Play(Intro + "screen;drag -1,0 0,0 1,0;wait 4;screen;click TutorialContinueButton;wait 2;screen;"
 			+ "drag -2,-2 -1,-2 0,-2 1,-2;wait 4;screen;click TutorialContinueButton;wait 3;screen;"
 			+ "drag 3,3 2,2 3,1 2,0 3,-1 2,-2 3,-3;drag 2,3 3,2 2,1 3,0 2,-1 3,-2 2,-3;drag -3,3 -2,2 -3,1 -2,0 -3,-1;wait 2;screen;"
-			+ "drag -2,3 -3,2 -2,1 -3,0 -2,-1 -3,-2 -2,-3;wait 20;click NextButton;wait 2;screen");
+			+ "drag -2,3 -3,2 -2,1 -3,0 -2,-1 -3,-2 -2,-3;drag -1,-3 -1,-2 -1,-1 0,0 1,1 0,2 1,3;drag 0,-1 -1,0 0,1 -1,2 0,3;wait 20;click NextButton;wait 2;screen");
 		Assert.DoesNotContain("Scene not built", lRun.Output);
 		Assert.Contains("Tutorial2/Text  label \"Chain the 3 blue spheres\"", lRun.Screen(0));
 		// Three spheres: 300 points and the panel whose Continue comes after it has moved in.
@@ -53,6 +53,17 @@ public class TutorialTests
 		Assert.DoesNotContain("PauseButton", lRun.Screen(0));
 		Assert.Contains("PauseRoot/PauseButton/Background", lRun.Screen(1));
 		Assert.Contains("WorldMenu/Menu/LevelID_Label  label \"Paused\"", lRun.Screen(2));
+	}
+
+	// Short chains after the steps: at 31 shapes and 3100 points the stage goes on and the last hint stays.
+	[Fact]
+	public void TheIntroStageLastsPastTheLastHint()
+	{
+		StartRun lRun = StartRun.Play(Intro + IntroSteps + "drag 3,3 2,2 3,1;drag 3,-1 2,-2 3,-3;drag 2,3 3,2 2,1;drag 2,-1 3,-2 2,-3;drag -3,3 -2,2 -3,1;"
+			+ "drag -3,-1 -2,0 -1,1;drag -2,3 -3,2 -2,1;drag -2,-1 -3,-2 -2,-3;wait 25;screen");
+		Assert.Contains("ScoreLabel  label \"3100\"", lRun.Screen(0));
+		Assert.Contains("IntroLast/HintPanel/Text", lRun.Screen(0));
+		Assert.DoesNotContain("LevelWon", lRun.Output);
 	}
 
 	[Fact]

@@ -48,8 +48,8 @@ public static class TutorialScenes
 	static void Intro(GameObject aLevelRoot)
 	{
 		Guided(aLevelRoot);
-		// The intro's stage lasts past the last hint's score (TutorialIntroLast, 4200).
-		Build.Find(aLevelRoot, "Stage1").GetComponent<StageWinCondition>().myWinConditionTargetScore = 30;
+		// The intro's stage lasts past the last hint's score (TutorialIntroLast, 4200): a shape scores 100 or more.
+		Build.Find(aLevelRoot, "Stage1").GetComponent<StageWinCondition>().myWinConditionTargetScore = 45;
 
 		GameObject lBoard = Build.Object("IntroBoard", aLevelRoot);
 		List<Transform> lSpheres = new List<Transform>();
