@@ -78,6 +78,7 @@ public class WorldController : MonoBehaviour
 		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_UNLOCKED_WORLD_ANIMATION_COMPLETE);	
 		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_STAR_CAP_INAPP_SUCCESS);
 		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_WORLDCONTROLLER_START_INTRO_LEVEL);
+		Postmaster.GetInstance().RemoveSubscriber(RecieveMessage, PMMessageType.PM_INIT_WORLD_CONTROLLER);
 	}
 
 	private void Init()
