@@ -84,7 +84,7 @@ public class RewardTests
 	[Fact]
 	public void TheSpinShowsAfterItsCooldownSpinsWhenTheArmIsPulledAndCreditsNoCoins()
 	{
-		StartRun lRun = PlaySpin(ToMap + "screen;click SpinArm;wait 6;screen", 30, 4);
+		StartRun lRun = PlaySpin(ToMap + "screen;click SpinArm;wait 6;screen", 30 * 3600, 4);
 		Assert.Contains(Daily + "/SpinMachine/Wheel3", lRun.Screen(0));
 		Assert.DoesNotContain("SpinMachine/Prize", lRun.Screen(0));
 		Assert.Contains("SpinMachine/Prize/Sprite", lRun.Screen(1));
@@ -93,19 +93,29 @@ public class RewardTests
 	}
 
 	[Fact]
-	public void TheSpinWaitsTenSecondsAndAfterAMinuteItsCountStartsAgain()
+	public void TheSpinWaitsADayAndAfterTwoDaysItsCountStartsAgain()
 	{
-		StartRun lRun = PlaySpin(ToMap + "screen", 5, 2);
+		StartRun lRun = PlaySpin(ToMap + "screen", 23 * 3600, 2);
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("2", lRun.Save["Daily_Spin_Day_Count"]);
 
-		lRun = PlaySpin(ToMap + "screen", 90, 2);
+		lRun = PlaySpin(ToMap + "screen", 49 * 3600, 2);
 		Assert.DoesNotContain(Daily, lRun.Screen(0));
 		Assert.Equal("0", lRun.Save["Daily_Spin_Day_Count"]);
 	}
 
+	// The prize pops up after the wheels stop, then its coins fly from it to the coin counter one after another (each
+	// shows for 0.3 s of every 0.5 s, so one of two looks 8 frames apart sees one).
 	[Fact]
-	public void TwoSpinsInEveryThreeWin()
+	public void ThePrizeSendsItsCoinsFlying()
+	{
+		StartRun lRun = PlaySpin(ToMap + "click SpinArm;wait 5.5;screen;frames 8;screen", 30 * 3600, 1);
+		Assert.Contains("SpinMachine/Prize/Sprite", lRun.Screen(0));
+		Assert.Contains("SpinCoin(Clone)  sprite TOPBAR_Coin", lRun.Screen(0) + lRun.Screen(1));
+	}
+
+	// The slot machine on the engine stand-in in the test's own process: three wheels and the prize.
+	static DailySpinController SpinMachine()
 	{
 		GameObject lObject = new GameObject("SpinArm");
 		lObject.SetActive(false);
@@ -115,6 +125,13 @@ public class RewardTests
 		lSpin.mySpinWheel3 = new GameObject("Wheel3").transform;
 		lSpin.myPrizeObj = new GameObject("Prize");
 		lObject.SetActive(true);
+		return lSpin;
+	}
+
+	[Fact]
+	public void TwoSpinsInEveryThreeWin()
+	{
+		DailySpinController lSpin = SpinMachine();
 		MethodInfo lStartSpin = typeof(DailySpinController).GetMethod("OnStartTween", BindingFlags.NonPublic | BindingFlags.Instance);
 		for (int lRound = 0; lRound < 3; lRound++)
 		{
@@ -125,6 +142,37 @@ public class RewardTests
 				lWins += lSpin.myWin;
 			}
 			Assert.Equal(2, lWins);
+		}
+	}
+
+	// A losing spin never stops the three wheels on one symbol, though they start on different symbols (each wheel
+	// turns by its end rotation from where it stands).
+	[Fact]
+	public void ALosingSpinNeverStopsTheWheelsOnOneSymbol()
+	{
+		DailySpinController lSpin = SpinMachine();
+		Transform[] lWheels = { lSpin.mySpinWheel1, lSpin.mySpinWheel2, lSpin.mySpinWheel3 };
+		string[] lEnds = { "myWheel1Rot", "myWheel2Rot", "myWheel3Rot" };
+		MethodInfo lStartSpin = typeof(DailySpinController).GetMethod("OnStartTween", BindingFlags.NonPublic | BindingFlags.Instance);
+		UnityEngine.Random.seed = 1;
+		for (int i = 0; i < 900; i++)
+		{
+			for (int w = 0; w < 3; w++)
+			{
+				lWheels[w].localEulerAngles = new Vector3(0f, 0f, 45f * w);
+			}
+			lStartSpin.Invoke(lSpin, new object[] { null });
+			if (lSpin.myWin == 1)
+			{
+				continue;
+			}
+			int[] lStops = new int[3];
+			for (int w = 0; w < 3; w++)
+			{
+				Vector3 lEnd = (Vector3)typeof(DailySpinController).GetField(lEnds[w], BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lSpin);
+				lStops[w] = (int)Math.Round(45f * w + lEnd.z) % 360;
+			}
+			Assert.False(lStops[0] == lStops[1] && lStops[1] == lStops[2], "all three wheels stop at " + lStops[0]);
 		}
 	}
 

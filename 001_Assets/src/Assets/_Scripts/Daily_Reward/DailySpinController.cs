@@ -142,9 +142,9 @@ public class DailySpinController : MonoBehaviour
 		myWin = myShuffleWin.Next();
 		if(myWin == 0)
 		{
-			int wheel1Ran = 45 * UnityEngine.Random.Range(0, 9);
-			int wheel2Ran = 45 * UnityEngine.Random.Range(0, 9);
-			int wheel3Ran = 45 * UnityEngine.Random.Range(0, 9);
+			int wheel1Ran = 45 * UnityEngine.Random.Range(0, 8);
+			int wheel2Ran = 45 * UnityEngine.Random.Range(0, 8);
+			int wheel3Ran = 45 * UnityEngine.Random.Range(0, 8);
 			
 			if(wheel1Ran == wheel2Ran && wheel3Ran == wheel1Ran)
 			{
@@ -153,6 +153,10 @@ public class DailySpinController : MonoBehaviour
 				else
 					wheel3Ran = 0;
 			}
+			
+			wheel1Ran += 360 - Mathf.FloorToInt(mySpinWheel1.localEulerAngles.z + 0.5f);
+			wheel2Ran += 360 - Mathf.FloorToInt(mySpinWheel2.localEulerAngles.z + 0.5f);
+			wheel3Ran += 360 - Mathf.FloorToInt(mySpinWheel3.localEulerAngles.z + 0.5f);
 				
 			wheel1Time += wheel1Ran * SPIN_TIME_PER_DEGREE;
 			wheel2Time += wheel2Ran * SPIN_TIME_PER_DEGREE;
@@ -203,7 +207,7 @@ public class DailySpinController : MonoBehaviour
 			myPrizeObj.transform.localPosition = pos;
 			myPrizeObj.transform.localScale = new Vector3(0.001f,0.001f,0.001f);
 			Vector3 endPos = new Vector3(0,68,-71);
-			Go.to(myPrizeObj.transform, 0.3f, new TweenConfig().setEaseType(EaseType.Linear).setDelay(0.2f).localPosition(endPos, false).setUpdateType(UpdateType.Update).setId(1).scale(Vector3.one));
+			Go.to(myPrizeObj.transform, 0.3f, new TweenConfig().setEaseType(EaseType.Linear).setDelay(0.2f).localPosition(endPos, false).setUpdateType(UpdateType.Update).setId(1).scale(Vector3.one).onComplete(OnTweenComplete));
 		}
 		else if(aTween.id == 1)
 		{

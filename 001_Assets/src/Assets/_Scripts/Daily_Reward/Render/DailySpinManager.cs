@@ -8,7 +8,7 @@ public class DailySpinManager : MonoBehaviour
 	
 	private int myDayInSeconds;
 	
-	private const int Day = 10;
+	private const int Day = 24;
 	private PopUpStruct myStruct;
 	private int Hour = 3600;
 
@@ -19,8 +19,8 @@ public class DailySpinManager : MonoBehaviour
 		myStruct.myIsSmal = false;
 		myStruct.myTarget = Vector3.zero;
 		
-		myHourToShowReward = Day;
-		myDayInSeconds = 60;
+		myHourToShowReward *= Hour;
+		myDayInSeconds = myHourToShowReward + Day * Hour;
 		
 		myDayCount = PlayerPrefs.GetInt("Daily_Spin_Day_Count");
 	}
