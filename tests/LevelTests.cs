@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using UnityEngine;
 using Xunit;
 
 public class LevelTests
@@ -257,5 +258,54 @@ public class LevelTests
 		// A level without a new star pays the world's star-0 reward, lost or won.
 		Assert.Equal("110", lRun.Save["Money"]);
 		Assert.Equal("3", lRun.Save["Current_Number_Hearts"]);
+	}
+
+	// In world 3 both characters present the end of a level (the right one, with a single idle, jumps in first); back
+	// on the map, entering the world again starts them idling, and the game goes on.
+	[Fact]
+	public void BackInTheWorldAfterALevelBothCharactersIdle()
+	{
+		string[] lSave = StartRun.With(Player, "Player_Progress=22", "World2_Unlocked=1", "StarCap_World2_Unlocked=1", "World3_Unlocked=1",
+			"StarCap_World3_Unlocked=1", "Level21_Time=8");
+		StartRun lRun = StartRun.Play("seed 1;wait 6;click NoThanksButton;wait 3;click WorldMap/World3;wait 3;click Level21;wait 1;click MainPlayButton;wait 16;" +
+			"click PUS_LOOSE_INAPP/CloseButton;wait 8;click BackToMapButton;wait 3;click WorldMap/World3;wait 5;screen", lSave);
+		Assert.Contains("PresentationCharacters/LeftCharacter/Body", lRun.Screen(0));
+		Assert.Contains("PresentationCharacters/RightCharacter/Body", lRun.Screen(0));
+		Assert.Contains("World3/GUI_LevelSelect/Level21", lRun.Screen(0));
+	}
+
+	// Two characters with four and five idles, on the engine stand-in in the test's own process: the one that wakes
+	// second idles from its own four clips.
+	[Fact]
+	public void ACharacterIdlesFromItsOwnClips()
+	{
+		Character("RightCharacter", 5);
+		CharacterAnimationEnd lLeft = Character("LeftCharacter", 4);
+		for (int i = 0; i < 5; i++)
+		{
+			lLeft.PlayIdle();
+			Assert.Contains(lLeft.myIdle, lClip => lLeft.animation.IsPlaying(lClip.name));
+		}
+	}
+
+	static CharacterAnimationEnd Character(string aName, int aIdles)
+	{
+		GameObject lObject = Build.Inactive(aName, null);
+		Build.Object("Body", lObject);
+		lObject.AddComponent<Animation>();
+		CharacterAnimationEnd lCharacter = lObject.AddComponent<CharacterAnimationEnd>();
+		lCharacter.myCostumeSwitcher = Build.Clip(aName + "_Switch", 1f);
+		lCharacter.myStart = Build.List(Build.Clip(aName + "_Start", 1f));
+		lCharacter.myWinIdle = Build.List(Build.Clip(aName + "_WinIdle", 1f));
+		lCharacter.myLoseIdle = Build.List(Build.Clip(aName + "_LoseIdle", 1f));
+		lCharacter.myIdle = new List<AnimationClip>();
+		for (int i = 1; i <= aIdles; i++)
+		{
+			lCharacter.myIdle.Add(Build.Clip(aName + "_Idle" + i, 1f));
+		}
+		lCharacter.myEnd = Build.List(Build.Clip(aName + "_End", 1f));
+		lCharacter.myCostumeObjects = new List<CostumeList>();
+		lObject.SetActive(true);
+		return lCharacter;
 	}
 }

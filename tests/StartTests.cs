@@ -1,4 +1,6 @@
 // The jobs of the start, title and world map (M1-M6), each run through example/ as a user would.
+using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class StartTests
@@ -44,6 +46,55 @@ public class StartTests
 		Assert.Contains("World1/GUI_LevelSelect/Level1/LevelSelectMarker", lRun.Screen(0));
 		Assert.Contains("World1/GUI_LevelSelect/Level2/Lock", lRun.Screen(0));
 		Assert.DoesNotContain("WorldMap_2D/WorldMap/World1", lRun.Screen(0));
+	}
+
+	// The map's two characters idle on: the slow one that wakes first has five idles, the other four, and each picks
+	// only its own.
+	[Fact]
+	public void TheMapCharactersIdleEachFromItsOwnClips()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "wait 60;screen", AfterIntro);
+		Assert.Contains("WorldMap/Map_Character2/Body  sprite WorldMap_Character", lRun.Screen(0));
+		Assert.Contains("WorldMap/Map_Character/Body  sprite WorldMap_Character", lRun.Screen(0));
+	}
+
+	// A map character's costume switch (its clip's event SwitchProps, reached at a rare draw) puts on one of its own
+	// costumes, though a character with two costumes woke first; on the engine stand-in in the test's own process.
+	[Fact]
+	public void AMapCharacterSwitchesToItsOwnCostume()
+	{
+		MapCharacter("Map_Character2", 2);
+		AnimationFunk lFunk = MapCharacter("Map_Character", 1);
+		for (int i = 0; i < 3; i++)
+		{
+			lFunk.SwitchProps();
+		}
+		Assert.NotNull(lFunk.transform.Find("Prop_Hat0(Clone)"));
+	}
+
+	// A map character woken with aCostumes costumes of one prop each ("Prop_Hat0", ...).
+	static AnimationFunk MapCharacter(string aName, int aCostumes)
+	{
+		GameObject lObject = Build.Inactive(aName, null);
+		Build.Object("Body", lObject);
+		lObject.AddComponent<Animation>();
+		AnimationFunk lFunk = lObject.AddComponent<AnimationFunk>();
+		lFunk.myStart = Build.List(Build.Clip("Character_Start", 1f));
+		lFunk.myIdle = Build.List(Build.Clip("Character_Idle_1", 1f));
+		lFunk.myEnd = Build.List(Build.Clip("Character_End", 1f));
+		lFunk.myCostumeSwitcher = Build.Clip("Character_Costume_Switch", 1f);
+		lFunk.myCostumeObjects = new List<CostumeList>();
+		for (int i = 0; i < aCostumes; i++)
+		{
+			GameObject lProp = Build.Inactive("Prop_Hat" + i, null);
+			Host.MakePrefab(lProp);
+			CostumeClass lCostume = new CostumeClass();
+			lCostume.myTransformation = lObject.transform;
+			lCostume.myProp = lProp;
+			lFunk.myCostumeObjects.Add(new CostumeList { myList = Build.List(lCostume) });
+		}
+		lObject.SetActive(true);
+		return lFunk;
 	}
 
 	[Fact]

@@ -92,8 +92,9 @@ public static class InGameGui
 		Build.Animation(lPanel, 1.5f, "Presentation_Show").playAutomatically = true;
 
 		PresentationCharacters lCharacters = lObject.AddComponent<PresentationCharacters>();
-		lCharacters.myLeftCharacter = Character(lObject, "LeftCharacter", new Vector3(-300f, -150f, 0f));
-		lCharacters.myRightCharacter = Character(lObject, "RightCharacter", new Vector3(300f, -150f, 0f));
+		// The left character has four idles, the right one a single idle.
+		lCharacters.myLeftCharacter = Character(lObject, "LeftCharacter", new Vector3(-300f, -150f, 0f), 4);
+		lCharacters.myRightCharacter = Character(lObject, "RightCharacter", new Vector3(300f, -150f, 0f), 1);
 		MenuScenes.JumpIn(lCharacters.myLeftCharacter);
 		MenuScenes.JumpIn(lCharacters.myRightCharacter);
 		lCharacters.myParticleSystem = new List<GameObject> { Build.Object("Fireworks", lObject).AddComponent<ParticleSystem>().gameObject };
@@ -108,7 +109,7 @@ public static class InGameGui
 		}
 	}
 
-	static CharacterAnimationEnd Character(GameObject aParent, string aName, Vector3 aPosition)
+	static CharacterAnimationEnd Character(GameObject aParent, string aName, Vector3 aPosition, int aIdles)
 	{
 		GameObject lObject = Build.Inactive(aName, aParent);
 		lObject.transform.localPosition = aPosition;
@@ -119,7 +120,11 @@ public static class InGameGui
 		lCharacter.myStart = Build.List(Build.Clip(aName + "_Start", 1f));
 		lCharacter.myWinIdle = Build.List(Build.Clip(aName + "_WinIdle", 1f));
 		lCharacter.myLoseIdle = Build.List(Build.Clip(aName + "_LoseIdle", 1f));
-		lCharacter.myIdle = Build.List(Build.Clip(aName + "_Idle", 1f), Build.Clip(aName + "_Idle2", 1f));
+		lCharacter.myIdle = Build.List(Build.Clip(aName + "_Idle", 1f));
+		for (int i = 2; i <= aIdles; i++)
+		{
+			lCharacter.myIdle.Add(Build.Clip(aName + "_Idle" + i, 1f));
+		}
 		lCharacter.myEnd = Build.List(Build.Clip(aName + "_End", 1f));
 		lCharacter.myCostumeObjects = new List<CostumeList>();
 		lCharacter.myWinCostume = Costume(lHead, "Prop_Winner");

@@ -66,7 +66,9 @@ public static class WorldScenes
 		Build.Label(lComingSoon, "Label", "Coming soon");
 		lComingSoon.AddComponent<GUI_Coming_Soon_Button>();
 
-		BuildMapCharacter(lMap);
+		// Two map characters: a slow one with five idles and two costumes wakes first, then one with four idles and a hat.
+		BuildMapCharacter(lMap, "Map_Character2", 0.5f * WorldSpacing, new float[] { 20f, 20f, 20f, 20f, 20f }, "Hat", "Scarf");
+		BuildMapCharacter(lMap, "Map_Character", -1.5f * WorldSpacing, new float[] { 2f, 3f, 2f, 3f }, "Hat");
 		RewardScreens.DailyManager(lRoot);
 		MenuScenes.FitMap(lRoot);
 
@@ -136,17 +138,13 @@ public static class WorldScenes
 	}
 
 	// A map character (AnimationFunk): idles at random and now and then switches a costume; the switch clip's
-	// event SwitchProps puts on the props (copies of the hidden templates, scaled in by PropScaler) or takes them off.
-	private static void BuildMapCharacter(GameObject aMap)
+	// event SwitchProps puts on the props of one costume (copies of the hidden templates, scaled in by PropScaler) or
+	// takes them off. One idle clip of each length in aIdleLengths; one costume of one prop per name in aProps.
+	private static void BuildMapCharacter(GameObject aMap, string aName, float aX, float[] aIdleLengths, params string[] aProps)
 	{
-		GameObject lCharacter = Build.Object("Map_Character", aMap, new Vector3(-1.5f * WorldSpacing, -250f, 0f));
+		GameObject lCharacter = Build.Object(aName, aMap, new Vector3(aX, -250f, 0f));
 		UISprite lBody = Build.Sprite(lCharacter, "Body", "WorldMap_Character");
 		GameObject lHead = Build.Object("Head", lBody.gameObject, new Vector3(0f, 80f, 0f));
-
-		// The prop's prefab.
-		GameObject lHat = Build.Inactive("Prop_Hat", null);
-		Build.Sprite(lHat, "Sprite", "WorldMap_Character_Hat");
-		Host.MakePrefab(lHat);
 
 		Animation lAnimation = lCharacter.AddComponent<Animation>();
 		lAnimation.playAutomatically = false;
@@ -156,17 +154,29 @@ public static class WorldScenes
 		lFunk.myStart = Build.List(LoopClip("Character_Start", 1f));
 		// More idles than AnimationFunk's minimum (3): it picks them from its own bag, not from Unity's Random, so the
 		// map that stays loaded under a level leaves a seeded run (`seed N`) repeatable.
-		lFunk.myIdle = Build.List(LoopClip("Character_Idle_1", 2f), LoopClip("Character_Idle_2", 3f), LoopClip("Character_Idle_3", 2f),
-			LoopClip("Character_Idle_4", 3f));
+		lFunk.myIdle = new List<AnimationClip>();
+		for (int i = 0; i < aIdleLengths.Length; i++)
+		{
+			lFunk.myIdle.Add(LoopClip("Character_Idle_" + (i + 1), aIdleLengths[i]));
+		}
 		lFunk.myEnd = Build.List(Build.Clip("Character_End", 1f));
 		lFunk.myCostumeSwitcher = Build.Event(LoopClip("Character_Costume_Switch", 1f), 0.5f, "SwitchProps");
 
-		CostumeClass lProp = new CostumeClass();
-		lProp.myTransformation = lHead.transform;
-		lProp.myProp = lHat;
-		CostumeList lCostume = new CostumeList();
-		lCostume.myList = Build.List(lProp);
-		lFunk.myCostumeObjects = Build.List(lCostume);
+		lFunk.myCostumeObjects = new List<CostumeList>();
+		foreach (string lName in aProps)
+		{
+			// The prop's prefab.
+			GameObject lProp = Build.Inactive("Prop_" + lName, null);
+			Build.Sprite(lProp, "Sprite", "WorldMap_Character_" + lName);
+			Host.MakePrefab(lProp);
+
+			CostumeClass lCostumeProp = new CostumeClass();
+			lCostumeProp.myTransformation = lHead.transform;
+			lCostumeProp.myProp = lProp;
+			CostumeList lCostume = new CostumeList();
+			lCostume.myList = Build.List(lCostumeProp);
+			lFunk.myCostumeObjects.Add(lCostume);
+		}
 	}
 
 	private static AnimationClip LoopClip(string aName, float aLength)

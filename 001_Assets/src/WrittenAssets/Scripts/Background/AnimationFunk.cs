@@ -36,8 +36,8 @@ public class AnimationFunk : MonoBehaviour {
 	private float				myDelay;
 	
 	private static int						myMinIdles = 3;
-	private static ShuffleBagCollection<int> myShuffleBagIdle = null;
-	private static ShuffleBagCollection<int> myShuffleBagCostume = null;
+	private ShuffleBagCollection<int> myShuffleBagIdle = null;
+	private ShuffleBagCollection<int> myShuffleBagCostume = null;
 	private static ShuffleBagCollection<int> myShuffleBagSwitch = null;
 	private bool myHasCostume = false;
 	private int	 myChangeToSwitch = 20;

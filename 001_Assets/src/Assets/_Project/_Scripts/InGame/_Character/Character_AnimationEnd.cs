@@ -30,9 +30,9 @@ public class CharacterAnimationEnd : MonoBehaviour
 	private bool myStartIsDone;
 	private float myDelay;
 		
-	private static ShuffleBagCollection<int> myShuffleBagIdle;
+	private ShuffleBagCollection<int> myShuffleBagIdle;
 	private static int myMinIdles = 3;
-	private static ShuffleBagCollection<int> myShuffleBagCostume;
+	private ShuffleBagCollection<int> myShuffleBagCostume;
 	private static ShuffleBagCollection<int> myShuffleBagSwitch;
 	private int myChangeToSwitch = 20;
 	private bool myHasCostume;
@@ -189,7 +189,7 @@ public class CharacterAnimationEnd : MonoBehaviour
 		else
 		{
 			int r = UnityEngine.Random.Range(0,myIdle.Count);
-			while (r == myrandomIndex)
+			while (r == myrandomIndex && myIdle.Count > 1)
 			{
 				r =  UnityEngine.Random.Range(0,myIdle.Count); 									
 			}		
@@ -265,7 +265,7 @@ public class CharacterAnimationEnd : MonoBehaviour
 					else
 					{
 						int r = UnityEngine.Random.Range(0,myIdle.Count);
-						while (r == myrandomIndex)
+						while (r == myrandomIndex && myIdle.Count > 1)
 						{
 							r =  UnityEngine.Random.Range(0,myIdle.Count); 									
 						}		
