@@ -112,6 +112,15 @@ public class EconomyTests
 		Assert.Equal("0", lRun.Save["Amuler_Notis_Count"]);
 	}
 
+	// Newly unlocked amulets show their count on the amulet button's badge.
+	[Fact]
+	public void TheAmuletButtonShowsTheBadgeOfNewAmulets()
+	{
+		StartRun lRun = StartRun.Play(ToMap + "screen", StartRun.With(AfterIntro, "Amuler_Notis_Count=2"));
+		Assert.Contains("AmuletButton/NotisBadge  sprite TOPBAR_Badge", lRun.Screen(0));
+		Assert.Contains("AmuletButton/NotisCount  label \"2\"", lRun.Screen(0));
+	}
+
 	[Fact]
 	public void APaidHugeHeartRaisesTheHeartCapToEightAndFillsIt()
 	{

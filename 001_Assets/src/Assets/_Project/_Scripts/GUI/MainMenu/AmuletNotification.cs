@@ -33,7 +33,7 @@ public class AmuletNotification : MonoBehaviour
             this.myNotisCount.text = numberOfNotis.ToString();
             for(int i = 0; i < this.myNotisObjs.Count; i++)
             {
-                this.myNotisObjs[i].active = false;
+                this.myNotisObjs[i].active = true;
             }
         }
         else
