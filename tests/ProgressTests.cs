@@ -157,12 +157,12 @@ public class ProgressTests
 	// ---- A1: the amulet ad on the map ----
 
 	// Back on the map once the ad timer has passed its maximum, an unlocked amulet that is not bought is offered; before
-	// that, nothing.
+	// that, nothing. (Amulet ads only: no send-heart ads in the ads' shuffle bag.)
 	[Fact]
 	public void A1_BackOnTheMapAfterTheAdTimeAnUnlockedAmuletIsOffered()
 	{
 		StartRun lRun = StartRun.Play(ToWorld1 + "click BackToMapButton;wait 3;screen;click WorldMap/World1;wait 15;click BackToMapButton;wait 3;screen",
-			StartRun.With(Player, "Player_Progress=7", "InGame_Advertising_Max_Timer=20"));
+			StartRun.With(Player, "Player_Progress=7", "InGame_Advertising_Max_Timer=20", "ADVERTISING_SEND_HEARTS=0"));
 		Assert.DoesNotContain("PUS_AMULET_PRESENTATION_SCREEN", lRun.Screen(0));
 		Assert.Contains("PUS_AMULET_PRESENTATION_SCREEN/Title  label \"Buy amulet\"", lRun.Screen(1));
 		Assert.Matches("PUS_AMULET_PRESENTATION_SCREEN/Icon  sprite AMULET_\\w+Amulet", lRun.Screen(1));

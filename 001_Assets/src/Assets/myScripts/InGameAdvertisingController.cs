@@ -136,7 +136,14 @@ public class InGameAdvertisingController : IgnoreTimeScale
 	{
 		if (AdvertiseTimer >= PlayerPrefs.GetInt("InGame_Advertising_Max_Timer"))
 		{
-			SetupUnlockedAmulets(aDelay);
+			if (myShuffleAdvertising.Next() == 0)
+			{
+				SetupUnlockedAmulets(aDelay);
+			}
+			else
+			{
+				Invoke("ShowPrefilledSendHearts", aDelay);
+			}
 			
 			AdvertiseTimer = 0;
 		}

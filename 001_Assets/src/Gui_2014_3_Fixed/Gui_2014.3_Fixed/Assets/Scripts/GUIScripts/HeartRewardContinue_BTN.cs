@@ -20,6 +20,7 @@ public class HeartRewardContinue_BTN : MonoBehaviour {
 	private void OnEnable()
 	{
         myHeartDataStruct.myCount = PlayerPrefs.GetInt("FB_LOGGIN_HEARTS");
+		myData.myCount = myHeartDataStruct.myCount;
 		myHasClicked = false;
 	}
 	
