@@ -195,10 +195,16 @@ public static class Program
 		Host.Frame();
 	}
 
-	// The camera a touch on aObject goes through: the main camera, else (the world map's camera is untagged) the
-	// camera that shows the object on screen with the highest depth, then the nearest along its view.
+	// The camera a touch on aObject goes through: the GUI camera the object is below (in a level too, where the main
+	// camera is the level's), else the main camera, else (the world map's camera is untagged) the camera that shows the
+	// object on screen with the highest depth, then the nearest along its view.
 	static Camera TouchCamera(GameObject aObject)
 	{
+		Transform lGuiCamera = GuiCamera(aObject.transform);
+		if (lGuiCamera != null)
+		{
+			return lGuiCamera.GetComponent<Camera>();
+		}
 		if (Camera.main != null)
 		{
 			return Camera.main;

@@ -97,6 +97,19 @@ public class ProgressTests
 		Assert.Equal("1", lRun.Save["ChainTutorial_To_Show"]);
 	}
 
+	// Chaining the chest's three shapes opens it as a tap does: the shapes die, the amulet rises and its presentation opens.
+	[Fact]
+	public void R3_ChainingTheMilestoneChestsShapesOpensIt()
+	{
+		InProcess lRun = WinLevel(4, StartRun.With(Player, "Player_Progress=4"));
+		int lScreens = Regex.Matches(lRun.Output, "> screen").Count;
+		lRun.Do("drag ChestShape1 ChestShape2 ChestShape3;wait 6;screen");
+		lRun.Quit();
+		Assert.DoesNotContain("ChestShape", lRun.Screen(lScreens));
+		Assert.Contains("LevelUpMenu/RewardSpace/Reward/Icon  sprite AMULET_ArrowAmulet", lRun.Screen(lScreens));
+		Assert.Contains("PUS_AMULET_PRESENTATION_SCREEN/AmuletTitle  label \"Arrow Amulet\"", lRun.Screen(lScreens));
+	}
+
 	// The chest comes only at a level that is an amulet's active level.
 	[Fact]
 	public void NoChestAtALevelThatIsNoAmuletsLevel()

@@ -40,8 +40,9 @@ public static class LevelUpScreens
 		Build.Sprite(lReward, "BG", "BASE_PopupAmulet").transform.localScale = new Vector3(100f, 100f, 1f);
 		Build.Sprite(lReward, "Icon", "").transform.localScale = new Vector3(80f, 80f, 1f);
 
-		// The dimmed frame behind the amulet presentation; a tap on it closes the chest.
-		GameObject lFrame = Build.Button(lMenu, "UpgradeFrame", null, new Vector3(0f, 112.8f, 0f));
+		// The dimmed frame behind the amulet presentation; a tap on it closes the chest. It lies behind the chest (z 45), so
+		// the chain's rays reach the chest's shapes.
+		GameObject lFrame = Build.Button(lMenu, "UpgradeFrame", null, new Vector3(0f, 112.8f, 50f));
 		lFrame.GetComponent<BoxCollider>().size = new Vector3(960f, 640f, 1f);
 		UISprite lFade = Build.Sprite(lFrame, "Fade", "POPUP_Fade");
 
