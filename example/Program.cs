@@ -271,12 +271,7 @@ public static class Program
 		if (ourHeld)
 		{
 			ourHeld = false;
-			Input.SetMouse(Input.mousePosition, false);
-			if (ourHeldFirst != null)
-			{
-				ourHeldFirst.SendMessage("OnPress", false);
-			}
-			Host.Frame();
+			Lift(ourHeldFirst);
 		}
 		const int lStepsPerMove = 5;
 		// A word "X,Y" is a point of the level's board (z = 0) seen through the main camera: where `screen` lists a shape.
@@ -320,12 +315,18 @@ public static class Program
 			ourHeldFirst = lFirst;
 			return;
 		}
-		Input.SetMouse(lCurrent, false);
-		if (lFirst != null)
-		{
-			lFirst.SendMessage("OnPress", false);
-		}
+		Lift(lFirst);
 		Host.Frame();
+	}
+
+	// The finger leaves the screen where it is; the widget it started on (aFirst, null on the board) gets OnPress(false).
+	static void Lift(GameObject aFirst)
+	{
+		Input.SetMouse(Input.mousePosition, false);
+		if (aFirst != null)
+		{
+			aFirst.SendMessage("OnPress", false);
+		}
 		Host.Frame();
 	}
 

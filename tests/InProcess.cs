@@ -66,6 +66,12 @@ public class InProcess
 		}
 	}
 
+	// A type of this run's own copy of the game, or else of the engine stand-in.
+	public Type GameType(string aName)
+	{
+		return myGame.GetType(aName) ?? myContext.LoadFromAssemblyName(new AssemblyName("UnityEngine")).GetType(aName);
+	}
+
 	// The test's own call: the next payment answers paid.
 	public void PayNext()
 	{

@@ -47,14 +47,8 @@ public class StartTests
 	{
 		InProcess lGame = new InProcess(AfterIntro);
 		lGame.Do("wait 6;click NoThanksButton");
-		Assembly lAssembly = (Assembly)typeof(InProcess).GetField("myGame", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(lGame);
-		Type lSprite = lAssembly.GetType("UISprite");
-		Type lComponent = lSprite;
-		while (lComponent.FullName != "UnityEngine.Component")
-		{
-			lComponent = lComponent.BaseType;
-		}
-		MethodInfo lFind = lComponent.Assembly.GetType("UnityEngine.GameObject").GetMethod("Find");
+		Type lSprite = lGame.GameType("UISprite");
+		MethodInfo lFind = lGame.GameType("UnityEngine.GameObject").GetMethod("Find");
 		float lLeast = 1f;
 		for (int i = 0; i < 120; i++)
 		{
