@@ -16,21 +16,21 @@ public class GoTweenRotation : MonoBehaviour
 		.setUpdateType(myUpdateType)
 		.setEaseType(myEaseType)
 		.setIterations(-1));
-		((AbstractTween)myTween).autoRemoveOnComplete = false;
+		myTween.autoRemoveOnComplete = false;
 	}
 
 	void OnEnable()
 	{
-		((AbstractTween)myTween).play();
+		myTween.play();
 	}
 
 	void OnDisable()
 	{
-		((AbstractTween)myTween).pause();
+		myTween.pause();
 	}
 
 	void OnDestroy()
 	{
-		((AbstractTween)myTween).destroy();
+		myTween.destroy();
 	}
 }

@@ -160,7 +160,7 @@ public class ShopTutorial : MonoBehaviour
 
     void OnTweenComplete(AbstractTween aTween)
     {
-        switch ((int)aTween.id)
+        switch (aTween.id)
         {
             case 1:
                 if (aTween.isReversed == true)

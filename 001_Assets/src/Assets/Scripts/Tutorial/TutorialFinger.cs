@@ -64,7 +64,7 @@ public class TutorialFinger : MonoBehaviour
 
     void OnTweenComplete(AbstractTween aTween)
     {
-        switch ((int)aTween.id)
+        switch (aTween.id)
         {
                 case 0:
                 myIsFadeing = false;
