@@ -74,7 +74,7 @@ public class TezlaSpawner : MonoBehaviour
 					else
 					{
 						tezlaArm.myTarget = listShapes[randomPos];
-						tezlaArm.myTarget.GetComponent<GameShape>().ParticleSystemType = 10;
+						tezlaArm.myTarget.GetComponent<GameShape>().ParticleSystemType = SYSTEM_TYPE.ST_TEZLA_EXECUTION;
 						listShapes.RemoveAt(randomPos);
 						tezlaArm.myTimeToExecute = Random.Range(0.0f, 0.3f);
 						tezlaArm.myElapsedTime = 0.0f;
