@@ -11,7 +11,7 @@ public class MysteryBoxAddRocks : PowerUp
 		//Roughly the maximum number of shapes before the game isn't won.
 		for(int x = 0; x < 7; x++)
 		{
-			GameObject rock = MainSingleton.GetInstance().ShapeManager.GetShape(4);
+			GameObject rock = MainSingleton.GetInstance().ShapeManager.GetShape((int)GameShape.SHAPE_TYPE.ST_ROCK);
 			rock.transform.position = rockPos;
 			rock.transform.Rotate(0.0f, 0.0f, Random.Range(0, 360));
 			rockPos.x += 0.5f;

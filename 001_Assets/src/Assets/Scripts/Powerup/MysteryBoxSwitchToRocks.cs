@@ -42,7 +42,7 @@ public class MysteryBoxSwitchToRocks : PowerUp
 			int random = Random.Range(0, myShapesToSwitch.Count);
 			GameObject shape = myShapesToSwitch[random];
 			GameObject old = shape;
-			GameObject newShape = MainSingleton.GetInstance().ShapeManager.GetShape(4);
+			GameObject newShape = MainSingleton.GetInstance().ShapeManager.GetShape((int)GameShape.SHAPE_TYPE.ST_ROCK);
 			MainSingleton.GetInstance().ShapeTransitionManager.AddScaleTransition(old, newShape, 10);
 			myShapesToSwitch.RemoveAt(random);
 		}	
