@@ -41,9 +41,8 @@ public class MysteryBoxSwitchToRocks : PowerUp
 		{
 			int random = Random.Range(0, myShapesToSwitch.Count);
 			GameObject shape = myShapesToSwitch[random];
-			GameObject old = shape;
 			GameObject newShape = MainSingleton.GetInstance().ShapeManager.GetShape((int)GameShape.SHAPE_TYPE.ST_ROCK);
-			MainSingleton.GetInstance().ShapeTransitionManager.AddScaleTransition(old, newShape, 10);
+			MainSingleton.GetInstance().ShapeTransitionManager.AddScaleTransition(shape, newShape, 10);
 			myShapesToSwitch.RemoveAt(random);
 		}	
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_MYSTERYBOX_SAD);

@@ -20,7 +20,7 @@ public class TezlaPowerUp : PowerUp
 	public override void Execute()
 	{
 		gameObject.GetComponent<GameShape>().ParticleSystemType = SYSTEM_TYPE.ST_TEZLA_TRIGGER;
-		GameObject tezlaSpawner = Instantiate(MainSingleton.GetInstance().PowerUpManager.myTezlaSpawner, transform.position, transform.rotation) as GameObject;
+		Instantiate(MainSingleton.GetInstance().PowerUpManager.myTezlaSpawner, transform.position, transform.rotation);
 		MainSingleton.GetInstance().ShapeContainer.StartCollectDestroyedShapes(1.0f, this.transform.position);
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_CHAIN_POWER_UP_3);
 	}

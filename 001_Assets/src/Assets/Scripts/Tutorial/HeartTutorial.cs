@@ -24,7 +24,7 @@ public class HeartTutorial : MonoBehaviour
 		myFadeRoot.SetActiveRecursively(true);
 		myAlpha = 0;
 		
-		Tween tween = Go.to(this, 0.1f, new TweenConfig().
+		Go.to(this, 0.1f, new TweenConfig().
 			floatProp("myAlpha",0.5f,false).
 			setDelay(0.2f).
 			setIterations(1,LoopType.None).

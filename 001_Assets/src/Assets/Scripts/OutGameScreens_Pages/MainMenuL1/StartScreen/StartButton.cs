@@ -25,8 +25,7 @@ public class StartButton : MonoBehaviour
     {
         if (RootSingleton.GetInstance().IsTutorialShopOn == false || myHasToCompleteTutorial == true)
         {
-            PMMessageType msg = PMMessageType.PM_START_A_LEVEL;
-            Postmaster.GetInstance().SendMessage(msg);
+            Postmaster.GetInstance().SendMessage(PMMessageType.PM_START_A_LEVEL);
             myHasToCompleteTutorial = false;
 
             RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(myTransform.position, EParticleSystemPayload.Go);
