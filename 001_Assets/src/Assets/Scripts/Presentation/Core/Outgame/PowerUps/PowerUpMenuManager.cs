@@ -53,15 +53,15 @@ public class PowerUpMenuManager : MonoBehaviour
 
     private void SetTipText(int isInLevel)
     {
-        int index =
+        int lTipState =
         PlayerPrefs.GetInt(RootSingleton.GetInstance().CurrentLevelInfo.LevelName + "_Powerup_Tip");
      
-        if (index == 0)
+        if (lTipState == (int)PowerupTipState.PTS_DEFAULT)
         {
             myDescription.text = Localization.instance.Get("Tap_to_activate_booster");
             myBooster.gameObject.active = false;
         }
-        else if (index == 1)
+        else if (lTipState == (int)PowerupTipState.PTS_MAGIC_ARROW)
         {
             myDescription.text = Localization.instance.Get(myMagicArrowDesc);
             myBooster.gameObject.active = true;
@@ -69,7 +69,7 @@ public class PowerUpMenuManager : MonoBehaviour
             myBooster.MakePixelPerfect();
             myBooster.cachedTransform.localScale *= 0.727600f;
         }
-        else if (index == 2)
+        else if (lTipState == (int)PowerupTipState.PTS_SLEEPY_HOURGLASS)
         {
             myDescription.text = Localization.instance.Get(mySleepyHourglassDesc);
             myBooster.gameObject.active = true;
@@ -77,7 +77,7 @@ public class PowerUpMenuManager : MonoBehaviour
             myBooster.MakePixelPerfect();
             myBooster.cachedTransform.localScale *= 0.727600f;
         }
-        else if (index == 3)
+        else if (lTipState == (int)PowerupTipState.PTS_ELECTRIC_BUTTERFLY)
         {
             myDescription.text = Localization.instance.Get(myElectricButterflyDesc);
             myBooster.gameObject.active = true;
