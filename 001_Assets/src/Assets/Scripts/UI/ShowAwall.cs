@@ -32,25 +32,25 @@ public class ShowAwall : MonoBehaviour {
 	{
 		switch((int)myAwallType)
 		{
-		case 0:
+		case VALDEDOR_ADWALL_IMMOB:
 			break;
 			
-		case 1:
+		case VALDEDOR_ADWALL_DIANRU:
 			break;
 			
-		case 2:
+		case VALDEDOR_ADWALL_YOUMI:
 			break;
 			
-		case 3:
+		case VALDEDOR_ADWALL_Tapjoy:
 			break;
 			
-		case 4:
+		case VALDEDOR_ADWALL_DoMob:
 			break;
 			
-		case 5:
+		case VALDEDOR_ADWALL_ADER:
 			break;
 			
-		case 6:
+		case VALDEDOR_ADWALL_AppDriver:
 			break;
 		}
 		
