@@ -42,17 +42,17 @@ public class TutorialTween : MonoBehaviour
 		{
 			this.myWidgets[i].alpha = 0f;
 		}
-		Vector3 localPosition = new Vector3(this.myPanel.position.x, this.myTargetPos.position.y, this.myPanel.position.z);
+		Vector3 lTargetPosition = new Vector3(this.myPanel.position.x, this.myTargetPos.position.y, this.myPanel.position.z);
 		if (CustomUtility.CurrentFovPlatform == FOVPlatform.FOVP_IPHONE5)
 		{
-			localPosition.y += this.myIphone5Y;
+			lTargetPosition.y += this.myIphone5Y;
 		}
 		else if (CustomUtility.CurrentFovPlatform == FOVPlatform.FOVP_IPAD)
 		{
-			localPosition.x += this.myIpadX;
-			localPosition.y += this.myIpadY;
+			lTargetPosition.x += this.myIpadX;
+			lTargetPosition.y += this.myIpadY;
 		}
-		this.myTween = Go.to(this.myPanel, 0.4f, new TweenConfig().position(localPosition, false).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
+		this.myTween = Go.to(this.myPanel, 0.4f, new TweenConfig().position(lTargetPosition, false).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
 		this.myTween.autoRemoveOnComplete = false;
 		base.Invoke("ScaleAndShowButton", 2.4f);
 	}
