@@ -42,14 +42,14 @@ public class PowerUp : MonoBehaviour
 
 	protected GameShape.SHAPE_TYPE CalculateBestShapeType(bool skipStone, out int nrShapes)
 	{
-		int skipStoneCount = 5;
+		int lShapeTypeCount = 5;
 		if(skipStone == true)
 		{
-			skipStoneCount = 4;
+			lShapeTypeCount = 4;
 		}
 
-		int[] tempValue = new int[skipStoneCount];
-		int[] tempCount = new int[skipStoneCount];
+		int[] lValuePerType = new int[lShapeTypeCount];
+		int[] lCountPerType = new int[lShapeTypeCount];
 		
 		List<GameObject> shapes = MainSingleton.GetInstance().ShapeContainer.GetActiveShapes;
 		
@@ -67,24 +67,24 @@ public class PowerUp : MonoBehaviour
 				continue;
 			}
 
-			tempCount[(int)shape.myShapeType]++;
-			tempValue[(int)shape.myShapeType] += shape.ShapeValue;
+			lCountPerType[(int)shape.myShapeType]++;
+			lValuePerType[(int)shape.myShapeType] += shape.ShapeValue;
 		}
 		
 		
 		int mostPointsCollected = 0;
 		int colorWithMostPoints = 0;
 		
-		for(int i = 0; i < skipStoneCount; i++)
+		for(int i = 0; i < lShapeTypeCount; i++)
 		{
-			if(tempValue[i] > mostPointsCollected)
+			if(lValuePerType[i] > mostPointsCollected)
 			{
-				mostPointsCollected = tempValue[i];
+				mostPointsCollected = lValuePerType[i];
 				colorWithMostPoints = i;
 			}
 		}
 		
-		nrShapes = tempCount[colorWithMostPoints];
+		nrShapes = lCountPerType[colorWithMostPoints];
 		return (GameShape.SHAPE_TYPE)colorWithMostPoints;
 	}
 }
