@@ -4,7 +4,7 @@ public class StartScreen : MonoBehaviour
 {
     public float myBlendTime = 0.4f;
     private float myMaxTime = 0.3f;
-    private float myStarDelayTimer = 1.0f;
+    private float myStartDelayTimer = 1.0f;
     private float myDelayTimer;
     private Animation myAnimation;
 
@@ -58,15 +58,15 @@ public class StartScreen : MonoBehaviour
 
     private void StartDelay()
     {
-        if (myStarDelayTimer == 0)
+        if (myStartDelayTimer == 0)
         {
             return;
         }
 
-        myStarDelayTimer -= Time.deltaTime;
-        if (myStarDelayTimer <= 0)
+        myStartDelayTimer -= Time.deltaTime;
+        if (myStartDelayTimer <= 0)
         {
-            myStarDelayTimer = 0;
+            myStartDelayTimer = 0;
             myAnimation.Play("start");
             myAnimation.CrossFadeQueued("idle", 0.3f);
             myCurrentState = StartStates.State_Start;
