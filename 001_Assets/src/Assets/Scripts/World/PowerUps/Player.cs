@@ -214,9 +214,9 @@ public class Player
                     myCurrentAmulet = Amulets[i];
 
                     myCurrentAmulet.myLocked = false;
-                    int x = PlayerPrefs.GetInt("Amuler_Notis_Count");
-                    x++;
-                    PlayerPrefs.SetInt("Amuler_Notis_Count", x);
+                    int lNoticeCount = PlayerPrefs.GetInt("Amuler_Notis_Count");
+                    lNoticeCount++;
+                    PlayerPrefs.SetInt("Amuler_Notis_Count", lNoticeCount);
 
                     int type = 0;
                     Postmaster.GetInstance().SendMessage(PMMessageType.PM_SETUP_EXPLEVEL_MENU, type);
