@@ -133,28 +133,28 @@ public class TopBarMenuManager : MonoBehaviour
 
     string secondstominutes(int secs)
     {
-        int s = secs % 60;
-        float f = Mathf.Floor(secs / 60f);
+        int lSeconds = secs % 60;
+        float lMinutes = Mathf.Floor(secs / 60f);
 
         string Mins = string.Empty;
         string Secs = string.Empty;
 
-        if (s < 10)
+        if (lSeconds < 10)
         {
-            Secs = ":0" + s;
+            Secs = ":0" + lSeconds;
         }
         else
         {
-            Secs = ":" + s;
+            Secs = ":" + lSeconds;
         }
 
-        if (f < 10f)
+        if (lMinutes < 10f)
         {
-            Mins = "0" + f;
+            Mins = "0" + lMinutes;
         }
         else
         {
-            Mins = f.ToString();
+            Mins = lMinutes.ToString();
         }
 
         return Mins + "" + Secs;
@@ -770,7 +770,7 @@ public class TopBarMenuManager : MonoBehaviour
         }
     }
 
-    private void TemP()
+    private void PlayHeartParticle()
     {
         myHeartParticle.Clear();
         myHeartParticle.Play();
