@@ -770,7 +770,7 @@ public class TopBarMenuManager : MonoBehaviour
         }
     }
 
-    private void PlayHeartParticle()
+    private void TemP()
     {
         myHeartParticle.Clear();
         myHeartParticle.Play();
