@@ -141,8 +141,7 @@ public class ShapeSpawner : MonoBehaviour
     {
         if (myHasPackageOnLevel == false)
         {
-            int ran = MainSingleton.GetInstance().WinCondition.ShuffleBag.Next();
-            if (ran == 1)
+            if (MainSingleton.GetInstance().WinCondition.ShuffleBag.Next() == 1)
             {
                 myHasPackageOnLevel = true;
 

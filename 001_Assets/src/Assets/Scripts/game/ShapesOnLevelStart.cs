@@ -38,8 +38,7 @@ public class ShapesOnLevelStart : MonoBehaviour
 
     private void AddShapeToLevel(Vector3 aPosition)
     {
-        GameObject RObj = null;
-        RObj = MainSingleton.GetInstance().ShapeManager.GetShape(Random.Range(0, 4));
+        GameObject RObj = MainSingleton.GetInstance().ShapeManager.GetShape(Random.Range(0, 4));
         RObj.transform.position = aPosition;
         RObj.transform.rotation = Quaternion.identity;
     }
