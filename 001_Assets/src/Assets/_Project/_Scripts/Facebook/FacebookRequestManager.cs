@@ -77,10 +77,10 @@ public class FacebookRequestManager : MonoBehaviour
 		UpdateEntries(true);
 		if(addHeart)
 		{
-				HeartDataStruct aStruct=new HeartDataStruct();
-				aStruct.myCount=1;
-				aStruct.myIndex=0;
-				Postmaster.GetInstance().SendMessage(PMMessageType.PM_ADD_HEARTS,aStruct);
+				HeartDataStruct lHeartData=new HeartDataStruct();
+				lHeartData.myCount=1;
+				lHeartData.myIndex=0;
+				Postmaster.GetInstance().SendMessage(PMMessageType.PM_ADD_HEARTS,lHeartData);
 		}
 		
 		
@@ -109,14 +109,14 @@ public class FacebookRequestManager : MonoBehaviour
 		clone.transform.localPosition=aPosition;
 		FacebookRequestEntry entry=clone.AddComponent<FacebookRequestEntry>();
 		
-		entry.myNameLabel=clone.transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>() as UILabel;
-		entry.myFBTexture = clone.transform.FindChild("ProfilePicture").GetComponent<UITexture>() as UITexture;
+		entry.myNameLabel=clone.transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>();
+		entry.myFBTexture = clone.transform.FindChild("ProfilePicture").GetComponent<UITexture>();
 			
-		entry.myButtonLabel=clone.transform.FindChild("AcceptSendButton").FindChild("ButtonTitle").GetComponent<UILabel>() as UILabel;
+		entry.myButtonLabel=clone.transform.FindChild("AcceptSendButton").FindChild("ButtonTitle").GetComponent<UILabel>();
 		entry.myRequestManager=this;
 			
 			
-		GUI_PM_Button_With_Data pmButton = clone.transform.FindChild("CloseButton").gameObject.AddComponent<GUI_PM_Button_With_Data>() as GUI_PM_Button_With_Data;
+		GUI_PM_Button_With_Data pmButton = clone.transform.FindChild("CloseButton").gameObject.AddComponent<GUI_PM_Button_With_Data>();
 		pmButton.myEventMessage=PMMessageType.PM_FACEBOOK_DECLINED_REQUEST;
 		pmButton.myOnlyOnce=true;
 		pmButton.myUserData=entry;	
@@ -212,8 +212,7 @@ public class FacebookRequestManager : MonoBehaviour
 		}
 		
 		Shader shader=Shader.Find("Unlit/Transparent Colored");
-		Material mMat = new Material(shader);
-		aFBUser.myProfileMaterial=mMat;
+		aFBUser.myProfileMaterial=new Material(shader);
 		aFBUser.myProfileMaterial.name="FBProfilePic";
 		aFBUser.myProfileMaterial.mainTexture=profilePic.texture;
 		

@@ -65,8 +65,7 @@ public class FacebookSyncManager : MonoBehaviour
 		if(myElapsedTimeToRemoveAnchors>0.1f)
 		{
 			myHasRemoveAnchors=true;
-			UIAnchor anchor = mySyncBaseObject.GetComponent<UIAnchor>();
-			anchor.enabled=false;
+			mySyncBaseObject.GetComponent<UIAnchor>().enabled=false;
 		}
 	}
 	

@@ -19,8 +19,7 @@ public class FacebookLeaderboard : MonoBehaviour {
         
         for (int i = 0; i < 6; i++)
         {
-            string name = "LB_Nr_" + (i+1).ToString();
-            GameObject go = transform.FindChild(name).gameObject;
+            GameObject go = transform.FindChild("LB_Nr_" + (i+1).ToString()).gameObject;
             
             FacebookLeaderboardEntry leaderBoardEntry = go.AddComponent<FacebookLeaderboardEntry>();
             leaderBoardEntry.myFBFirstName = string.Empty;
@@ -230,10 +229,9 @@ public class FacebookLeaderboard : MonoBehaviour {
 
         // Create our new profile picture material
         Shader shader = Shader.Find("Unlit/Transparent Colored");
-        Material mMat = new Material(shader);
-        aFBUser.myProfileMaterial = mMat;
+        aFBUser.myProfileMaterial = new Material(shader);
         aFBUser.myProfileMaterial.name = "FBProfilePic";
-        aFBUser.myProfileMaterial.mainTexture = (Texture)ProfilePic.texture;
+        aFBUser.myProfileMaterial.mainTexture = ProfilePic.texture;
 
         myLeaderBoardEntries[leaderboardPlacement].myTexture.material = aFBUser.myProfileMaterial;
 
