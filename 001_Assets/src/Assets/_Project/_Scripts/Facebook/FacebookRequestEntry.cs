@@ -129,17 +129,17 @@ public class FacebookRequestEntry : MonoBehaviour
 		
 		
 		string recieveIDs=myFBRequest.mySender.myID.ToString();
-		Dictionary<string,string> d=new Dictionary<string,string>();
-		d.Add("frictionless","1"); 
+		Dictionary<string,string> lDialogParams=new Dictionary<string,string>();
+		lDialogParams.Add("frictionless","1"); 
 		if(myFBRequest.myType==(int)Facebook_RequestType.FBRQT_ACCEPT)
 		{
-			d.Add("message","Thank's for the Heart, here's one from me!");
+			lDialogParams.Add("message","Thank's for the Heart, here's one from me!");
 		}
 		else if(myFBRequest.myType==(int)Facebook_RequestType.FBRQT_SEND)
 		{
-			d.Add("message","Here's a Heart, can you send one back to me?");
+			lDialogParams.Add("message","Here's a Heart, can you send one back to me?");
 		}
-		d.Add("to",recieveIDs);
+		lDialogParams.Add("to",recieveIDs);
 	}
 	private void AddCallbacks()
 	{

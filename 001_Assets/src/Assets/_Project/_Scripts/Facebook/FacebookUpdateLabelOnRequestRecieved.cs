@@ -6,7 +6,7 @@ public class FacebookUpdateLabelOnRequestRecieved : MonoBehaviour
 	public GameObject myBadgeIcon;
 	void Start () 
 	{
-		myLabel = GetComponent<UILabel>() as UILabel;
+		myLabel = GetComponent<UILabel>();
 		myBadgeIcon.active=false;
 		myLabel.text="0";
 	
@@ -38,15 +38,15 @@ public class FacebookUpdateLabelOnRequestRecieved : MonoBehaviour
 	
 	private void UpdateLabel()
 	{
-		int diff = FacebookOrganizer.instance.GetRecievedRequestsCount();
-		if(diff>0)
+		int lRequestCount = FacebookOrganizer.instance.GetRecievedRequestsCount();
+		if(lRequestCount>0)
 		{
-			if(myLabel.text!=diff.ToString())
+			if(myLabel.text!=lRequestCount.ToString())
 			{
 				Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND,AudioType.AT_NOTIFICATION);	
 			}
 			myBadgeIcon.active=true;
-			myLabel.text=diff.ToString();
+			myLabel.text=lRequestCount.ToString();
 			myLabel.gameObject.active=true;
 		}
 		else
