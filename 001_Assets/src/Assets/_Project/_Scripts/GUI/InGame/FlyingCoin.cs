@@ -44,25 +44,25 @@ public class MoveContainer : MonoBehaviour
 	{
 		if (aMessage.PMMessageType == PMMessageType.PM_MOVE_COINS)
 		{
-			MovingCoinData mc = (MovingCoinData) aMessage.UserData;
+			MovingCoinData lCoinData = (MovingCoinData) aMessage.UserData;
 
-			Vector3 poss = myMoneyTransform.position;
-			Vector3 pose = mc.myPosition;
+			Vector3 lStartPos = myMoneyTransform.position;
+			Vector3 lTargetPos = lCoinData.myPosition;
 			
-			if (mc.myReverse)
+			if (lCoinData.myReverse)
 			{
-				pose = myMoneyTransform.position;
-				poss = mc.myPosition;	
+				lTargetPos = myMoneyTransform.position;
+				lStartPos = lCoinData.myPosition;	
 			}
 			
 
-				for (int i =0; i<mc.myCount; i++ )
+				for (int i =0; i<lCoinData.myCount; i++ )
 				{
-					GameObject g =(GameObject) GameObject.Instantiate(myCoinPrefab);
-					MovingCoin mv = g.AddComponent<MovingCoin>();
+					GameObject lCoin =(GameObject) GameObject.Instantiate(myCoinPrefab);
+					MovingCoin lMovingCoin = lCoin.AddComponent<MovingCoin>();
 					
-					g.transform.parent = myTransform;
-					mv.SetScale(ref poss, ref pose, ref mc.myStartScale, ref mc.myTargetScale, mc.myDelayTimer * i, mc.myUseStartZ);
+					lCoin.transform.parent = myTransform;
+					lMovingCoin.SetScale(ref lStartPos, ref lTargetPos, ref lCoinData.myStartScale, ref lCoinData.myTargetScale, lCoinData.myDelayTimer * i, lCoinData.myUseStartZ);
 									
 				}
 						
@@ -70,25 +70,25 @@ public class MoveContainer : MonoBehaviour
 			
 		else if (aMessage.PMMessageType == PMMessageType.PM_MOVE_HEARTS)
 		{
-			MovingCoinData mc = (MovingCoinData) aMessage.UserData;
+			MovingCoinData lCoinData = (MovingCoinData) aMessage.UserData;
 
-			Vector3 poss = myHeartTransform.position;
-			Vector3 pose = mc.myPosition;
+			Vector3 lStartPos = myHeartTransform.position;
+			Vector3 lTargetPos = lCoinData.myPosition;
 			
-			if (mc.myReverse)
+			if (lCoinData.myReverse)
 			{
-				pose = myHeartTransform.position;
-				poss = mc.myPosition;	
+				lTargetPos = myHeartTransform.position;
+				lStartPos = lCoinData.myPosition;	
 			}
 			
 
-				for (int i =0; i<mc.myCount; i++ )
+				for (int i =0; i<lCoinData.myCount; i++ )
 				{
-					GameObject g =(GameObject) GameObject.Instantiate(myHeartPrefab);
-					MovingCoin mv = g.AddComponent<MovingCoin>();
+					GameObject lHeart =(GameObject) GameObject.Instantiate(myHeartPrefab);
+					MovingCoin lMovingCoin = lHeart.AddComponent<MovingCoin>();
 					
-					g.transform.parent = myTransform;
-					mv.SetScale(ref poss, ref pose, ref mc.myStartScale, ref mc.myTargetScale, mc.myDelayTimer * i, mc.myUseStartZ);
+					lHeart.transform.parent = myTransform;
+					lMovingCoin.SetScale(ref lStartPos, ref lTargetPos, ref lCoinData.myStartScale, ref lCoinData.myTargetScale, lCoinData.myDelayTimer * i, lCoinData.myUseStartZ);
 									
 				}
 						
