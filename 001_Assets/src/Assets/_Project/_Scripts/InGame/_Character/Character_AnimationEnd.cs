@@ -130,12 +130,12 @@ public class CharacterAnimationEnd : MonoBehaviour
 		{
 			for (int i = myCurrentProps.Count -1; i>=0; i--)
 			{
-				PropScaler p =myCurrentProps[i].GetComponent<PropScaler>(); 
-				if (p == null)
+				PropScaler lPropScaler =myCurrentProps[i].GetComponent<PropScaler>(); 
+				if (lPropScaler == null)
 				{
 					continue;	
 				}
-				p.BeginScaleDown();
+				lPropScaler.BeginScaleDown();
 				myCurrentProps.RemoveAt(i);
 			}
 		}
@@ -143,23 +143,23 @@ public class CharacterAnimationEnd : MonoBehaviour
 		myInCompleteState = 1;
 		
 		myWinCondition = hasWon;
-		CostumeList list = myLoseCostume;
+		CostumeList lCostume = myLoseCostume;
 		if (hasWon)
 		{
-			list = myWinCostume; 
+			lCostume = myWinCostume; 
 		}
 		
-		GameObject prop = GameObject.Instantiate(list.myList[0].myProp) as GameObject;
-		Transform pt = prop.transform;
-		pt.localScale = new Vector3(1,1,1);
+		GameObject prop = GameObject.Instantiate(lCostume.myList[0].myProp) as GameObject;
+		Transform lPropTransform = prop.transform;
+		lPropTransform.localScale = new Vector3(1,1,1);
 		prop.AddComponent<PropScalerOnlyDown>();
 		                            
-		Vector3 pos = pt.localPosition;
-		Quaternion rot = pt.localRotation;
+		Vector3 pos = lPropTransform.localPosition;
+		Quaternion rot = lPropTransform.localRotation;
 
-		pt.parent = list.myList[0].myTransformation;
-		pt.localPosition = pos;
-		pt.localRotation = rot;
+		lPropTransform.parent = lCostume.myList[0].myTransformation;
+		lPropTransform.localPosition = pos;
+		lPropTransform.localRotation = rot;
 
 		myCurrentProps.Add(prop);
 												
@@ -346,8 +346,7 @@ public class CharacterAnimationEnd : MonoBehaviour
 		}
 		
 		
-		int cur = myCurrentProps.Count;
-		if (cur > 0)
+		if (myCurrentProps.Count > 0)
 		{
 			for (int i = myCurrentProps.Count -1; i>=0; i--)
 			{
@@ -365,14 +364,14 @@ public class CharacterAnimationEnd : MonoBehaviour
 			{
 				GameObject prop = GameObject.Instantiate(myCostumeObjects[rand].myList[i].myProp) as GameObject;
 				prop.AddComponent<PropScaler>();
-				Transform pt = prop.transform;
+				Transform lPropTransform = prop.transform;
 				
-				Vector3 pos = pt.localPosition;
-				Quaternion rot = pt.localRotation;
+				Vector3 pos = lPropTransform.localPosition;
+				Quaternion rot = lPropTransform.localRotation;
 
-				pt.parent = myCostumeObjects[rand].myList[i].myTransformation;
-				pt.localPosition = pos;
-				pt.localRotation = rot;
+				lPropTransform.parent = myCostumeObjects[rand].myList[i].myTransformation;
+				lPropTransform.localPosition = pos;
+				lPropTransform.localRotation = rot;
 
 				myCurrentProps.Add(prop);			
 			}

@@ -103,17 +103,17 @@ public class PresentationCharacters : MonoBehaviour
 		}		
 		else if (aMessage.PMMessageType == PMMessageType.PM_END_ANIMATION_FUNK)
 		{
-			CharacterState so = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
-			if (so == CharacterState.CS_ONLY_LEFT)
+			CharacterState lState = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
+			if (lState == CharacterState.CS_ONLY_LEFT)
 			{
 				myLeftCharacter.PlayEndAnimation();
 			}
-			else if (so == CharacterState.CS_BOTH)
+			else if (lState == CharacterState.CS_BOTH)
 			{
 				myLeftCharacter.PlayEndAnimation();
 				myRightCharacter.PlayEndAnimation();
 			}
-			else if (so == CharacterState.CS_ONLY_RIGHT)
+			else if (lState == CharacterState.CS_ONLY_RIGHT)
 			{
 				myRightCharacter.PlayEndAnimation();
 			}
@@ -139,22 +139,22 @@ public class PresentationCharacters : MonoBehaviour
 		
 	private void StartInIdle()
 	{
-		CharacterState so = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
+		CharacterState lState = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
 						
-		if (so == CharacterState.CS_ONLY_LEFT)
+		if (lState == CharacterState.CS_ONLY_LEFT)
 		{
 			myLeftCharacter.gameObject.SetActiveRecursively(true);			
 			myLeftCharacter.PlayIdle();			
 			myRightCharacter.gameObject.SetActiveRecursively(false);
 		}
-		else if (so == CharacterState.CS_BOTH)
+		else if (lState == CharacterState.CS_BOTH)
 		{
 			myLeftCharacter.gameObject.SetActiveRecursively(true);			
 			myLeftCharacter.PlayIdle();
 			myRightCharacter.gameObject.SetActiveRecursively(true);
 			myRightCharacter.PlayIdle();
 		}
-		else if (so == CharacterState.CS_ONLY_RIGHT)
+		else if (lState == CharacterState.CS_ONLY_RIGHT)
 		{
 			myRightCharacter.gameObject.SetActiveRecursively(true);
 			myRightCharacter.PlayIdle();
@@ -164,22 +164,22 @@ public class PresentationCharacters : MonoBehaviour
 		
 	private void StartByJumpingIn(bool aWinCondition)
 	{
-		CharacterState so = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
+		CharacterState lState = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
 						
-		if (so == CharacterState.CS_ONLY_LEFT)
+		if (lState == CharacterState.CS_ONLY_LEFT)
 		{
 			myLeftCharacter.gameObject.SetActiveRecursively(true);			
 			myLeftCharacter.SetWinCondition (aWinCondition);						
 			myRightCharacter.gameObject.SetActiveRecursively(false);
 		}
-		else if (so == CharacterState.CS_BOTH)
+		else if (lState == CharacterState.CS_BOTH)
 		{
 			myRightCharacter.gameObject.SetActiveRecursively(true);
 			myRightCharacter.SetWinCondition (aWinCondition);
 			myLeftCharacter.gameObject.SetActiveRecursively(true);			
 			myLeftCharacter.SetWinCondition (aWinCondition);			
 		}
-		else if (so == CharacterState.CS_ONLY_RIGHT)
+		else if (lState == CharacterState.CS_ONLY_RIGHT)
 		{
 			myRightCharacter.gameObject.SetActiveRecursively(true);
 			myRightCharacter.SetWinCondition (aWinCondition);
@@ -190,22 +190,22 @@ public class PresentationCharacters : MonoBehaviour
 	
 	private void StartByJumpingIn()
 	{
-		CharacterState so = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
+		CharacterState lState = myCharacterStates[RootSingleton.GetInstance().CurrentWorldID];
 						
-		if (so == CharacterState.CS_ONLY_LEFT)
+		if (lState == CharacterState.CS_ONLY_LEFT)
 		{
 			myLeftCharacter.gameObject.SetActiveRecursively(true);			
 			myLeftCharacter.PlayStart();			
 			myRightCharacter.gameObject.SetActiveRecursively(false);
 		}
-		else if (so == CharacterState.CS_BOTH)
+		else if (lState == CharacterState.CS_BOTH)
 		{
 			myRightCharacter.gameObject.SetActiveRecursively(true);			
 			myRightCharacter.PlayStart();			
 			myLeftCharacter.gameObject.SetActiveRecursively(true);			
 			myLeftCharacter.PlayStart();				
 		}
-		else if (so == CharacterState.CS_ONLY_RIGHT)
+		else if (lState == CharacterState.CS_ONLY_RIGHT)
 		{
 			myRightCharacter.gameObject.SetActiveRecursively(true);
 			myRightCharacter.PlayStart();
