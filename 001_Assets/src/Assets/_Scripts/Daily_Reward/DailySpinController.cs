@@ -219,8 +219,8 @@ public class DailySpinController : MonoBehaviour
 			for (int i = 0; i < 10; i++)
 			{
 				coin = (GameObject) GameObject.Instantiate(myCoinInstance);
-		    	MovingCoin temp = coin.AddComponent<MovingCoin>();
-		    	temp.SetScale(ref endPos, ref startPos, ref sizeV, ref sizeV, 0.5f * i, true);
+		    	MovingCoin lMovingCoin = coin.AddComponent<MovingCoin>();
+		    	lMovingCoin.SetScale(ref endPos, ref startPos, ref sizeV, ref sizeV, 0.5f * i, true);
 			}
 		}
 	}

@@ -111,11 +111,11 @@ public class ChestChainManager : MonoBehaviour
 			mySpline.SetAddMode();
 			
 			myRealLineRenderer.SetVertexCount(101);
-		   float myTime = 0.1f * elapsed;
+		   float lMaxTime = 0.1f * elapsed;
 		   myRealLineRenderer.SetPosition(0, myCurrentChain[0].transform.position);
 		   for(int i = 1; i <= 100; ++i) 
 			{
-		        float time = i * myTime / 100.0f;
+		        float time = i * lMaxTime / 100.0f;
 		        Vector3 position = mySpline.GetHermiteAtTime(time);
 		
 		        position.z = -1.1f;
