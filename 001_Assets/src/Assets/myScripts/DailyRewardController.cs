@@ -127,7 +127,7 @@ public class DailyRewardController : MonoBehaviour
 		
 		myCloseButtonObject.SetActiveRecursively(true);
 		myCloseButtonRoot.localScale = new Vector3(0.01f, 0.01f, 0.01f);
-		Tween buttonTween = Go.to(myCloseButtonRoot, 1f, new TweenConfig().scale( new Vector3(1f, 1f, 1f), false)
+		Go.to(myCloseButtonRoot, 1f, new TweenConfig().scale( new Vector3(1f, 1f, 1f), false)
 										 .setDelay(2.0f)
 										 .setIterations(1, LoopType.RestartFromBeginning)
 										 .onComplete(OnTweenComplete)

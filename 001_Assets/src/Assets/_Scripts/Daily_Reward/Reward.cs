@@ -117,7 +117,7 @@ public class Reward : MonoBehaviour
 			for(int i = 0; i < myRewards.Count; ++i)
 				myRewards[i].myCheckedObject.active = true;
 			
-			mySlotRewardMaxAlpha = 0.7f;
+			mySlotRewardMaxAlpha = CHECKED_ALPHA;
 			
 			myBG.color = new Color(0.722f, 0.722f, 0.722f, 1);
 		}
@@ -151,7 +151,7 @@ public class Reward : MonoBehaviour
 		myTransform.localPosition = new Vector3(0.0f, -1847.788f, -689.0174f);
       myTransform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
-		Tween ret = Go.to(myTransform, 0.9f, 
+		Go.to(myTransform, 0.9f, 
 							new TweenConfig()
 							.localPosition(new Vector3(0f, -544.4321f, -689.0174f))
 							.scale(new Vector3(6.826884f, 6.826884f, 6.826884f))
@@ -211,9 +211,9 @@ public class Reward : MonoBehaviour
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_UPDATE_MONEY);
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_MOVE_COINS, myCoinData);
 		
-		Vector3 ret = myRewards[myCurrentRewardIndex].myParticleTransform.position;
-		ret.z -= 0.25f;
-		RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(ret, (int)Particles_Prefabs.PARTICLE_DAILY_REWARD_CHECKED);
+		Vector3 lParticlePos = myRewards[myCurrentRewardIndex].myParticleTransform.position;
+		lParticlePos.z -= 0.25f;
+		RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(lParticlePos, (int)Particles_Prefabs.PARTICLE_DAILY_REWARD_CHECKED);
 		
 		myRewards[myCurrentRewardIndex].myCheckedObject.active = true;
 		myRewards[myCurrentRewardIndex].myIcon.alpha = CHECKED_ALPHA;
@@ -228,9 +228,9 @@ public class Reward : MonoBehaviour
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_ADD_HEARTS, myHeartDataStruct);
 		Postmaster.GetInstance().SendMessage(PMMessageType.PM_MOVE_HEARTS, myHeartData);
 		
-		Vector3 ret = myRewards[myCurrentRewardIndex].myParticleTransform.position;
-		ret.z -= 0.25f;
-		RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(ret, (int)Particles_Prefabs.PARTICLE_DAILY_REWARD_CHECKED);
+		Vector3 lParticlePos = myRewards[myCurrentRewardIndex].myParticleTransform.position;
+		lParticlePos.z -= 0.25f;
+		RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(lParticlePos, (int)Particles_Prefabs.PARTICLE_DAILY_REWARD_CHECKED);
 		
 		myRewards[myCurrentRewardIndex].myCheckedObject.active = true;
 		myRewards[myCurrentRewardIndex].myIcon.alpha = CHECKED_ALPHA;
@@ -239,9 +239,9 @@ public class Reward : MonoBehaviour
 	
 	private void GiveToken()
 	{
-		Vector3 ret = myRewards[myCurrentRewardIndex].myParticleTransform.position;
-		ret.z -= 0.25f;
-		RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(ret, (int)Particles_Prefabs.PARTICLE_DAILY_REWARD_CHECKED);
+		Vector3 lParticlePos = myRewards[myCurrentRewardIndex].myParticleTransform.position;
+		lParticlePos.z -= 0.25f;
+		RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(lParticlePos, (int)Particles_Prefabs.PARTICLE_DAILY_REWARD_CHECKED);
 		myRewards[myCurrentRewardIndex].myCheckedObject.active = true;
 		myRewards[myCurrentRewardIndex].myIcon.alpha = CHECKED_ALPHA;
 		myRewards[myCurrentRewardIndex].myLabel.alpha = CHECKED_ALPHA;
@@ -249,7 +249,7 @@ public class Reward : MonoBehaviour
 	
 	private void MoveToPosition()
 	{
-		Tween ret = Go.to(myTransform, 0.8f, 
+		Go.to(myTransform, 0.8f, 
 							new TweenConfig()
 							.localPosition(myTargetPosition)
 							.scale(myTargetScale)
