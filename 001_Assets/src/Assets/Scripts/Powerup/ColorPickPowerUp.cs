@@ -6,11 +6,11 @@ public class ColorPickPowerUp : PowerUp
 {
 	private List<GameObject> myShapesToExplode;
 
-	private static int LengthComparer(GameObject gameObjectA, GameObject gameObjectB)
+	private static int XPositionComparer(GameObject gameObjectA, GameObject gameObjectB)
 	{
-		float lengthA = gameObjectA.transform.position.x;
-		float lengthB = gameObjectB.transform.position.x;
-		return lengthA.CompareTo(lengthB);
+		float lXPositionA = gameObjectA.transform.position.x;
+		float lXPositionB = gameObjectB.transform.position.x;
+		return lXPositionA.CompareTo(lXPositionB);
 	}
 	
 	public override void Execute()
@@ -38,7 +38,7 @@ public class ColorPickPowerUp : PowerUp
 			}
 		}
 		// Shapes are sorted in the array from right to left, here we need to sort them left to right, because of the visual effect wanted.
-		myShapesToExplode.Sort(LengthComparer);
+		myShapesToExplode.Sort(XPositionComparer);
 
 		GameObject colorPickUpdater = Instantiate(MainSingleton.GetInstance().PowerUpManager.myColorpickUpdater) as GameObject;
 		colorPickUpdater.GetComponent<ColorPickPowerUpUpdater>().SetShapesToExplode(myShapesToExplode);
