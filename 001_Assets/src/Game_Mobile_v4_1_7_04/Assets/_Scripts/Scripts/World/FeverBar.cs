@@ -7,8 +7,8 @@ public class FeverBar : MonoBehaviour
     public Vector4 myColor { get; set; }
 
     public bool myIsTutorial = false;
-    public Color startColor = new Vector4( 0f, 1f, (float)232f/255f, 1f );
-    public Color endColor = new Vector4( 1f, (float)226f/255f, 0f, 1f );
+    public Color startColor = new Vector4( 0f, 1f, 232f/255f, 1f );
+    public Color endColor = new Vector4( 1f, 226f/255f, 0f, 1f );
     public ParticleSystem myParticleEmpty = null;
     public Renderer myRenderer;
 
