@@ -745,7 +745,7 @@ public class WorldMenuManager : AnimationIgnoreTimeScale
                 }
             }
             
-            Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, 3);
+            Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, (int)PresentationEndStates.PES_DEACTIVATE_LIGHTS);
             for (int i = 0; i < myFadeBoxColliders.Count; i++)
             {
                 myFadeBoxColliders[i].enabled = false;

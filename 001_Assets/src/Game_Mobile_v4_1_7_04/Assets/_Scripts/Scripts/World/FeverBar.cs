@@ -211,7 +211,7 @@ public class FeverBar : MonoBehaviour
                         Go.to( this, 0.8f, new TweenConfig().floatProp( "myProcentageBar", 0f, false ).setUpdateType( UpdateType.Update ) );
                     }
 
-                    if( (int)aMessage.UserData == 10 )
+                    if( (int)aMessage.UserData == (int)PresentationEndStates.PES_FADE_SCORE_AND_TIME )
                     {
                         myStopUpdate = true;
                         myTimeBonus = true;
