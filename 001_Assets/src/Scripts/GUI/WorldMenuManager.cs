@@ -757,7 +757,7 @@ public class WorldMenuManager : AnimationIgnoreTimeScale
             }
             myWidgetAlpha = 0.0f;
             myStartWidgetFade = true;
-            Tween widgetTween = Go.to(this, 0.3f, new TweenConfig().setUpdateType(UpdateType.Normal).setDelay(startDelay).floatProp("myWidgetAlpha", 1.0f, false).onComplete(OnWidgetFadeTweenComplete));
+            Go.to(this, 0.3f, new TweenConfig().setUpdateType(UpdateType.Normal).setDelay(startDelay).floatProp("myWidgetAlpha", 1.0f, false).onComplete(OnWidgetFadeTweenComplete));
         }
         
     }
@@ -785,11 +785,11 @@ public class WorldMenuManager : AnimationIgnoreTimeScale
     {
         Tween tween = (Tween)aTween;
         Transform star = (Transform)tween.target;
-        ParticleSystem B = RootSingleton.GetInstance().ParticleSystemFactory.GetSystem(RootSingleton.ESystem.StarParticle);
-        B.transform.rotation = star.rotation;
-        B.transform.parent = star;
-        B.transform.localPosition = new Vector3(0.0f, 0.0f, -43.09795f);
-        B.Play();
+        ParticleSystem lParticle = RootSingleton.GetInstance().ParticleSystemFactory.GetSystem(RootSingleton.ESystem.StarParticle);
+        lParticle.transform.rotation = star.rotation;
+        lParticle.transform.parent = star;
+        lParticle.transform.localPosition = new Vector3(0.0f, 0.0f, -43.09795f);
+        lParticle.Play();
 
         if (aTween.id == 0)
         {
@@ -820,13 +820,13 @@ public class WorldMenuManager : AnimationIgnoreTimeScale
     {
         Tween tween = (Tween)aTween;
         Transform star = (Transform)tween.target;
-        ParticleSystem B = RootSingleton.GetInstance().ParticleSystemFactory.GetSystem(RootSingleton.ESystem.StarLevelComplete);
-        B.transform.rotation = star.rotation;
-        B.transform.parent = star;
-        B.transform.localPosition = new Vector3(0.0f, 0.0f, -46.0f);
-        B.Clear(true);
-        B.Play();
-        myStarParticles.Add(B);
+        ParticleSystem lParticle = RootSingleton.GetInstance().ParticleSystemFactory.GetSystem(RootSingleton.ESystem.StarLevelComplete);
+        lParticle.transform.rotation = star.rotation;
+        lParticle.transform.parent = star;
+        lParticle.transform.localPosition = new Vector3(0.0f, 0.0f, -46.0f);
+        lParticle.Clear(true);
+        lParticle.Play();
+        myStarParticles.Add(lParticle);
     }
 
     private void ResetLevelComplete()
