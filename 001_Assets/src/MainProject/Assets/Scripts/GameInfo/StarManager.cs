@@ -75,7 +75,6 @@ public class StarManager : MonoBehaviour
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_HIDE_MAIN_MENU_RESTART);
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_MUTE_SOUND);
         Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.VALDEDOR_GUI_INGAME_HIDE);
-        string level1 = "Level1";
 
         myFeverBar = transform;
         myFeverBar.localPosition = new Vector3(859.3546f, -2729.741f, -168.0000f);
@@ -86,7 +85,7 @@ public class StarManager : MonoBehaviour
 
         myFeverbarTween.autoRemoveOnComplete = false;
 
-        if (RootSingleton.GetInstance().DontShowInGameGuiStartUp && RootSingleton.GetInstance().CurrentLevelToLoad != level1)
+        if (RootSingleton.GetInstance().DontShowInGameGuiStartUp && RootSingleton.GetInstance().CurrentLevelToLoad != "Level1")
         {
             myFeverbarTween.pause();
         }
