@@ -20,7 +20,7 @@ public class StarManager : MonoBehaviour
     public Transform myTimeBonusRoot;
     public UILabel myTimeBonusLabel;
 
-	private float myTenSecondsLeft;
+	private float myLowTimeWarningStart;
     private bool mySendTheMessage;
     private int myCurrentIndex;
     private bool myMoveOut;
@@ -131,7 +131,7 @@ public class StarManager : MonoBehaviour
         myMaxScore = myWinCondition.myStarThreeScore;
         myBarSpeed = myMaxScore * 0.4f;
 
-        myTenSecondsLeft = myWinCondition.myTotalTime - 15;
+        myLowTimeWarningStart = myWinCondition.myTotalTime - 15;
         myTime.text = CustomUtility.SecondsToMinutesInGame((int)myWinCondition.myTotalTime);
 
         Vector3 positionDistance = myStars[2].transform.parent.localPosition - myStarStart.localPosition;
@@ -181,7 +181,7 @@ public class StarManager : MonoBehaviour
 
 
 
-        if (!mySendTheMessage && time > myTenSecondsLeft)
+        if (!mySendTheMessage && time > myLowTimeWarningStart)
         {
             mySendTheMessage = true;
             Postmaster.GetInstance().SendMessage(PMMessageType.PM_CROSSFADE_HIGH_SHAPE_COUNT, 1);
@@ -362,7 +362,7 @@ public class StarManager : MonoBehaviour
         else if (aMessage.PMMessageType == PMMessageType.PM_EXTRA_TIME)
         {
             mySendTheMessage = false;
-            myTenSecondsLeft = myWinCondition.myTotalTime - 15f;
+            myLowTimeWarningStart = myWinCondition.myTotalTime - 15f;
             MainSingleton.GetInstance().ChainManager.IsDragStopped = false;
             MainSingleton.GetInstance().WinCondition.myHaveLost = false;
             myIsTimeScaleing = false;
