@@ -98,7 +98,7 @@ public class AwesomeManager : MonoBehaviour
 
     Vector3 Separation(GameObject aObject)
     {
-        Vector3 resultear = Vector3.zero;
+        Vector3 lResult = Vector3.zero;
         Vector3 firstPos = aObject.transform.position;
 
         for (int i = myActiveTexts.Count - 1; i >= 0; --i)
@@ -114,11 +114,11 @@ public class AwesomeManager : MonoBehaviour
                 if (distance == 0)
                     continue;
 
-                resultear += distVec.normalized / (distance * 2);
+                lResult += distVec.normalized / (distance * 2);
             }
         }
 
-        return resultear;
+        return lResult;
     }
 
 
