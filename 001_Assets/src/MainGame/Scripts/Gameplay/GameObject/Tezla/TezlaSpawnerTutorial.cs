@@ -57,8 +57,7 @@ public class TezlaSpawnerTutorial : MonoBehaviour
 					lineRenderer.SetPosition(1, position);
 					TezlaArm tezlaArm = new TezlaArm();
 					tezlaArm.myLine = lineRenderer;
-					int index = i;
-					tezlaArm.myTarget = this.myTargets[index];
+					tezlaArm.myTarget = this.myTargets[i];
 					tezlaArm.myTimeToExecute = UnityEngine.Random.Range(0f, 0.3f);
 					tezlaArm.myElapsedTime = 0f;
 					this.myArms.Add(tezlaArm);
@@ -69,9 +68,9 @@ public class TezlaSpawnerTutorial : MonoBehaviour
 				this.myArms[j].myElapsedTime += Time.deltaTime;
 				if (this.myArms[j].myElapsedTime >= this.myArms[j].myTimeToExecute)
 				{
-					Vector3 position2 = this.myArms[j].myTarget.transform.position;
-					position2.z -= 0.5f;
-					this.myArms[j].myLine.SetPosition(1, position2);
+					Vector3 lTargetPosition = this.myArms[j].myTarget.transform.position;
+					lTargetPosition.z -= 0.5f;
+					this.myArms[j].myLine.SetPosition(1, lTargetPosition);
 					this.myArms[j].myLine.animation.Play();
 					Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_CHAIN_POWER_UP_3_ZAPPER);
 					this.myRemoveQueue.Add(this.myArms[j]);
@@ -84,8 +83,8 @@ public class TezlaSpawnerTutorial : MonoBehaviour
 				{
 					if (!this.myRemoveQueue[k].myLine.animation.isPlaying)
 					{
-						Vector3 position3 = this.myRemoveQueue[k].myTarget.transform.position + this.myParticleSystemOffset;
-						RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(position3, SYSTEM_TYPE.ST_TEZLA_EXECUTION);
+						Vector3 lExecutionPosition = this.myRemoveQueue[k].myTarget.transform.position + this.myParticleSystemOffset;
+						RootSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(lExecutionPosition, SYSTEM_TYPE.ST_TEZLA_EXECUTION);
 						this.myRemoveQueue[k].myTarget.active = false;
 						UnityEngine.Object.Destroy(this.myRemoveQueue[k].myLine.gameObject);
 						this.myRemoveQueue.RemoveAt(k);
