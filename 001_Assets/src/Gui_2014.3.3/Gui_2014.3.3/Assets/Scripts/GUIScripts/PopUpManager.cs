@@ -41,26 +41,26 @@ public class PopUpManager : MonoBehaviour
     {
         if (aMessage.PMMessageType == PMMessageType.PM_SHOW_POP_UP)
         {
-            PopUpStruct myStruct = (PopUpStruct)aMessage.UserData;
+            PopUpStruct lStruct = (PopUpStruct)aMessage.UserData;
 
-            if (myCurrentScaleScreen == myPupUps[(int)myStruct.myScreen])
+            if (myCurrentScaleScreen == myPupUps[(int)lStruct.myScreen])
                 return;
 
-            GameObject myDeactiveObj = null;
+            GameObject lDeactiveObj = null;
             if (myCurrentScaleScreen != null)
             {
-                myDeactiveObj = myCurrentScaleScreen.gameObject;
+                lDeactiveObj = myCurrentScaleScreen.gameObject;
 
                 if (myCurrentPopScreen == PopUpScreens.PUS_DAILY_REWARD_SCREEN)
                     return;
             }
-            myCurrentScaleScreen = myPupUps[(int)myStruct.myScreen];
+            myCurrentScaleScreen = myPupUps[(int)lStruct.myScreen];
             myCurrentScaleScreen.gameObject.SetActiveRecursively(true);
-            myCurrentScaleScreen.Activate(myStruct.myTarget, myDeactiveObj);
+            myCurrentScaleScreen.Activate(lStruct.myTarget, lDeactiveObj);
             myCollider.enabled = true;
-            myCurrentPopScreen = myStruct.myScreen;
+            myCurrentPopScreen = lStruct.myScreen;
             myPopUpFade.SetActiveRecursively(true);
-            myLastPopStruct = myStruct;
+            myLastPopStruct = lStruct;
             myHideScreen = false;
             
         }
@@ -70,10 +70,10 @@ public class PopUpManager : MonoBehaviour
                 return;
 				if(myBackToLastPopUp)
 				{
-                    GameObject myDeactiveObj = myCurrentScaleScreen.gameObject;
+                    GameObject lDeactiveObj = myCurrentScaleScreen.gameObject;
 					myCurrentScaleScreen = myPupUps[(int)myLastPopStruct.myScreen];
                 	myCurrentScaleScreen.gameObject.SetActiveRecursively(true);
-                	myCurrentScaleScreen.Activate(myLastPopStruct.myTarget, myDeactiveObj);
+                	myCurrentScaleScreen.Activate(myLastPopStruct.myTarget, lDeactiveObj);
                 	myCollider.enabled = true;
                 	myCurrentPopScreen = myLastPopStruct.myScreen;
                 	myPopUpFade.SetActiveRecursively(true);
@@ -89,19 +89,19 @@ public class PopUpManager : MonoBehaviour
         }
         else if (aMessage.PMMessageType == PMMessageType.PM_SHOW_POP_UP_SAVE_LAST)
         {
-            PopUpStruct myStruct = (PopUpStruct)aMessage.UserData;
+            PopUpStruct lStruct = (PopUpStruct)aMessage.UserData;
 
-             GameObject myDeactiveObj = null;
+             GameObject lDeactiveObj = null;
             if (myCurrentScaleScreen != null)
             {
-                myDeactiveObj = myCurrentScaleScreen.gameObject;
+                lDeactiveObj = myCurrentScaleScreen.gameObject;
                 myBackToLastPopUp = true;
             }
-            myCurrentScaleScreen = myPupUps[(int)myStruct.myScreen];
+            myCurrentScaleScreen = myPupUps[(int)lStruct.myScreen];
             myCurrentScaleScreen.gameObject.SetActiveRecursively(true);
-            myCurrentScaleScreen.Activate(myStruct.myTarget, myDeactiveObj);
+            myCurrentScaleScreen.Activate(lStruct.myTarget, lDeactiveObj);
             myCollider.enabled = true;
-            myCurrentPopScreen = myStruct.myScreen;
+            myCurrentPopScreen = lStruct.myScreen;
             myPopUpFade.SetActiveRecursively(true);
             myPopUpFade.GetComponent<PopUpFade>().myStopHide = true;
             myHideScreen = false;
