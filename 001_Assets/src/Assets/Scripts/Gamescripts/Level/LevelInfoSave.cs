@@ -53,8 +53,7 @@ public class LevelInfoSave : MonoBehaviour
 	
 	public void CalculateNextLevelInfo()
 	{
-		string levelname = "Level" + ( myLevelID + 1 ).ToString();
-		myLevelName = levelname;
+		myLevelName = "Level" + ( myLevelID + 1 ).ToString();
 		myLevelID = myLevelID + 1;
 		
 		myWorldID = RootSingleton.GetInstance().GlobalLevelInfoManager.GetWorldID( myLevelID );
@@ -64,8 +63,7 @@ public class LevelInfoSave : MonoBehaviour
 		
 	public string GetNextLevelName()
 	{
-		string levelname = "Level" + ( myLevelID + 1 ).ToString();
-		return levelname;
+		return "Level" + ( myLevelID + 1 ).ToString();
 	}
 	
 	public string GetNextWorldName()
@@ -81,8 +79,8 @@ public class LevelInfoSave : MonoBehaviour
 	{
 		myDidWin = didWin;
 		Player player = RootSingleton.GetInstance().Player;
-		string PrefName = myLevelName + "_HighScore";
-		int oldHighScoreLevel = PlayerPrefs.GetInt( PrefName );
+		string highScorePrefName = myLevelName + "_HighScore";
+		int oldHighScoreLevel = PlayerPrefs.GetInt( highScorePrefName );
 
 		myCurrentStars = 0;
 		if ( !MainSingleton.GetInstance().ShapeContainer.myLosedOnComplete )
@@ -108,7 +106,7 @@ public class LevelInfoSave : MonoBehaviour
 		
 		if ( myCurrentScore > oldHighScoreLevel )
 		{
-			PlayerPrefs.SetInt( PrefName, myCurrentScore );
+			PlayerPrefs.SetInt( highScorePrefName, myCurrentScore );
 			myMadeHighScore = true;
 		}
 		
@@ -149,19 +147,19 @@ public class LevelInfoSave : MonoBehaviour
 				PlayerPrefs.SetInt( "StarCap_" + worldNewUnlockedName + "_Unlocked", 1 );
 			}
 			
-			string tempStarsWorld = myWorldName + "_Total_Stars";
-			int worldStars = PlayerPrefs.GetInt( tempStarsWorld );
+			string worldStarsPrefName = myWorldName + "_Total_Stars";
+			int worldStars = PlayerPrefs.GetInt( worldStarsPrefName );
 			worldStars += starDiff;
-			PlayerPrefs.SetInt( tempStarsWorld, worldStars );
+			PlayerPrefs.SetInt( worldStarsPrefName, worldStars );
 			
-			RootSingleton.GetInstance().AchiementsManager.GotAllStars( ref tempStarsWorld, ref worldStars );
+			RootSingleton.GetInstance().AchiementsManager.GotAllStars( ref worldStarsPrefName, ref worldStars );
 		}
 		else
 		{
 			myCurrentCoins = PlayerPrefs.GetInt( myWorldName + "_Star0_Reward" );
 		}
-		float tempFloat = 1;
-		myCurrentCoins = ( int )( myCurrentCoins * tempFloat );
+		float coinMultiplier = 1;
+		myCurrentCoins = ( int )( myCurrentCoins * coinMultiplier );
 		player.Money += myCurrentCoins;
 		if ( myCurrentStars < 3 )
 		{
@@ -191,7 +189,6 @@ public class LevelInfoSave : MonoBehaviour
 	
 	private void SaveSecFromNextStar( int aNrOfStars )
 	{
-		WinCondition winCondition = MainSingleton.GetInstance().WinCondition;
 	    PlayerPrefs.SetFloat( myLevelName + "_SecToNextStar", 10.0f );
 	}
 	
