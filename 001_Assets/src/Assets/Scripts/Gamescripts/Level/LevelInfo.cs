@@ -25,8 +25,7 @@ public class LevelInfo : MonoBehaviour
 		
 		myLevelName = this.gameObject.name;
 		myWorldName = this.transform.parent.parent.gameObject.name;
-		string intParseString = myLevelName.Substring( 5 );
-		myLevelID = int.Parse( intParseString );
+		myLevelID = int.Parse( myLevelName.Substring( 5 ) );
 		if ( !PlayerPrefs.HasKey( myLevelName + "_SecToNextStar" ) )
 		{
 			PlayerPrefs.SetFloat( myLevelName + "_SecToNextStar", 0.0f );
@@ -58,8 +57,7 @@ public class LevelInfo : MonoBehaviour
 	
 	private void FindNextLevelInfo()
 	{
-		string levelname = "Level" + ( myLevelID + 1 ).ToString();
-		GameObject level = GameObject.Find( levelname );
+		GameObject level = GameObject.Find( "Level" + ( myLevelID + 1 ).ToString() );
 		
 		if ( level != null )
 		{
@@ -76,17 +74,17 @@ public class LevelInfo : MonoBehaviour
 			myStars[ i ].active = false;
 		}
 		
-		string TempNameString = myLevelName + "_Locked";
+		string lockedPrefName = myLevelName + "_Locked";
 		
 		bool locked = true;
 		
-		if( PlayerPrefs.HasKey( TempNameString ) )
+		if( PlayerPrefs.HasKey( lockedPrefName ) )
 		{
-			locked = BoolIntConverter( PlayerPrefs.GetInt( TempNameString ) );
+			locked = BoolIntConverter( PlayerPrefs.GetInt( lockedPrefName ) );
 		}
 		else
 		{
-			PlayerPrefs.SetInt( TempNameString, 1 );
+			PlayerPrefs.SetInt( lockedPrefName, 1 );
 		}
 		
 		int nrOfStars = PlayerPrefs.GetInt( myLevelName + "_NrOfStars", 0 );
@@ -122,8 +120,7 @@ public class LevelInfo : MonoBehaviour
 			{
 				hasAmulet = true;
 			}
-			string tempPrefName = "FB_CHEST_ACTIVE_WORLD_" + myWorldID.ToString();
-			if ( PlayerPrefs.GetInt( tempPrefName ) == myLevelID )
+			if ( PlayerPrefs.GetInt( "FB_CHEST_ACTIVE_WORLD_" + myWorldID.ToString() ) == myLevelID )
 			{
 				if ( hasAmulet )
 				{
