@@ -31,9 +31,9 @@ public class LevelDots : MonoBehaviour
 	{
 		if ( aMessage.PMMessageType == PMMessageType.PM_CHANGE_WOLRD_DOTS )
 		{
-			int tempValue = (int)aMessage.UserData;
+			int worldOffset = (int)aMessage.UserData;
 			
-			if( tempValue == 0 )
+			if( worldOffset == 0 )
 			{
 				myTransform.GetChild( myLastValue ).GetComponent<UISprite>().spriteName = "Shop_Dot_UnChecked";
 				myTransform.GetChild( myWorldIndex ).GetComponent<UISprite>().spriteName = "Shop_Dot";
@@ -42,9 +42,9 @@ public class LevelDots : MonoBehaviour
 			else
 			{
 				myTransform.GetChild( myLastValue ).GetComponent<UISprite>().spriteName = "Shop_Dot_UnChecked";
-				myTransform.GetChild( myWorldIndex + tempValue ).GetComponent<UISprite>().spriteName = "Shop_Dot";
+				myTransform.GetChild( myWorldIndex + worldOffset ).GetComponent<UISprite>().spriteName = "Shop_Dot";
 				myTransform.GetChild( myWorldIndex ).GetComponent<UISprite>().spriteName = "Shop_Dot_UnChecked";
-				myLastValue = myWorldIndex + tempValue;
+				myLastValue = myWorldIndex + worldOffset;
 			}			
 		}
 	}	

@@ -46,9 +46,9 @@ public class LevelInfoManager : MonoBehaviour
 		
 		LevelInfo levelInfo = myLevelInfos[ allLevelInfos[ 0 ].LevelID ];
 		myLevelSelectMarker.transform.parent = levelInfo.transform;
-		Vector3 temp = levelInfo.transform.position;
-		temp.z++;
-		myLevelSelectMarker.transform.position = temp;
+		Vector3 markerPosition = levelInfo.transform.position;
+		markerPosition.z++;
+		myLevelSelectMarker.transform.position = markerPosition;
 		myLevelSelectMarker.transform.localScale = new Vector3( 194.0f, 194.0f, 1.0f );
 		myLevelSelectMarker.active = false;
 
@@ -113,11 +113,11 @@ public class LevelInfoManager : MonoBehaviour
 	
 	private void SetMarker()
 	{
-		int playerProgess = PlayerPrefs.GetInt( "Player_Progress" );
-		if ( myLevelInfos.ContainsKey( playerProgess ) )
+		int playerProgress = PlayerPrefs.GetInt( "Player_Progress" );
+		if ( myLevelInfos.ContainsKey( playerProgress ) )
 		{
 			myLevelSelectMarker.active = true;
-			LevelInfo levelInfo = myLevelInfos[ playerProgess ];
+			LevelInfo levelInfo = myLevelInfos[ playerProgress ];
 			myLevelSelectMarker.transform.parent = levelInfo.transform;
 			myLevelSelectMarker.transform.localPosition = new Vector3( 0.0f, 0.0f, 175.0f );
 			myLevelSelectMarker.transform.localScale = new Vector3( 194.0f, 194.0f, 1.0f );
