@@ -229,8 +229,7 @@ public class ChainSpawner : MonoBehaviour
 			hitlist.Add (xHits[i]);
 		}
 		
-		RaycastComparer aRayCompare = new RaycastComparer();
-		hitlist.Sort (aRayCompare);
+		hitlist.Sort (new RaycastComparer());
 		for(int i = 0; i < hitlist.Count;i++)
 		{
 			RaycastHit xHit	=	(RaycastHit)hitlist[0];
@@ -281,15 +280,15 @@ public class ChainSpawner : MonoBehaviour
 		{
 			if (myCurrentChain.Count >= 3 && myCurrentType == GameShape.SHAPE_TYPE.ST_HEXAGON)
 			{
-				bool once =false;
+				bool lIsExpectedChain =false;
 				if (myCurrentChain.Count == myChainCount && myCurrentChain[myCurrentChain.Count - 1] == myLastObj)
 				{
 					Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_SHAPE_DESTROYED);
-					once = true;
-					GameObject myObj = MainSingleton.GetInstance().PowerUpManager.SpawnPowerUpAt(myCurrentChain[myCurrentChain.Count - 1], myCurrentChain.Count);
-					myObj.transform.Translate(0,0,-0.09621429f);
+					lIsExpectedChain = true;
+					GameObject lPowerUpObject = MainSingleton.GetInstance().PowerUpManager.SpawnPowerUpAt(myCurrentChain[myCurrentChain.Count - 1], myCurrentChain.Count);
+					lPowerUpObject.transform.Translate(0,0,-0.09621429f);
 					
-					ExplosivePowerUp xPowerUp = myObj.GetComponent<ExplosivePowerUp>();
+					ExplosivePowerUp xPowerUp = lPowerUpObject.GetComponent<ExplosivePowerUp>();
 					if (xPowerUp != null)
 					{
 						xPowerUp.myExplosionRadius = 5.0f;
@@ -298,7 +297,7 @@ public class ChainSpawner : MonoBehaviour
 
 				for (int i = 0; i < myCurrentChain.Count; i++)
 				{
-					if(myTutorialState == 0 && once)
+					if(myTutorialState == 0 && lIsExpectedChain)
 					{
 						myCurrentChain[i].GetComponent<GameShape>().RemoveFromQueue();
 					}
@@ -312,7 +311,7 @@ public class ChainSpawner : MonoBehaviour
 					}
 				}
 
-				if(myTutorialState == 0 && once)
+				if(myTutorialState == 0 && lIsExpectedChain)
 				{
 					myTutorialState = 1;
 					if(myDropChain != null)
