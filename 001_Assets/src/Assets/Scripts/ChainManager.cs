@@ -355,8 +355,8 @@ public class ChainManager : MonoBehaviour
             myLineRenderer.GetComponent<LineRenderer>().SetPosition(0, myCurrentChain[0].transform.position);
             for (int i = 1; i <= 100; i++)
             {
-                float val = (i * scaledElapsed)/100.0f;
-                Vector3 forwardPos = mySpline.GetHermiteAtTime(val);
+                float time = (i * scaledElapsed)/100.0f;
+                Vector3 forwardPos = mySpline.GetHermiteAtTime(time);
                 forwardPos.z = -0.45f;
                 myLineRenderer.GetComponent<LineRenderer>().SetPosition(i, forwardPos);
             }
@@ -495,13 +495,13 @@ public class ChainManager : MonoBehaviour
     void PlayDragAudio(int aCount)
     {
         string audioType = "AT_DRAG_TO_SHAPE_";
-        int drag = aCount;
-        if (drag > 0)
+        int count = aCount;
+        if (count > 0)
         {
-            if (drag > 10)
-                drag = 10;
+            if (count > 10)
+                count = 10;
 
-            audioType += drag.ToString();
+            audioType += count.ToString();
             Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, System.Enum.Parse(typeof(AudioType), audioType));
         }
     }
