@@ -41,7 +41,7 @@ public class RootSingleton
 
 	private Texture2D myAppIconTexture;
 
-	private bool IsToMain_Menu;
+	private bool myIsGoToMainMenu;
 	private bool IsAddHearts;
 	public GameObject myMainAppInit;
 
@@ -142,8 +142,8 @@ public class RootSingleton
 
 	public bool isGoToMainMenu
 	{
-		get{return IsToMain_Menu;}
-		set{IsToMain_Menu=value;}
+		get{return myIsGoToMainMenu;}
+		set{myIsGoToMainMenu=value;}
 	}
 	
 	
@@ -310,7 +310,6 @@ public class RootSingleton
 			string worldName = "World" + i + "_Unlocked";
 			if (UnityEngine.PlayerPrefs.GetInt(worldName) == 0)
 			{
-				worldName = "World" + (i-1) + "_Unlocked";
 				return "World" + (i - 1);
 			}
 		}
@@ -330,7 +329,6 @@ public class RootSingleton
 			string worldName = "World" + i + "_Unlocked";
 			if (UnityEngine.PlayerPrefs.GetInt(worldName) == 0)
 			{
-				worldName = "World" + (i-1) + "_Unlocked";
 				return i - 1;
 			}
 		}
