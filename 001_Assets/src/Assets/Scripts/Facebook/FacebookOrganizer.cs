@@ -134,26 +134,26 @@ public class FacebookOrganizer : MonoBehaviour {
 
 	private void UploadLevelScores()
 	{
-		var lastUploadedLevel = PlayerPrefs.GetInt("Player_Progress");
-		Debug.Log("UploadLevelScores: PlayerProgress: " + lastUploadedLevel);
-		var lastUploadedScore = PlayerPrefs.GetInt("Last_Uploaded_Score_LevelIndex");
-		Debug.Log("UploadLevelScores: LastUpload: " + lastUploadedScore);
-		var leveString = string.Empty;
+		var playerProgress = PlayerPrefs.GetInt("Player_Progress");
+		Debug.Log("UploadLevelScores: PlayerProgress: " + playerProgress);
+		var lastUploadedLevelIndex = PlayerPrefs.GetInt("Last_Uploaded_Score_LevelIndex");
+		Debug.Log("UploadLevelScores: LastUpload: " + lastUploadedLevelIndex);
+		var levelString = string.Empty;
 		
-		IDictionary<string, int> dictScores = new Dictionary<string, int>(lastUploadedLevel - lastUploadedScore);
+		IDictionary<string, int> dictScores = new Dictionary<string, int>(playerProgress - lastUploadedLevelIndex);
 		int greatestLevelIndex = 0;
 		
-		for (int i = lastUploadedScore; i < lastUploadedLevel; i++)
+		for (int i = lastUploadedLevelIndex; i < playerProgress; i++)
 		{
-			leveString = "Level" + i;
-			var highscoreKey = leveString + "_HighScore";
+			levelString = "Level" + i;
+			var highscoreKey = levelString + "_HighScore";
 			
 			var score = PlayerPrefs.GetInt(highscoreKey);
 			
 			if (score > 0)
 			{
-				Debug.Log("Uploading score for the first time: Level: " + leveString + " Score: " + score);
-				dictScores.Add(leveString, score);	
+				Debug.Log("Uploading score for the first time: Level: " + levelString + " Score: " + score);
+				dictScores.Add(levelString, score);	
 				greatestLevelIndex = i;
 			}
 
@@ -262,7 +262,7 @@ public class FacebookOrganizer : MonoBehaviour {
 			myFacebookFriends.Clear();
 			myFacebookFriendsInGame.Clear();
 			
-			var fr = RootSingleton.GetInstance().myFont;
+			var font = RootSingleton.GetInstance().myFont;
 			
 			for (int i = 0; i < data.Count; i++)
 			{
@@ -271,7 +271,7 @@ public class FacebookOrganizer : MonoBehaviour {
 				var fbName = (string)friendEntry["name"];
 
 				if (fbName.Length > 0  &&
-				    fr.bmFont.GetGlyph(fbName[0], false) == null)
+				    font.bmFont.GetGlyph(fbName[0], false) == null)
 				{
 					continue;
 				}
@@ -342,9 +342,9 @@ public class FacebookOrganizer : MonoBehaviour {
 
         Debug.Log("DidRecieveUserProgressCallback: ArrayCount: " + array.Count);
 		
-		for (int nrProgressHashTables = 0; nrProgressHashTables < array.Count; nrProgressHashTables++)
+		for (int i = 0; i < array.Count; i++)
 		{
-            Hashtable hashtable = (Hashtable)array[nrProgressHashTables];
+            Hashtable hashtable = (Hashtable)array[i];
             if (hashtable == null)
             {
                 continue;
@@ -479,9 +479,9 @@ public class FacebookOrganizer : MonoBehaviour {
             myRecievedRequests = new List<Facebook_Request>(recievedArray.Count);
         }
 
-        for (var length = 0; length < sentArray.Count; length++)
+        for (var i = 0; i < sentArray.Count; i++)
         {
-            Hashtable hashTableEntry = (Hashtable)sentArray[length];
+            Hashtable hashTableEntry = (Hashtable)sentArray[i];
             
             Facebook_User sender = myMe;
             Facebook_User reciever;
@@ -508,9 +508,9 @@ public class FacebookOrganizer : MonoBehaviour {
             
         }
 
-        for (var length = 0; length < recievedArray.Count; length++)
+        for (var i = 0; i < recievedArray.Count; i++)
         {
-            Hashtable hashTableEntry = (Hashtable)recievedArray[length];
+            Hashtable hashTableEntry = (Hashtable)recievedArray[i];
 
             Facebook_User sender;
             if (myFacebookFriends.TryGetValue(Int64.Parse(hashTableEntry["sender_fid"].ToString()), out sender) == false)
