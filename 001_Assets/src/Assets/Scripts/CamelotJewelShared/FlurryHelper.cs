@@ -108,10 +108,9 @@ public class FlurryHelper : MonoBehaviour
         string totalPlayTime = RootSingleton.GetInstance().GetTotalGamePlayTime().ToString();
         string score = RootSingleton.GetInstance().CurrentLevelInfo.CurrentScore.ToString();
 
-        int elapsedTime = (int)MainSingleton.GetInstance().WinCondition.ElapsedTime;
-        string levelTime = elapsedTime.ToString();
+        string levelTime = ((int)MainSingleton.GetInstance().WinCondition.ElapsedTime).ToString();
 
-        string hints = PlayerPrefs.GetInt("Current_Number_Hearts").ToString();
+        string hearts = PlayerPrefs.GetInt("Current_Number_Hearts").ToString();
         string stars = RootSingleton.GetInstance().CurrentLevelInfo.CurrentStars.ToString();
         string magicArrow = RootSingleton.GetInstance().CurrentLevelInfo.IsPowerActive(E_PowerUps.EPU_MAGIC_ARROW).ToString();
         string sleepyClock = RootSingleton.GetInstance().CurrentLevelInfo.IsPowerActive(E_PowerUps.EPU_SLEEPY_HOURGLASS).ToString();
@@ -122,7 +121,7 @@ public class FlurryHelper : MonoBehaviour
         dictionary.Add("Total_Play_Time", totalPlayTime);
         dictionary.Add("Score", score);
         dictionary.Add("Level_Time", levelTime);
-		dictionary.Add("Nr_Hearts_Owned", hints);
+		dictionary.Add("Nr_Hearts_Owned", hearts);
 		dictionary.Add("Nr_Stars", stars);
 		dictionary.Add("Magic_Arrow_Active", magicArrow);
 		dictionary.Add("Sleepy_Clock_Active", sleepyClock);
