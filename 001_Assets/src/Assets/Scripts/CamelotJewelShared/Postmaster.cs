@@ -73,8 +73,7 @@ public class Postmaster : ScriptableObject
         myDistributionList = new List<List<System.Action<EventMessage>>>((int)PMMessageType.NR_OF_MESSAGE_TYPES);
 		for (int i = 0; i < (int)PMMessageType.NR_OF_MESSAGE_TYPES; ++i)
         {
-            List<System.Action<EventMessage>> first = new List<System.Action<EventMessage>>(5);    // guessing arbitrary value
-            myDistributionList.Add(first);
+            myDistributionList.Add(new List<System.Action<EventMessage>>(5));    // guessing arbitrary value
         }
     }
 
