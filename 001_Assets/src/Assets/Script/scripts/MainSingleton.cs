@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class SendPostmasterMsg : MonoBehaviour
 {
-	public void SendPMMessage(PMMessageType myType)
+	public void SendPMMessage(PMMessageType aType)
 	{
-		Postmaster.GetInstance().SendMessage(myType);
+		Postmaster.GetInstance().SendMessage(aType);
 	}
 }
