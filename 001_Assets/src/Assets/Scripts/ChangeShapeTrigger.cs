@@ -72,9 +72,9 @@ public class ChangeShapeTrigger : MonoBehaviour
             int type = (int)aCollider.gameObject.GetComponent<GameShape>().myShapeType;
             myTypes.Remove(type);
 
-            GameObject obj = MainSingleton.GetInstance().ShapeManager.GetShape(myTypes[Random.Range(0, myTypes.Count)]);
-            obj.GetComponent<GameShape>().ScaledFromShapeChanger = true;
-            MainSingleton.GetInstance().ShapeTransitionManager.AddScaleTransition(aCollider.gameObject, obj, 25);
+            GameObject newShape = MainSingleton.GetInstance().ShapeManager.GetShape(myTypes[Random.Range(0, myTypes.Count)]);
+            newShape.GetComponent<GameShape>().ScaledFromShapeChanger = true;
+            MainSingleton.GetInstance().ShapeTransitionManager.AddScaleTransition(aCollider.gameObject, newShape, 25);
         }
     }
 
