@@ -45,8 +45,8 @@ public class LoseInAppController : MonoBehaviour
 	private void OnEnable()
 	{
 		string levelName = RootSingleton.GetInstance().CurrentLevelInfo.LevelName;
-		string key = levelName + "_LoseCounter";
-		this.myCounter = PlayerPrefs.GetInt(key, 1);
+		string loseCounterKey = levelName + "_LoseCounter";
+		this.myCounter = PlayerPrefs.GetInt(loseCounterKey, 1);
 		if (PlayerPrefs.GetInt("Completed_Level_Show_Shop") == 1)
 		{
 			MainSingleton.GetInstance().IsShowingTryAgain = false;
@@ -54,13 +54,12 @@ public class LoseInAppController : MonoBehaviour
 		MainSingleton.GetInstance().ChainManager.myIsDragStopped = true;
 		if (!MainSingleton.GetInstance().IsShowingTryAgain)
 		{
-			string key2 = levelName + "_NrOfStars";
-			if (PlayerPrefs.GetInt(key2, 0) < 3 && this.myCounter >= 3)
+			if (PlayerPrefs.GetInt(levelName + "_NrOfStars", 0) < 3 && this.myCounter >= 3)
 			{
 				this.myRestartNoStars.SetActiveRecursively(false);
 				this.myExtraTime.SetActiveRecursively(false);
 				this.myCounter = 1;
-				PlayerPrefs.SetInt(key, this.myCounter);
+				PlayerPrefs.SetInt(loseCounterKey, this.myCounter);
 				Go.to(this, 0.4f, new TweenConfig().floatProp("myTimer", 0.4f, false).setUpdateType(UpdateType.TimeScaleIndependentUpdate).setId(2).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
 				for (int i = 0; i < this.myGiantMushroomColliders.Count; i++)
 				{
@@ -74,7 +73,7 @@ public class LoseInAppController : MonoBehaviour
 				this.myCounter++;
 			}
 		}
-		PlayerPrefs.SetInt(key, this.myCounter);
+		PlayerPrefs.SetInt(loseCounterKey, this.myCounter);
 		if (!MainSingleton.GetInstance().IsShowingTryAgain)
 		{
 			Postmaster.GetInstance().SendMessage(PMMessageType.PM_SHOW_TOPBAR_MENU);
