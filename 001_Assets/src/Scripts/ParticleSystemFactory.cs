@@ -27,8 +27,8 @@ public class ParticleSystemFactory : MonoBehaviour {
 
 		for(int i = 0; i < myParticleSystems.Count; i++)
 			{
-			GameObjectPool teamPool = new GameObjectPool(myParticleSystems[i], (uint)myNrOfSystemsToInitialize[i], AddDontDestroyScript, null, true);
-			myParticleSystemPools.Add(teamPool);
+			GameObjectPool pool = new GameObjectPool(myParticleSystems[i], (uint)myNrOfSystemsToInitialize[i], AddDontDestroyScript, null, true);
+			myParticleSystemPools.Add(pool);
 			}
 		}
 
@@ -118,7 +118,6 @@ public class ParticleSystemFactory : MonoBehaviour {
 
 	public ParticleSystem GetSystem(int aType)
 		{
-		ParticleSystem system = myParticleSystemPools[aType].Get().GetComponent<ParticleSystem>();
-		return system;
+		return myParticleSystemPools[aType].Get().GetComponent<ParticleSystem>();
 		}
 	}
