@@ -81,10 +81,10 @@ public class BombPowerUp : PowerUp
 			{
 			col = Physics.OverlapSphere(myGridPositions[i], myExplosionRadius);
 
-			int aScore = CalculateScore(ref col);
-			if(aScore > score)
+			int lScore = CalculateScore(ref col);
+			if(lScore > score)
 				{
-				score = aScore;
+				score = lScore;
 				colReturn = col;
 				aExplosionPosition = myGridPositions[i];
 				}

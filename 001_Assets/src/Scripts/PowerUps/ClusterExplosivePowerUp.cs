@@ -11,9 +11,9 @@ public class ClusterExplosivePowerUp : PowerUp
 	public override void Execute()
 		{
 		// Explode immediately
-		Vector3 closestExplosionPos = transform.position;
-		closestExplosionPos.z = -0.35f;
-		MainSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(closestExplosionPos, 4);
+		Vector3 explosionPos = transform.position;
+		explosionPos.z = -0.35f;
+		MainSingleton.GetInstance().ParticleSystemFactory.ExecuteSystemAt(explosionPos, 4);
 
 		List<GameObject> activeShapesList = MainSingleton.GetInstance().ShapeContainer.GetActiveShapes;
 		int sizeToCheck = activeShapesList.Count;
