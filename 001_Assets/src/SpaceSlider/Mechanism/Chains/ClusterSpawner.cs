@@ -306,12 +306,12 @@ public class ClusterSpawner : MonoBehaviour
     {
         string audioStr = "AT_DRAG_TO_SHAPE_";
 
-        int tempType = (int)aCount;
-        if (tempType > 0)
+        int lCount = aCount;
+        if (lCount > 0)
         {
-            if (tempType > 10)
-                tempType = 10;
-            audioStr += "" + tempType;
+            if (lCount > 10)
+                lCount = 10;
+            audioStr += "" + lCount;
             Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, Enum.Parse(typeof(AudioType), audioStr));
         }
     }

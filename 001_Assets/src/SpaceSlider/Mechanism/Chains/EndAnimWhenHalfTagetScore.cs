@@ -34,7 +34,7 @@ public class EndAnimWhenHalfTagetScore : MonoBehaviour {
 
     void RecieveMessage(EventMessage aMessage)
     {
-        if ((int)aMessage.PMMessageType == (int)PMMessageType.PM_GAME_UPDATE_SCORE &&
+        if (aMessage.PMMessageType == PMMessageType.PM_GAME_UPDATE_SCORE &&
             (int)aMessage.UserData >= myTarget)
         {
             myTween.playBackwards();
