@@ -57,7 +57,6 @@ public class ShapeContainer : MonoBehaviour
 		Postmaster.GetInstance().AddSubsriber(RecieveMessage, PMMessageType.PM_ABORT_TRANSITION_TO_NEXT_STAGE);
 		this.myLosedOnComplete = false;
 		myActiveState = true;
-		string lSTR = RootSingleton.GetInstance().CurrentLevelToLoad;
 		
 		if(!myDontRemoveTransition)
 		{
@@ -65,9 +64,7 @@ public class ShapeContainer : MonoBehaviour
 			myTransitionCube.SetActiveRecursively(false);
 			
 			myStartGameAnimation = Instantiate(myStartGameAnimation) as GameObject;
-			AnimationPMEvent lLabel = myStartGameAnimation.GetComponent<AnimationPMEvent>();
-			
-			lLabel.myLabel.text = Localization.instance.Get("Level") + RootSingleton.GetInstance().CurrentLevelInfo.LevelID;
+			myStartGameAnimation.GetComponent<AnimationPMEvent>().myLabel.text = Localization.instance.Get("Level") + RootSingleton.GetInstance().CurrentLevelInfo.LevelID;
 			
 			if(!myDontShowLevelName)
 			{
@@ -356,8 +353,7 @@ public class ShapeContainer : MonoBehaviour
 					lMessage.myLevelGoalCurrentScore = 0;
 					lMessage.myIsEnd = 1;
 					Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_UPDATE_PIE, lMessage);
-					GameShape lGameShape = myShapesToExplode[0];
-					lGameShape.AddToRemoveQueue();
+					myShapesToExplode[0].AddToRemoveQueue();
 					myShapesToExplode.RemoveAt(0);
 					
 				}
@@ -380,8 +376,7 @@ public class ShapeContainer : MonoBehaviour
 		{
 			myElapsedTimeToExplodeNext = 0.0f;
 			myTransitionCube.SetActiveRecursively(true);
-			AnimationPMEvent lLabel = myTransitionCube.GetComponent<AnimationPMEvent>();
-			lLabel.myLabel.text = string.Empty;
+			myTransitionCube.GetComponent<AnimationPMEvent>().myLabel.text = string.Empty;
 			myTransitionCube.animation.Play("Anim_StageTransition 1");
 			myWinState = 6;
 		}
@@ -397,7 +392,7 @@ public class ShapeContainer : MonoBehaviour
 			float lTimeLeft = MainSingleton.GetInstance().WinCondition.myTotalTime - MainSingleton.GetInstance().WinCondition.ElapsedTime;
 			if(lTimeLeft >= 1.0f)
 			{
-				Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, 10);
+				Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, (int)PresentationEndStates.PES_FADE_SCORE_AND_TIME);
 				this.myTimeBonusDelay = 4.3f;	
 			}
 			else
@@ -534,8 +529,7 @@ public class ShapeContainer : MonoBehaviour
 				myTransitionCube = Instantiate(myTransitionCube) as GameObject;
 			}
 			myTransitionCube.SetActiveRecursively(true);
-			AnimationPMEvent l_AnimationPMEvt = myTransitionCube.GetComponent<AnimationPMEvent>();
-			l_AnimationPMEvt.myLabel.text = string.Empty;
+			myTransitionCube.GetComponent<AnimationPMEvent>().myLabel.text = string.Empty;
 			myTransitionCube.animation.Play("Anim_StageTransition 1");
 			if(myStartGameAnimation.animation.isPlaying)
 			{
@@ -567,8 +561,7 @@ public class ShapeContainer : MonoBehaviour
 		if(myTransitionCube != null)
 		{
 			myTransitionCube.SetActiveRecursively(true);
-			AnimationPMEvent l_AnimationPMEvt = myTransitionCube.GetComponent<AnimationPMEvent>();
-			l_AnimationPMEvt.myLabel.text = aNextStageText;
+			myTransitionCube.GetComponent<AnimationPMEvent>().myLabel.text = aNextStageText;
 			myTransitionCube.animation.Play("Anim_StageTransition");
 		}
 	}
