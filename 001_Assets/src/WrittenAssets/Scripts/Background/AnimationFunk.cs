@@ -190,8 +190,7 @@ public class AnimationFunk : MonoBehaviour {
 	
 	public void SwitchProps()
 	{
-		int currentCountProps = myCurrentProps.Count;
-		if(currentCountProps > 0)
+		if(myCurrentProps.Count > 0)
 		{
 			for(int i=myCurrentProps.Count-1; i>=0; --i){
 				myCurrentProps[i].GetComponent<PropScaler>().BeginScaleDown();
@@ -205,17 +204,17 @@ public class AnimationFunk : MonoBehaviour {
 			for(int i=0; i<myCostumeObjects[costumeIndex].myList.Count; ++i)
 			{
 
-				GameObject tempObject =  (GameObject)Instantiate(myCostumeObjects[costumeIndex].myList[i].myProp);
+				GameObject prop =  (GameObject)Instantiate(myCostumeObjects[costumeIndex].myList[i].myProp);
 				
-				tempObject.AddComponent<PropScaler>();
+				prop.AddComponent<PropScaler>();
 				
-				Transform t = tempObject.transform;
-				Vector3 localPos = t.localPosition;
-				Quaternion localRot = t.localRotation;
-				t.parent = myCostumeObjects[costumeIndex].myList[i].myTransformation;
-				t.localPosition = localPos;
-				t.localRotation = localRot;
-				myCurrentProps.Add(tempObject);
+				Transform propTransform = prop.transform;
+				Vector3 localPos = propTransform.localPosition;
+				Quaternion localRot = propTransform.localRotation;
+				propTransform.parent = myCostumeObjects[costumeIndex].myList[i].myTransformation;
+				propTransform.localPosition = localPos;
+				propTransform.localRotation = localRot;
+				myCurrentProps.Add(prop);
 			}
 		}
 
