@@ -150,7 +150,7 @@ public class new_ShapeSpawner : MonoBehaviour {
 			{
 				GameObject spawnShape = MainSingleton.GetInstance().ShapeManager.GetShape(Random.Range(0,4));
 				spawnShape.transform.position = positionToSpawn;
-				spawnShape.transform.Rotate( 0.0f, 0.0f, (float)Random.Range(0,360));
+				spawnShape.transform.Rotate( 0.0f, 0.0f, Random.Range(0,360));
 			}
 		}
 	}
@@ -159,8 +159,7 @@ public class new_ShapeSpawner : MonoBehaviour {
 	{
 		if(myHasPackageOnLevel ==  false)
 		{
-			int returnValue = MainSingleton.GetInstance().WinCondition.ShuffleBag.Next();
-			if(returnValue == 1)
+			if(MainSingleton.GetInstance().WinCondition.ShuffleBag.Next() == 1)
 			{
 				myHasPackageOnLevel = true;
 				Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_PACKAGE_ON_LEVEL);
