@@ -12,8 +12,6 @@ public class InfoButtonPopup : MonoBehaviour {
 	
 	private void OnClick(){
 		
-		Vector3 tempPos = new Vector3(myTransform.position.x,myTransform.position.y,-22.0f);
-		
-		mySettingsPopup1.ShowPopUp(tempPos);
+		mySettingsPopup1.ShowPopUp(new Vector3(myTransform.position.x,myTransform.position.y,-22.0f));
 	}
 }

@@ -61,8 +61,7 @@ public class BackToMapManager : MonoBehaviour
 		{
 			myHasRemoveAnchors = true;
 
-			UIAnchor tempAnchor = GetComponent<UIAnchor>();
-			tempAnchor.enabled = false;
+			GetComponent<UIAnchor>().enabled = false;
 			gameObject.SetActiveRecursively(false);
 		}
 	}
@@ -103,10 +102,10 @@ public class BackToMapManager : MonoBehaviour
 			myTween.playBackwards();
 		}else if(aMessage.PMMessageType == PMMessageType.PM_PRESENTATION_END_STATES){
 			int messageInt = (int)aMessage.UserData;
-			if(messageInt == 1 ||  messageInt == 5)
+			if(messageInt == 1 ||  messageInt == (int)PresentationEndStates.PES_LEVEL_FAILED)
 			{
 				mySkipShowing = true;
-			}else if(messageInt == 3)
+			}else if(messageInt == (int)PresentationEndStates.PES_DEACTIVATE_LIGHTS)
 			{
 				gameObject.SetActiveRecursively(true);
 				CheckTutorialFinger();
