@@ -309,7 +309,6 @@ public class WinCondition : MonoBehaviour
     {
         MainSingleton.GetInstance().ShapeContainer.CalulatePowerUpBodies();
         myWinConditionComplete = true;
-        string tLevelName = RootSingleton.GetInstance().CurrentLevelToLoad;
         Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
         string lLevelLocked = RootSingleton.GetInstance().CurrentLevelInfo.LevelName + "_Locked";
         PlayerPrefs.SetInt(lLevelLocked, 0);
@@ -408,8 +407,8 @@ public class WinCondition : MonoBehaviour
             Time.timeScale = 1f;
             Postmaster.GetInstance().SendMessage(PMMessageType.PM_PRESENTATION_END_STATES, (int)PresentationEndStates.PES_LEVEL_FAILED);
             RootSingleton.GetInstance().CurrentLevelInfo.Save(CurrentScore, false, false);
-            string tLevelName = RootSingleton.GetInstance().CurrentLevelInfo.LevelName + "_Locked";
-            PlayerPrefs.SetInt(tLevelName, 0);
+            string tLevelLocked = RootSingleton.GetInstance().CurrentLevelInfo.LevelName + "_Locked";
+            PlayerPrefs.SetInt(tLevelLocked, 0);
         }
         else if (aMessage.PMMessageType == PMMessageType.PM_CHAIN_TUTORIAL_DONE)
         {

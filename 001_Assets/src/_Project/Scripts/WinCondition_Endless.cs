@@ -58,8 +58,8 @@ public class WinCondition_Endless : WinCondition
 
     protected override void SendUpdatePieMessage(bool overridePercentage, float aPercentage)
     {
-        float myBarPercentage = (float)myWinConditionCurrentScore / (float)myWinConditionTargetScore;
-        Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_UPDATE_PIE, myBarPercentage);
+        float lBarPercentage = (float)myWinConditionCurrentScore / (float)myWinConditionTargetScore;
+        Postmaster.GetInstance().SendMessage(PMMessageType.PM_GAME_UPDATE_PIE, lBarPercentage);
     }
 
     public override void RecieveMessage(EventMessage aMessage)
