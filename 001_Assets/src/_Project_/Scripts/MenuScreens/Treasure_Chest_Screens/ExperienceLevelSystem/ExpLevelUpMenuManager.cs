@@ -61,10 +61,10 @@ public class ExpLevelUpMenuManager : MonoBehaviour
 		myTween.autoRemoveOnComplete = false;
 		myIsFadeing = false;
 			myParticle = RootSingleton.GetInstance().ParticleSystemFactory.GetSystem(25);
-			Transform myParticleTransform = myParticle.transform;
-		 	myParticleTransform.parent = myChest.transform;
-		myParticleTransform.localPosition = myParticlePosition;
-			myParticleTransform.localEulerAngles = new Vector3(-90,0,0);
+			Transform lParticleTransform = myParticle.transform;
+		 	lParticleTransform.parent = myChest.transform;
+		lParticleTransform.localPosition = myParticlePosition;
+			lParticleTransform.localEulerAngles = new Vector3(-90,0,0);
 		
 		myUpgradeTimer = 0;
 		
@@ -151,7 +151,7 @@ public class ExpLevelUpMenuManager : MonoBehaviour
 		else if (aMessage.PMMessageType == PMMessageType.PM_CLOSE_LEVELUP_SCREEN){
 			int closeType = (int)aMessage.UserData;
 			
-			if(closeType == 0)
+			if(closeType == (int)TreasurePopUpTypes.TPT_BACK)
 			{
 				myTween.id = 1;
 				myTween.playBackwards();
@@ -193,24 +193,23 @@ public class ExpLevelUpMenuManager : MonoBehaviour
 			if(myTypeOfTreasure == (int)LevelSystemTreasure.LST_HOUSE_OF_AMULETS)
 			{
 				myShowUpgrade = true;
-				string t = RootSingleton.GetInstance().Player.myCurrentAmulet.myIcon.spriteName;
-				UISprite myRewardSprite = null;
-				myRewardSprite = myReward.Find("Icon").GetComponent<UISprite>();
+				string lIconSpriteName = RootSingleton.GetInstance().Player.myCurrentAmulet.myIcon.spriteName;
+				UISprite lRewardSprite = myReward.Find("Icon").GetComponent<UISprite>();
 				if(RootSingleton.GetInstance().CurrentLevelInfo.LevelID == 25 && !MainSingleton.GetInstance().IsShowHugeHrart)
 				{
-					myRewardSprite.spriteName = myHeart.spriteName;
+					lRewardSprite.spriteName = myHeart.spriteName;
 				}
 				else
 				{
-					myRewardSprite.spriteName = t;
+					lRewardSprite.spriteName = lIconSpriteName;
 				}
-				myRewardSprite.MakePixelPerfectWithoutPos();
-				myRewardSprite.cachedTransform.localScale *= 0.0055961185f;
+				lRewardSprite.MakePixelPerfectWithoutPos();
+				lRewardSprite.cachedTransform.localScale *= 0.0055961185f;
 				
-				UISprite myBGSprite = myReward.Find("BG").GetComponent<UISprite>();
-				myBGSprite.spriteName = "BASE_PopupAmulet";
-				myBGSprite.MakePixelPerfectWithoutPos();
-				myBGSprite.cachedTransform.localScale *= 0.0075989566f;
+				UISprite lBGSprite = myReward.Find("BG").GetComponent<UISprite>();
+				lBGSprite.spriteName = "BASE_PopupAmulet";
+				lBGSprite.MakePixelPerfectWithoutPos();
+				lBGSprite.cachedTransform.localScale *= 0.0075989566f;
 				
 				myChest.GetComponent<ChestChainManager>().myIsFacebookInviteChest = false;
 			}
@@ -219,25 +218,24 @@ public class ExpLevelUpMenuManager : MonoBehaviour
 				myShowUpgrade =  true;
 				int indexOfReward = RootSingleton.GetInstance().Player.GetRandomPowerIndex();
 				string name = string.Empty;
-				string spriteName = string.Empty;
-				string t = RootSingleton.GetInstance().Player.GetPowerUpGameObjectName(indexOfReward, ref name, ref spriteName);
-				UISprite myRewardSprite = null;
-				myRewardSprite = myReward.Find("Icon").GetComponent<UISprite>();
+				string lIconObjectName = string.Empty;
+				string lIconSpriteName = RootSingleton.GetInstance().Player.GetPowerUpGameObjectName(indexOfReward, ref name, ref lIconObjectName);
+				UISprite lRewardSprite = myReward.Find("Icon").GetComponent<UISprite>();
 			
-				myRewardSprite.spriteName = t;
-				myRewardSprite.MakePixelPerfectWithoutPos();
-				myRewardSprite.cachedTransform.localScale *= 0.0055961185f;
+				lRewardSprite.spriteName = lIconSpriteName;
+				lRewardSprite.MakePixelPerfectWithoutPos();
+				lRewardSprite.cachedTransform.localScale *= 0.0055961185f;
 				
-				UISprite myBGSprite = myReward.Find("BG").GetComponent<UISprite>();
-				myBGSprite.spriteName = "BASE_PopupCircle";
-				myBGSprite.MakePixelPerfectWithoutPos();
-				myBGSprite.cachedTransform.localScale *= 0.0075989566f;
+				UISprite lBGSprite = myReward.Find("BG").GetComponent<UISprite>();
+				lBGSprite.spriteName = "BASE_PopupCircle";
+				lBGSprite.MakePixelPerfectWithoutPos();
+				lBGSprite.cachedTransform.localScale *= 0.0075989566f;
 				
 				Debug.Log("myTypeOfTreasure:" + name + " Index: " +indexOfReward );
 				
 				myInviteFriendsPopup.transform.FindChild("PowerUpNameLabel").GetComponent<UILabel>().text = name;
 				myInviteFriendsPopup.transform.FindChild("Button").GetComponent<ExitInviteFriendsPresentation>().myPupToGiveAway = (E_PowerUps)indexOfReward;
-				myInviteFriendsPopup.transform.FindChild(spriteName).GetComponent<ActivateOnAwake>().myStayActiveOnAwake = true;
+				myInviteFriendsPopup.transform.FindChild(lIconObjectName).GetComponent<ActivateOnAwake>().myStayActiveOnAwake = true;
 			
 				myChest.GetComponent<ChestChainManager>().myIsFacebookInviteChest = true;
 			}
@@ -245,17 +243,16 @@ public class ExpLevelUpMenuManager : MonoBehaviour
 			{
 				myShowUpgrade =  true;
 		
-				UISprite myRewardSprite = null;
-				myRewardSprite = myReward.Find("Icon").GetComponent<UISprite>();
+				UISprite lRewardSprite = myReward.Find("Icon").GetComponent<UISprite>();
 			
-				myRewardSprite.spriteName = myHeart.spriteName;
-				myRewardSprite.MakePixelPerfectWithoutPos();
-				myRewardSprite.cachedTransform.localScale *= 0.0055961185f;
+				lRewardSprite.spriteName = myHeart.spriteName;
+				lRewardSprite.MakePixelPerfectWithoutPos();
+				lRewardSprite.cachedTransform.localScale *= 0.0055961185f;
 				
-				UISprite myBGSprite = myReward.Find("BG").GetComponent<UISprite>();
-				myBGSprite.spriteName = "BASE_PopupAmulet";
-				myBGSprite.MakePixelPerfectWithoutPos();
-				myBGSprite.cachedTransform.localScale *= 0.0075989566f;
+				UISprite lBGSprite = myReward.Find("BG").GetComponent<UISprite>();
+				lBGSprite.spriteName = "BASE_PopupAmulet";
+				lBGSprite.MakePixelPerfectWithoutPos();
+				lBGSprite.cachedTransform.localScale *= 0.0075989566f;
 				
 				myChest.GetComponent<ChestChainManager>().myIsFacebookInviteChest = false;
 			}
