@@ -20,17 +20,17 @@ public class ShowUserLogin : MonoBehaviour {
 	       loginType = LoginType.defaultLogin;
 	   }
 			   
-	   switch((int)loginType) {
-	        case 1:
+	   switch(loginType) {
+	        case LoginType.SinaLogin:
 			  btTencentLogin.SetActiveRecursively(false);
 			  btSinaLogin.SetActiveRecursively(true);
 			  break;
-		     case 2:
+		     case LoginType.TencentLogin:
 			  btTencentLogin.SetActiveRecursively(true);
 			  btSinaLogin.SetActiveRecursively(false);
 			  break;
 			  
-			case 0:
+			case LoginType.defaultLogin:
 			  btTencentLogin.SetActiveRecursively(false);
 			  btSinaLogin.SetActiveRecursively(true);
 			  break;
@@ -44,12 +44,12 @@ public class ShowUserLogin : MonoBehaviour {
 	}
 
 	void OnClick () {
-		switch((int)loginType) {
-	        case 1:
+		switch(loginType) {
+	        case LoginType.SinaLogin:
 			  btTencentLogin.SetActiveRecursively(false);
 			  btSinaLogin.SetActiveRecursively(true);
 			  break;
-		     case 2:
+		     case LoginType.TencentLogin:
 			  btTencentLogin.SetActiveRecursively(true);
 			  btSinaLogin.SetActiveRecursively(false);
 			  break;
