@@ -13,15 +13,15 @@ public class SinaFriendsRequestHeart : MonoBehaviour {
 	}
 	
 	void OnEnable(){
-	   EnableSinaRanking();
+	   EnableSinaFriendsRequest();
 	}
 	
 	void OnDisable(){
-	   EnableSinaRanking();
+	   EnableSinaFriendsRequest();
 	}
 	
 	void OnClick () {
-	  EnableSinaRanking();
+	  EnableSinaFriendsRequest();
 	}
 	
 	void OnPress(bool isPressed)
@@ -36,12 +36,12 @@ public class SinaFriendsRequestHeart : MonoBehaviour {
 	
 	void Update () {
 		if(isPressedButton) {
-		   EnableSinaRanking();
+		   EnableSinaFriendsRequest();
 		   isPressedButton = false;
 		}
 	}
 	
-	void EnableSinaRanking(){
+	void EnableSinaFriendsRequest(){
 	      buttonSinaFriendsRequest = ButtonSinaFriendsRequest.GetComponent<UIImageButton>();
 	      buttonSinaFriendsRequest.target.spriteName = buttonSinaFriendsRequest.normalSprite;
 		  

@@ -13,15 +13,15 @@ public class SinaInviteFriends : MonoBehaviour {
 	}
 	
 	void OnEnable(){
-	   EnableSinaRanking();
+	   EnableSinaInvite();
 	}
 	
 	void OnDisable(){
-	   EnableSinaRanking();
+	   EnableSinaInvite();
 	}
 	
 	void OnClick () {
-	  EnableSinaRanking();
+	  EnableSinaInvite();
 	}
 	
 	void OnPress(bool isPressed)
@@ -35,7 +35,7 @@ public class SinaInviteFriends : MonoBehaviour {
 	}
 	
 	
-	void EnableSinaRanking(){
+	void EnableSinaInvite(){
 	      buttonSinaInvite = ButtonSinaFriendsInvite.GetComponent<UIImageButton>();
 	      buttonSinaInvite.target.spriteName = buttonSinaInvite.normalSprite;
 		  

@@ -13,15 +13,15 @@ public class TencentFriendsRequestHeart : MonoBehaviour {
 	}
 	
 	void OnEnable(){
-	   EnableSinaRanking();
+	   EnableTencentFriendsRequest();
 	}
 	
 	void OnDisable(){
-	   EnableSinaRanking();
+	   EnableTencentFriendsRequest();
 	}
 	
 	void OnClick () {
-	  EnableSinaRanking();
+	  EnableTencentFriendsRequest();
 	}
 	
 	void OnPress(bool isPressed)
@@ -34,7 +34,7 @@ public class TencentFriendsRequestHeart : MonoBehaviour {
 	   isPressedButton = true;
 	}
 	
-	void EnableSinaRanking(){
+	void EnableTencentFriendsRequest(){
 	      buttonSinaFriendsRequest = ButtonSinaFriendsRequest.GetComponent<UIImageButton>();
 	      buttonSinaFriendsRequest.target.spriteName = buttonSinaFriendsRequest.pressedSprite;
 		  

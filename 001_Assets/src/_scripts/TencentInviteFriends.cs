@@ -13,15 +13,15 @@ public class TencentInviteFriends : MonoBehaviour {
 	}
 	
 	void OnEnable(){
-	   EnableSinaRanking();
+	   EnableTencentInvite();
 	}
 	
 	void OnDisable(){
-	   EnableSinaRanking();
+	   EnableTencentInvite();
 	}
 	
 	void OnClick () {
-	  EnableSinaRanking();
+	  EnableTencentInvite();
 	}
 	
 	void OnPress(bool isPressed)
@@ -35,7 +35,7 @@ public class TencentInviteFriends : MonoBehaviour {
 	}
 	
 	
-	void EnableSinaRanking(){
+	void EnableTencentInvite(){
 	      buttonSinaInvite = ButtonSinaFriendsInvite.GetComponent<UIImageButton>();
 	      buttonSinaInvite.target.spriteName = buttonSinaInvite.pressedSprite;
 		  
