@@ -106,11 +106,11 @@ public class WorldController : MonoBehaviour
 
 			
 			// Get locked/unlocked cloud
-			GameObject lockedCloudRoot = (GameObject)myGUIWorlds[i].transform.FindChild("Locked").gameObject;
-			GameObject unLockedCloudRoot = (GameObject)myGUIWorlds[i].transform.FindChild("Unlocked").gameObject;
+			GameObject lockedCloudRoot = myGUIWorlds[i].transform.FindChild("Locked").gameObject;
+			GameObject unLockedCloudRoot = myGUIWorlds[i].transform.FindChild("Unlocked").gameObject;
 			// Get clouds for unlockin animation
-			GameObject GUI_Cloud = (GameObject)myGUIWorlds[i].transform.FindChild("GUI_Clouds").gameObject;
-			GameObject worldCompleteCloudRoot = (GameObject)myGUIWorlds[i].transform.FindChild("Complete").gameObject;
+			GameObject GUI_Cloud = myGUIWorlds[i].transform.FindChild("GUI_Clouds").gameObject;
+			GameObject worldCompleteCloudRoot = myGUIWorlds[i].transform.FindChild("Complete").gameObject;
 			
 			if (PlayerPrefs.GetInt(worldName) == 1)
 			{
@@ -140,9 +140,9 @@ public class WorldController : MonoBehaviour
 				if (unlockedLevelCap == 1 && !RootSingleton.GetInstance().GlobalLevelInfoManager.IsLastLevelLocked(i-1))
 				{
 					// Check if level has been finished
-					string achievementLevelID = RootSingleton.GetInstance().GlobalLevelInfoManager.GetLastLevelInWorld(i).LevelName +
+					string lastLevelStarsKey = RootSingleton.GetInstance().GlobalLevelInfoManager.GetLastLevelInWorld(i).LevelName +
 						"_NrOfStars";
-					int stars = PlayerPrefs.GetInt(achievementLevelID);
+					int stars = PlayerPrefs.GetInt(lastLevelStarsKey);
 
 					// Only playu marker if player has 1 or more stars on the last level
 					if (stars > 0)
@@ -177,11 +177,10 @@ public class WorldController : MonoBehaviour
 			}
 		}
 
-		int loopIndex = finalWorld+2;
-		for (int i = loopIndex; i < myGUIWorlds.Count; ++i)
+		for (int i = finalWorld+2; i < myGUIWorlds.Count; ++i)
 		{
-			GameObject lockedCloudRoot = (GameObject)myGUIWorlds[i].transform.FindChild("Locked").gameObject;
-			GameObject unLockedCloudRoot = (GameObject)myGUIWorlds[i].transform.FindChild("Unlocked").gameObject;					
+			GameObject lockedCloudRoot = myGUIWorlds[i].transform.FindChild("Locked").gameObject;
+			GameObject unLockedCloudRoot = myGUIWorlds[i].transform.FindChild("Unlocked").gameObject;					
 			lockedCloudRoot.SetActiveRecursively(false);
 			unLockedCloudRoot.SetActiveRecursively(false);
 		}
@@ -205,15 +204,15 @@ public class WorldController : MonoBehaviour
 					RootSingleton.GetInstance().CurrentWorldID = index;
 					myCameraController.MoveTo(myGUIWorlds[index].transform.FindChild("Collider").transform.position, index, 1.0f, 0.0f, OnTweenComplete, 1);	
 					Postmaster.GetInstance().SendMessage(PMMessageType.PM_SHOW_ZOOM_BUTTON);
-					Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, (object)AudioType.AT_ZOOM);	
+					Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_ZOOM);	
 					Postmaster.GetInstance().SendMessage(PMMessageType.PM_START_ANIMATION_FUNK);
 				}
 			}		
 			else
 			{
-				string achievementLevelID = RootSingleton.GetInstance().GlobalLevelInfoManager.GetLastLevelInWorld(index).LevelName +
+				string lastLevelStarsKey = RootSingleton.GetInstance().GlobalLevelInfoManager.GetLastLevelInWorld(index).LevelName +
 						"_NrOfStars";
-				int stars = PlayerPrefs.GetInt(achievementLevelID);
+				int stars = PlayerPrefs.GetInt(lastLevelStarsKey);
 				if (!RootSingleton.GetInstance().GlobalLevelInfoManager.IsLastLevelLocked(index - 1) && stars > 0)
 				{
 					PopUpStruct popupStruct; 
@@ -260,7 +259,7 @@ public class WorldController : MonoBehaviour
 				GameObject lockedCloudRoot = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("Locked").gameObject;
 				GameObject unLockedCloudRoot = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("Unlocked").gameObject;		
 				
-				GameObject worldCompleteCloudRoot = (GameObject)myGUIWorlds[myLastUnlockedWorld].transform.FindChild("Complete").gameObject;
+				GameObject worldCompleteCloudRoot = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("Complete").gameObject;
 				worldCompleteCloudRoot.SetActiveRecursively(false);
 				
 				lockedCloudRoot.SetActiveRecursively(false);
@@ -289,7 +288,7 @@ public class WorldController : MonoBehaviour
 		}
 		else if (aMessage.PMMessageType == PMMessageType.PM_UNLOCKED_WORLD_ANIMATION_COMPLETE)
 		{
-			GameObject GUI_Cloud = (GameObject)myGUIWorlds[myLastUnlockedWorld].transform.FindChild("GUI_Clouds").gameObject;
+			GameObject GUI_Cloud = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("GUI_Clouds").gameObject;
 			GUI_Cloud.SetActiveRecursively(false);	
 			
 			Postmaster.GetInstance().SendMessage(PMMessageType.PM_FACEBOOK_SYNC_USER_PROGRESS_AND_REQUESTS);
@@ -306,13 +305,13 @@ public class WorldController : MonoBehaviour
 			RootSingleton.GetInstance().AchiementsManager.UnlockedWorld(ref myLastUnlockedWorld);
 			myLastUnlockedWorld--;
 			
-			GameObject GUI_Cloud = (GameObject)myGUIWorlds[myLastUnlockedWorld].transform.FindChild("GUI_Clouds").gameObject;
+			GameObject GUI_Cloud = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("GUI_Clouds").gameObject;
 			GameObject lockedCloudRoot = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("Locked").gameObject;
 			GameObject unLockedCloudRoot = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("Unlocked").gameObject;	
 			unLockedCloudRoot.SetActiveRecursively(true);
 			lockedCloudRoot.SetActiveRecursively(false);
 			GUI_Cloud.animation.Play("GUI_Clouds_End");
-			Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, (object)AudioType.AT_WORLD_UNLOCKED);	
+			Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_WORLD_UNLOCKED);	
 			
 			myWorldMarkers[myLastUnlockedWorld].SetActiveRecursively(true);
 			
@@ -340,9 +339,9 @@ public class WorldController : MonoBehaviour
 	
 	private void ShowLevelSelect()
 	{
-		int levelID = RootSingleton.GetInstance().CurrentWorldID;
-		Transform worldRoot = myWorldRoots[levelID].transform.FindChild("GUI_LevelSelect");		
-		worldRoot.GetComponent<LevelInfoManager>().PlayTweenChain();		
+		int worldID = RootSingleton.GetInstance().CurrentWorldID;
+		Transform levelSelect = myWorldRoots[worldID].transform.FindChild("GUI_LevelSelect");		
+		levelSelect.GetComponent<LevelInfoManager>().PlayTweenChain();		
 	}
 	
 	private void DeactivateWorlds()
@@ -370,8 +369,8 @@ public class WorldController : MonoBehaviour
 		{
 			gameObject.SetActiveRecursively(false);
 			myWorldRoots[worldID].SetActiveRecursively(true);		
-			Transform worldRoot = myWorldRoots[worldID].transform.FindChild("GUI_LevelSelect");		
-			worldRoot.GetComponent<LevelInfoManager>().PlayTweenChain();			
+			Transform levelSelect = myWorldRoots[worldID].transform.FindChild("GUI_LevelSelect");		
+			levelSelect.GetComponent<LevelInfoManager>().PlayTweenChain();			
 		}
 		else if (aTween.id == 2)
 		{
@@ -379,9 +378,9 @@ public class WorldController : MonoBehaviour
 		}
 		else if (aTween.id == 3)
 		{
-			GameObject GUI_Cloud = (GameObject)myGUIWorlds[myLastUnlockedWorld].transform.FindChild("GUI_Clouds").gameObject;			
+			GameObject GUI_Cloud = myGUIWorlds[myLastUnlockedWorld].transform.FindChild("GUI_Clouds").gameObject;			
 			GUI_Cloud.animation.Play("GUI_Clouds_End");
-			Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, (object)AudioType.AT_WORLD_UNLOCKED);
+			Postmaster.GetInstance().SendMessage(PMMessageType.PM_PLAY_SOUND, AudioType.AT_WORLD_UNLOCKED);
 			
 			myWorldMarkers[myLastUnlockedWorld].SetActiveRecursively(true);
 		}
