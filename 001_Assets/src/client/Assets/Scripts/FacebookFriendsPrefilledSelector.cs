@@ -74,15 +74,15 @@ public class FacebookFriendsPrefilledSelector : MonoBehaviour
 
 	private void Setup()
 	{
-		Vector3 start = myFriendObject.transform.localPosition;
-		Vector3 temp = myFriendObject.transform.localPosition;
-		temp.x += 310.8593f;
+		Vector3 leftPosition = myFriendObject.transform.localPosition;
+		Vector3 rightPosition = myFriendObject.transform.localPosition;
+		rightPosition.x += 310.8593f;
 		for (int i = 0; i < myHalfMaxFriends; ++i)
 		{
-			CreateNewEntry(start);
-			CreateNewEntry(temp);
-			start.y -= 90.0f;
-			temp.y -= 90.0f;
+			CreateNewEntry(leftPosition);
+			CreateNewEntry(rightPosition);
+			leftPosition.y -= 90.0f;
+			rightPosition.y -= 90.0f;
 		}
 	}
 
@@ -93,14 +93,14 @@ public class FacebookFriendsPrefilledSelector : MonoBehaviour
 		newEntry.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 		newEntry.transform.localPosition = aPosition;
 
-		FacebookSelectorEntry java = newEntry.AddComponent<FacebookSelectorEntry>();
+		FacebookSelectorEntry entry = newEntry.AddComponent<FacebookSelectorEntry>();
 
-		java.myNameLabel = newEntry.transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>();
-		GameObject obj = newEntry.transform.FindChild("Checkbox").gameObject;
-		obj.GetComponent<UICheckbox>().eventReceiver = newEntry;
-		obj.GetComponent<UICheckbox>().functionName = "OnActivate";
-		java.myCheckBox = obj.GetComponent<UICheckbox>();
-		myEntries.Add(java);
+		entry.myNameLabel = newEntry.transform.FindChild("NameLabel").gameObject.GetComponent<UILabel>();
+		GameObject checkbox = newEntry.transform.FindChild("Checkbox").gameObject;
+		checkbox.GetComponent<UICheckbox>().eventReceiver = newEntry;
+		checkbox.GetComponent<UICheckbox>().functionName = "OnActivate";
+		entry.myCheckBox = checkbox.GetComponent<UICheckbox>();
+		myEntries.Add(entry);
 	}
 
 	#endregion Setup
