@@ -56,7 +56,7 @@ bool myRemovedOnGameOver;
 			var powerUpComponent = GetComponent<PowerUp>();
 			if(powerUpComponent != null)
 				{
-				return GetComponent<PowerUp>().PoweUpType;
+				return powerUpComponent.PoweUpType;
 				}
 			return 4;
 			}
@@ -292,7 +292,7 @@ bool myRemovedOnGameOver;
 			var powerUpComponent = GetComponent<PowerUp>();
 			if(powerUpComponent != null)
 				{
-				GetComponent<PowerUp>().Execute();
+				powerUpComponent.Execute();
 				}
 
 			if(myIsPackage)
