@@ -253,7 +253,7 @@ public class ShapeContainer : MonoBehaviour
 		}
 	}
 	
-	private static int LengthComparer( GameObject gameObjectA, GameObject gameObjectB )
+	private static int YPositionComparer( GameObject gameObjectA, GameObject gameObjectB )
 	{
 		float lYPositionA = gameObjectA.transform.position.y;
 		float lYPositionB = gameObjectB.transform.position.y;
