@@ -7,7 +7,7 @@ public class iDianPing : MonoBehaviour {
 	void Start () {
 	}
 	
-	void OnClick () {;
+	void OnClick () {
 		Application.OpenURL(m_url);
 	}
 }
