@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 
@@ -14,21 +13,21 @@ public class RemoveOnEnd : MonoBehaviour
 			boxCollider.extents = new Vector3(0.05f, 0.05f, 0.05f);
 			boxCollider.isTrigger = true;
 		}
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_LEVEL_FAILED);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_PUP_ABOMB_ACTIVATED);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_PRESENTATION_END_STATES);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_LEVEL_FAILED);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_PUP_ABOMB_ACTIVATED);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_PRESENTATION_END_STATES);
 	}
 	private void OnDestroy()
 	{
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_LEVEL_FAILED);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_PUP_ABOMB_ACTIVATED);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_PRESENTATION_END_STATES);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_LEVEL_FAILED);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_PUP_ABOMB_ACTIVATED);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_PRESENTATION_END_STATES);
 	}
 	private void StopAudioEvent(GameObject aGameObject)
 	{

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,12 +33,12 @@ public class LoseInAppController : MonoBehaviour
 		this.myPopData.myIsSmal = true;
 		this.myPopData.myTarget = Vector3.zero;
 		this.myPopData.myScreen = PopUpScreens.PUS_LOOSE_INAPP;
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GO_TO_MAP);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GO_TO_MAP);
 	}
 
 	private void OnDestroy()
 	{
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GO_TO_MAP);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GO_TO_MAP);
 	}
 
 	private void OnEnable()
@@ -60,7 +59,7 @@ public class LoseInAppController : MonoBehaviour
 				this.myExtraTime.SetActiveRecursively(false);
 				this.myCounter = 1;
 				PlayerPrefs.SetInt(loseCounterKey, this.myCounter);
-				Go.to(this, 0.4f, new TweenConfig().floatProp("myTimer", 0.4f, false).setUpdateType(UpdateType.TimeScaleIndependentUpdate).setId(2).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
+				Go.to(this, 0.4f, new TweenConfig().floatProp("myTimer", 0.4f, false).setUpdateType(UpdateType.TimeScaleIndependentUpdate).setId(2).onComplete(this.OnTweenComplete));
 				for (int i = 0; i < this.myGiantMushroomColliders.Count; i++)
 				{
 					this.myGiantMushroomColliders[i].enabled = false;
@@ -77,7 +76,7 @@ public class LoseInAppController : MonoBehaviour
 		if (!MainSingleton.GetInstance().IsShowingTryAgain)
 		{
 			Postmaster.GetInstance().SendMessage(PMMessageType.PM_SHOW_TOPBAR_MENU);
-			Go.to(this, 0.4f, new TweenConfig().floatProp("myTimer", 0.4f, false).setUpdateType(UpdateType.TimeScaleIndependentUpdate).setId(1).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
+			Go.to(this, 0.4f, new TweenConfig().floatProp("myTimer", 0.4f, false).setUpdateType(UpdateType.TimeScaleIndependentUpdate).setId(1).onComplete(this.OnTweenComplete));
 			if (MainSingleton.GetInstance().WinCondition.HasNotCompletedLevelWithStars)
 			{
 				for (int j = 0; j < this.myRestartColliders.Count; j++)

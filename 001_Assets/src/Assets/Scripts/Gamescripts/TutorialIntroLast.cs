@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class TutorialIntroLast : MonoBehaviour
@@ -13,7 +12,7 @@ public class TutorialIntroLast : MonoBehaviour
 
 	private void OnEnable()
 	{
-		this.myTween = Go.to(this.myPanel, 0.4f, new TweenConfig().localPosition(new Vector3(0f, 3.160297f, 0f), false).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
+		this.myTween = Go.to(this.myPanel, 0.4f, new TweenConfig().localPosition(new Vector3(0f, 3.160297f, 0f), false).onComplete(this.OnTweenComplete));
 		this.myTween.autoRemoveOnComplete = false;
 	}
 

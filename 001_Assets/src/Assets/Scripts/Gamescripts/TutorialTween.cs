@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class TutorialTween : MonoBehaviour
@@ -52,7 +51,7 @@ public class TutorialTween : MonoBehaviour
 			lTargetPosition.x += this.myIpadX;
 			lTargetPosition.y += this.myIpadY;
 		}
-		this.myTween = Go.to(this.myPanel, 0.4f, new TweenConfig().position(lTargetPosition, false).onComplete(new Action<AbstractTween>(this.OnTweenComplete)));
+		this.myTween = Go.to(this.myPanel, 0.4f, new TweenConfig().position(lTargetPosition, false).onComplete(this.OnTweenComplete));
 		this.myTween.autoRemoveOnComplete = false;
 		base.Invoke("ScaleAndShowButton", 2.4f);
 	}
@@ -68,7 +67,7 @@ public class TutorialTween : MonoBehaviour
 		this.myButton.SetActiveRecursively(true);
 		this.myIsFadeing = true;
 		this.myAlpha = 0f;
-		Go.to(this, 0.3f, new TweenConfig().floatProp("myAlpha", 1f, false).setDelay(0.3f).onComplete(new Action<AbstractTween>(this.OnTweenComplete)).setId(1));
+		Go.to(this, 0.3f, new TweenConfig().floatProp("myAlpha", 1f, false).setDelay(0.3f).onComplete(this.OnTweenComplete).setId(1));
 	}
 
 	private void Update()

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class XRayPowerUp : PowerUp
@@ -9,21 +8,21 @@ public class XRayPowerUp : PowerUp
 	private void Awake()
 	{
 		this.myColider = base.GetComponent<BoxCollider>();
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_CHAIN_EXPLODED);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_LEVEL_FAILED);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
-		Postmaster.GetInstance().AddSubsriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_MOVE_AWAY_SLOTS);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_CHAIN_EXPLODED);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_LEVEL_FAILED);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
+		Postmaster.GetInstance().AddSubsriber(this.RecieveMessage, PMMessageType.PM_MOVE_AWAY_SLOTS);
 	}
 	private void OnDestroy()
 	{
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_CHAIN_EXPLODED);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_LEVEL_FAILED);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
-		Postmaster.GetInstance().RemoveSubscriber(new Action<EventMessage>(this.RecieveMessage), PMMessageType.PM_MOVE_AWAY_SLOTS);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_CHAIN_EXPLODED);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_STARTED);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_TRANSITION_NEXT_STAGE_DONE);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_LEVEL_FAILED);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_GAME_WINCONDITION_COMPLETE);
+		Postmaster.GetInstance().RemoveSubscriber(this.RecieveMessage, PMMessageType.PM_MOVE_AWAY_SLOTS);
 	}
 	public override void Execute()
 	{

@@ -30,7 +30,7 @@ public class PopUpExit : MonoBehaviour
                 Postmaster.GetInstance().SendMessage(PMMessageType.PM_SHOW_TOPBAR_MENU);
             }
             Go.to(this, 0.3f, new TweenConfig().floatProp("myDelayTimer", 0.3f, false)
-                .onComplete(new Action<AbstractTween>(this.ShowMessage))
+                .onComplete(this.ShowMessage)
                 .setUpdateType(UpdateType.TimeScaleIndependentUpdate));
         }
     }
